@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class AnimEvent : MonoBehaviour
+{
+
+    /// <summary>
+    /// Static, so all instances share one value and the latest EndAnim call wins.
+    /// </summary>
+    public static int _IventAnimEnd;
+    
+	void Start ()
+    {
+	}
+	
+	void Update ()
+    {
+	}
+
+    public void EndAnim(int ivent)
+    {
+        _IventAnimEnd = ivent;
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class GameManager : MonoBehaviour
+{
+    private bool blockedControl = false;
+
+    void Start()
+    {
+    }
+}

@@ -1,0 +1,148 @@
+using Assets.Scripts;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Plays or stops a ParticleSystem from checked gamepoints, and for HO sparkles also follows the
+/// difficulty setting.
+/// </summary>
+public class ParticleVisibility : MonoBehaviour
+{
+    private GamepointManager _gamepoint;
+
+    [SerializeField]
+    private System.Collections.Generic.List<string> _enableGamepoints;
+
+    [SerializeField]
+    private System.Collections.Generic.List<string> _disableGamepoints;
+
+    [SerializeField]
+    private bool _isHoSparcles = false;
+
+
+    void Start()
+    {
+        // GamepointManager.Instance is used before the null check below, so it must already exist
+        // here.
+        _gamepoint = GamepointManager.Instance;
+
+        // Removing the handler before adding it keeps a single subscription if Start runs again.
+        _gamepoint.CheckGamepoint -= OnCheck;
+        _gamepoint.CheckGamepoint += OnCheck;
+
+        LocationBase.Instance.particlesList.Add(gameObject);
+
+        CheckForVisibility();
+
+        if (!GamepointManager.Instance)
+        {
+            new GamepointManager();
+        }
+
+        if (_isHoSparcles)
+        {
+            // The handler is added to the profile that is current now. OnDestroy removes it from
+            // whatever profile is current then.
+            ProfileManager.Instance.CurrentProfile.DifficultyHO += DifficultySwitchHO;
+        }
+    }
+
+    private void DifficultySwitchHO(object sender, System.EventArgs e)
+    {
+        Profile.HOEventArgs me = e as Profile.HOEventArgs;
+
+        if (me.enable)
+        {
+            GetComponent<ParticleSystem>().Play();
+        }
+        else
+        {
+            GetComponent<ParticleSystem>().Stop();
+        }
+
+        CheckForVisibility();
+    }
+
+    void OnCheck(object sender, System.EventArgs e)
+    {
+        CheckForVisibility();
+    }
+
+    void OnUncheck(object sender, System.EventArgs e)
+    {
+        CheckForVisibility();
+    }
+
+    void OnDestroy()
+    {
+        _gamepoint.CheckGamepoint -= OnCheck;
+
+        ProfileManager.Instance.CurrentProfile.DifficultyHO -= DifficultySwitchHO;
+
+    }
+
+    public void CheckForVisibility()
+    {
+        // When sparkles are turned off for HO sparkle objects, this overrides every gamepoint
+        // rule.
+        if (ProfileManager.Instance.CurrentProfile._ho_sparcles == false && _isHoSparcles == true)
+        {
+            GetComponent<ParticleSystem>().Stop();
+            return;
+        }
+
+        int count = 0;
+        foreach (string s in _enableGamepoints)
+        {
+            foreach (string s2 in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
+            {
+                if (s2 == s)
+                {
+                    count++;
+                    if (count == _enableGamepoints.Count)
+                    {
+                        if (transform == null)
+                        {
+                            return;
+                        }
+                        // Plays or stops this object's own system once per child. The children's
+                        // particle systems are not touched.
+                        foreach (Transform child in transform)
+                        {
+                            GetComponent<ParticleSystem>().Play();
+                        }
+                        if (GetComponent<ParticleSystem>())
+                        {
+                            GetComponent<ParticleSystem>().Play();
+                        }
+                    }
+                }
+            }
+        }
+
+        int count1 = 0;
+        // The disable pass runs last, so it wins when both lists are fully checked.
+        foreach (string s in _disableGamepoints)
+        {
+            foreach (string s2 in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
+            {
+                if (s2 == s)
+                {
+                    count1++;
+                    if (count1 == _disableGamepoints.Count)
+                    {
+                        foreach (Transform child in transform)
+                        {
+                            GetComponent<ParticleSystem>().Stop();
+                        }
+                        if (GetComponent<ParticleSystem>())
+                        {
+                            GetComponent<ParticleSystem>().Stop();
+                        }
+                    }
+                }
+            }
+        }
+
+    }
+}

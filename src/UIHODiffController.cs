@@ -1,0 +1,60 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+using SmartLocalization;
+
+/// <summary>
+/// Shows the "find N pairs" line using literal, unlocalized text parts.
+/// </summary>
+public class UIHODiffController : MonoBehaviour 
+{
+	#region Serialize fields
+
+	[SerializeField]
+	private Text _textField;
+	[SerializeField]
+	private bool _countBold = false;
+	[SerializeField]
+	private bool _countItalic = false;
+	[SerializeField]
+	private string _firstTextPart = "Find ";
+	[SerializeField]
+	private string _secondTextPart = " pairs on the scene.";
+	[SerializeField]
+	private Color32 _countColor = Color.yellow;
+
+	#endregion
+
+	string _styleOpening = string.Empty;
+	string _styleClosing = string.Empty;
+    
+	/// <summary>
+	/// The style tags are built here but SetCount does not use them, so the count appears without
+	/// colour, bold or italic.
+	/// </summary>
+	void Start () 
+	{
+		_styleOpening = string.Empty;
+		_styleClosing = string.Empty;
+		
+		_styleOpening += "<color="+ HexConverter(_countColor) +">";
+		if(_countBold) _styleOpening += "<b>";
+		if(_countItalic) _styleOpening += "<i>";
+		// Closing tags are added in reverse order of the opening ones so the rich-text tags nest.
+		if(_countItalic) _styleClosing += "</i>";
+		if(_countBold) _styleClosing += "</b>";
+		_styleClosing += "</color>";
+	}
+
+	public void SetCount(int count)
+	{
+		_textField.text = _firstTextPart + count + _secondTextPart;
+	}
+
+	string HexConverter(Color32 c)
+	{
+		// Colour as #RRGGBBAA, for example (255,235,4,255) gives #FFEB04FF.
+		return string.Format("#{0:X2}{1:X2}{2:X2}{3:X2}", c.r, c.g, c.b, c.a);
+	}
+	
+}
