@@ -182,6 +182,14 @@ public class AudioManager: MonoBehaviourEx
         obj.AddAmbientAudioSource(audioName, repeatMin, repeatMax, fadeTime, startDelay, volume);
     }
 
+    /// <summary>
+    /// A continuous loop at full volume, started at once with no fade.
+    /// </summary>
+    public void CreateRepeatableAudioSource(string audioName)
+    {
+        CreateRepeatableAudioSource(audioName, 0f, 0f, 0f, 1f);
+    }
+
     public void DeleteAmbientAudioSource(string name)
     {
         AmbientAudioSource ambientAudioSource;
@@ -210,7 +218,7 @@ public class AudioManager: MonoBehaviourEx
 
 
 
-    public void CreateSoundAudioSource(string audioName, float volume, bool dialog)
+    public void CreateSoundAudioSource(string audioName, float volume = 1f, bool dialog = false)
     {
         // A sound is skipped if any AudioSource here, music and ambient included, has a clip whose
         // name is a substring of audioName, e.g. "Sfx/Click" against a clip named "Click".

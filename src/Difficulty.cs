@@ -6,6 +6,8 @@ using UnityEngine;
 /// </summary>
 public static class Difficulty
 {
+    // Set when the custom settings are taken before any difficulty was chosen.
+    public const int Normal = (int)DifficultyTypes.Custom;
     public static bool _objectives;
     public static bool _tasks;
     public static bool _zt_plus;

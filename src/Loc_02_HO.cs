@@ -1,14 +1,9 @@
 using UnityEngine;
 
-using XmlLocalization.Localization;
-using GameDebug = XmlLocalization.GameDebug;
-using GameVars;
-
 using System;
 
 using DG.Tweening;
 using UnityEngine.UI;
-using LeTai.STD.Utils;
 
 public class Loc_02_HO : LocationBase {
 	public GameObject cursorItem;

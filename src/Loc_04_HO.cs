@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Actions;
 using UnityEngine;
-using PathologicalGames;
 
 /// <summary>
 /// Hidden-object room where clicking props reveals items and found items fly a particle to the

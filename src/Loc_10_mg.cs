@@ -1,5 +1,4 @@
 using UnityEngine;
-using RSG;
 
 /// <summary>
 /// Minigame scene wrapper: enters the shared minigame UI and treats both Skip and Hint as finishing

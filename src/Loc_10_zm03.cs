@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using RSG;
 
 /// <summary>
 /// Zoom 3: rail lever, then bolts, then pulling the lever, which sets the flag that triggers the

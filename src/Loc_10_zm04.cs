@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using RSG;
 
 /// <summary>
 /// Zoom 4: taking the clippers completes it and closes the zoom after a short pause. The goggles

@@ -74,7 +74,7 @@ public class ZoomBase : MonoBehaviourEx
         }
     }
 
-    protected void FadeOut(string imgName, float length)
+    protected void FadeOut(string imgName, float length = 0.5f)
     {
         foreach (GameObject item in LocationBase.Instance.imagesList)
         {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using InventoryEngine;
 using DG.Tweening;
 
 public class loc_06_mgPage_4 : pageBase {

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Xml.Serialization;
 using UnityEngine;
 
@@ -13,10 +14,12 @@ namespace Assets.Scripts
 
         /// <summary>
         /// Resolves under the user's application data folder, nested by company and game name, and
-        /// ends with a backslash. Windows separators are joined in by hand.
+        /// ends with the platform's directory separator. DoNotVerify keeps that folder in the path
+        /// even where it does not exist yet.
         /// </summary>
-        public static readonly string SavePath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)
-            + "\\" + Company + "\\" + GameName + "\\SURVEY\\";
+        public static readonly string SavePath = Path.Combine(
+            Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify),
+            Company, GameName, "SURVEY") + Path.DirectorySeparatorChar;
         public static readonly string ConfigPath = Constants.SavePath + "Config.xml";
 
         public static string GetStreamingAssetsPath()

@@ -1,0 +1,71 @@
+// The start: does Unity's part for the game's scripts. It registers the scenes and prefabs that the
+// game loads, loads the Menu scene, runs the player loop and reads typed lines as the mouse and
+// keyboard:
+//   click NAME     puts the mouse on the active object of that name and clicks it
+//   type TEXT      types into the selected input field
+//   wait SECONDS   runs frames for that long
+//   quit           ends
+// After each line it prints the scene name and the texts of the active Text components.
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public static class Program
+{
+    public const float FrameTime = 1f / 30f;
+
+    public static int Main(string[] args)
+    {
+        Scenes.Register();
+        Host.LoadScene("Menu");
+        Host.RunSeconds(1f, FrameTime);
+        Print();
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            string[] parts = line.Trim().Split(new[] { ' ' }, 2);
+            string arg = parts.Length > 1 ? parts[1] : "";
+            switch (parts[0])
+            {
+                case "":
+                    continue;
+                case "click":
+                    GameObject target = GameObject.Find(arg);
+                    if (target == null)
+                    {
+                        Console.WriteLine("no active object named " + arg);
+                        continue;
+                    }
+                    Host.Click(target);
+                    Host.RunSeconds(1f, FrameTime);
+                    break;
+                case "type":
+                    EventSystem.Type(arg);
+                    Host.RunFrames(1, FrameTime);
+                    break;
+                case "wait":
+                    Host.RunSeconds(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture), FrameTime);
+                    break;
+                case "quit":
+                    Application.Quit();
+                    return 0;
+                default:
+                    Console.WriteLine("commands: click NAME, type TEXT, wait SECONDS, quit");
+                    continue;
+            }
+            Print();
+            if (Host.QuitRequested) return 0;
+        }
+        return 0;
+    }
+
+    /// <summary>The scene name and the texts on the screen.</summary>
+    public static void Print()
+    {
+        Console.WriteLine("== scene: " + Application.loadedLevelName);
+        foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled && !string.IsNullOrEmpty(t.text)))
+            Console.WriteLine("   " + t.name + ": " + t.text.Replace("\n", " / "));
+    }
+}
