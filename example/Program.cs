@@ -5,7 +5,8 @@
 //   type TEXT      types into the selected input field
 //   wait SECONDS   runs frames for that long
 //   quit           ends
-// After each line it prints the scene name and the texts of the active Text components.
+// After each line it prints the scene name, the texts of the active Text components and the
+// values of the active toggles and sliders.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -61,11 +62,15 @@ public static class Program
         return 0;
     }
 
-    /// <summary>The scene name and the texts on the screen.</summary>
+    /// <summary>The scene name, the texts on the screen and the toggles and sliders shown.</summary>
     public static void Print()
     {
         Console.WriteLine("== scene: " + Application.loadedLevelName);
         foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled && !string.IsNullOrEmpty(t.text)))
             Console.WriteLine("   " + t.name + ": " + t.text.Replace("\n", " / "));
+        foreach (Toggle t in UnityEngine.Object.FindObjectsOfType<Toggle>())
+            Console.WriteLine("   " + t.name + ": " + (t.isOn ? "on" : "off"));
+        foreach (Slider s in UnityEngine.Object.FindObjectsOfType<Slider>())
+            Console.WriteLine("   " + s.name + ": " + s.value.ToString(System.Globalization.CultureInfo.InvariantCulture));
     }
 }

@@ -12,6 +12,7 @@ public static partial class Scenes
     public static void Register()
     {
         Host.RegisterScene("Menu", Menu);
+        RegisterGame();
     }
 
     /// <summary>
@@ -25,18 +26,16 @@ public static partial class Scenes
         GameObject camera = Build.Object("Main Camera");
         camera.tag = "MainCamera";
         Build.Add<Camera>(camera);
-        Build.Add<AudioListener>(camera);
         Build.Add<CursorAnimation>(camera);
 
         EventSystem events = Build.Add<EventSystem>(Build.Object("EventSystem"));
         LocalizationManager localization = Build.Add<LocalizationManager>(Build.Object("LocalizationManager"));
         Build.Add<AudioManager>(Build.Object("AudioManager"),
-            ("audioMixer", new AudioMixer("Music", "Effects", "Voice", "Ambient") { name = "MainMixer" }),
-            ("_playlist", new List<string> { "audio/Menu_music" }), ("_musicChangeFadeTime", 2f),
+            ("audioMixer", new AudioMixer("Music", "Effects", "Voice", "Ambient")),
+            ("_playlist", new List<string> { "audio/music_menu" }), ("_musicChangeFadeTime", 2f),
             ("ambientAudioSources", new List<AmbientAudioSource>()), ("soundAudioSources", new List<SoundAudioSource>()));
 
         CursorsPreset cursors = ScriptableObject.CreateInstance<CursorsPreset>();
-        cursors.name = "Cursors";
         Build.Set(cursors, "_cursorDefault", new List<Texture2D> { new Texture2D(32, 32) { name = "cursor_default" } });
 
         Transform canvas = Build.Canvas("Canvas").transform;
@@ -65,7 +64,7 @@ public static partial class Scenes
         Transform profile = Dialog("ProfileDialog", canvas, "id_menu_new_profile");
         GameObject fieldObject = Build.UI("InputFieldProfile", profile, 683, 600, 200, 30);
         Build.Add<Image>(fieldObject);
-        InputField field = Build.Add<InputField>(fieldObject, ("characterLimit", 16));
+        InputField field = Build.Add<InputField>(fieldObject);
         field.textComponent = Build.Text("InputFieldProfileText", fieldObject.transform, 0, 0, width: 200);
         field.text = "Player";
         Build.Button("ButtonProfileOk", profile, 610, 540, menu.ButtonProfileOk);
@@ -117,7 +116,7 @@ public static partial class Scenes
         string[] switches = { "Objectives", "Tasks", "ZtPlus", "Glints", "HoSparcles", "Hint", "Skip" };
         string[] fields = { "_objectives", "_tasks", "_zt_plus", "_glints", "_ho_sparcles", "_hint", "_skip" };
         for (int i = 0; i < switches.Length; i++)
-            Build.Set(custom, fields[i], Build.Toggle("Toggle" + switches[i], customDialog, 400, 720 - 40 * i));
+            Build.Set(custom, fields[i], Build.Toggle("Toggle" + switches[i], customDialog, 400, 640 - 40 * i));
         foreach (string s in new[] { "Hint", "Skip" })
         {
             float y = s == "Hint" ? 300 : 260;
@@ -159,7 +158,7 @@ public static partial class Scenes
     static Transform Dialog(string name, Transform parent, string titleKey)
     {
         Transform dialog = Build.Dialog(name, parent).transform;
-        Build.Image("Shade", dialog, 683, 384, Screen.width, Screen.height).color = new Color(0f, 0f, 0f, 0.5f);
+        Build.Image("Shade", dialog, 683, 384, Screen.width, Screen.height);
         Text title = Build.Text(name + "Title", dialog, 683, 700, width: 600);
         Build.Add<LocalizedText>(title.gameObject, ("localizedKey", titleKey));
         return dialog;
@@ -170,6 +169,7 @@ public static partial class Scenes
     {
         Slider slider = Build.Slider(name, parent, 1000, y, 0f);
         slider.minValue = -40f;
+        slider.maxValue = 0f;
         slider.onValueChanged.AddListener(set);
         return slider;
     }

@@ -52,7 +52,7 @@ public class HOItemBase : ActionZoneBase
         get { return _objectsToFadeOnPick; }
     }
 
-    void Start()
+    public override void Start()
     {
         base.Start();
         _anim = GetComponent<Animator>();

@@ -126,6 +126,6 @@ public class HintBtn : MonoBehaviour
 
     public void DeactivateButtonSkip(bool value)
     {
-        shine.gameObject.SetActive(value);
+        skip.gameObject.SetActive(value);
     }
 }

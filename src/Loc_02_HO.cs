@@ -30,7 +30,7 @@ public class Loc_02_HO : LocationBase {
 	/// </summary>
 	private void ShowWrongBBT()
 	{
-		int wrongNum = UnityEngine.Random.Range(0, 2);
+		int wrongNum = UnityEngine.Random.Range(0, 3);
 		switch(wrongNum)
 		{
 			case 0: UIController.Instance.UIBBTController.ShowBBT("loc02_ho_wrong_bbt_1"); break;
@@ -567,8 +567,8 @@ public class Loc_02_HO : LocationBase {
 	/// </summary>
 	private void End(){
 		if(Gamepoint.Checked("loc02_ho01_chain") && Gamepoint.Checked("loc02_ho01_coach")){
-			UIController.Instance.pathfind.MakeLocationAvaliable("loc03");
-			UIController.Instance.pathfind.MakeLocationAvaliable("loc04");
+			UIController.Instance.pathfind.MakeLocationAvaliable("Loc_03");
+			UIController.Instance.pathfind.MakeLocationAvaliable("Loc_04");
 			
 			UIController.Instance.UICutsceneController.StartCutscene("loc_2_ho_Cart", () => {
 				UIController.Instance.UIBBTController.ShowBBT("loc02_ho_bbt_end");
@@ -657,8 +657,8 @@ public class Loc_02_HO : LocationBase {
 					firstPhaseUI.transform.position = new Vector2(0, -1.35f);
 					secondPhaseUI.transform.position = new Vector2(0, -1.35f);
 
-					UIController.Instance.pathfind.MakeLocationAvaliable("loc03");
-					UIController.Instance.pathfind.MakeLocationAvaliable("loc04");
+					UIController.Instance.pathfind.MakeLocationAvaliable("Loc_03");
+					UIController.Instance.pathfind.MakeLocationAvaliable("Loc_04");
 					Gamepoint.Check("loc02_ho01_end");
 
 					_finishSwitcher.OnLeftPointerClick();

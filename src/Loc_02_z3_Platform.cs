@@ -103,7 +103,7 @@ public class Loc_02_z3_Platform : ZoomBase
         if (Gamepoint.Checked("loc02_zm03_used_Item_wires") && Gamepoint.Checked("loc02_zm03_used_Item_oil"))
         {
             // The next location is unlocked before the cutscene, then loaded when it ends.
-            UIController.Instance.pathfind.MakeLocationAvaliable("loc02_ho");
+            UIController.Instance.pathfind.MakeLocationAvaliable("Loc_02_HO");
             FadeOut("z3_green_button_up_shine", 0.5f);
             FadeIn("z3_green_button_down_shine", 0.5f);
             AddTimer(0.5f, () =>

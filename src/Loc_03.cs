@@ -296,7 +296,7 @@ public class Loc_03 : LocationBase
             return true;
         if (!Gamepoint.Checked("loc03_z4_use_booth_key") && Gamepoint.Checked("loc03_z3_item_both_key"))
             return true;
-        if (!Gamepoint.Checked("loc03_mg_02_win") && Gamepoint.Checked("loc04_z2_item_symbol_code") && Gamepoint.Checked("loc04_z4_item_note") && Gamepoint.Checked("loc03_z4_Use_activator"))
+        if (!Gamepoint.Checked("loc03_mg02_win") && Gamepoint.Checked("loc04_z2_item_symbol_code") && Gamepoint.Checked("loc04_z4_item_note") && Gamepoint.Checked("loc03_z4_Use_activator"))
             return true;
 
         return false;

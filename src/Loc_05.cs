@@ -56,7 +56,7 @@ public class Loc_05 : LocationBase
 		{
 			UIController.Instance.UIDialogsController.ButtonOpenDialogItem("Item_lit_torch", delegate
 			{
-				base.Gamepoint.Check("loc05_zm02_use_torch");
+				base.Gamepoint.Check("loc05_zm02_item_lit_torch");
 			});
 		}
 	}

@@ -163,7 +163,7 @@ public class Loc_08_mg2 : MinigameBase
 		// Page 5 finishes the whole minigame instead of turning a page.
 		if (Gamepoint.Checked("loc08_mg2_page5_bridge") && Gamepoint.Checked("loc08_mg2_page5_line") && Gamepoint.Checked("loc08_mg2_page5_rose"))
 		{
-			Gamepoint.Check("loc08_mg2_page4_fin");
+			Gamepoint.Check("loc08_mg2_page5_fin");
 			WinMG();
 			AddTimer(0.5f, () => {
 				UIController.Instance.UIMGController.UncheckPage(1);

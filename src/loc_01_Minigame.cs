@@ -394,7 +394,7 @@ public class loc_01_Minigame : MonoBehaviourEx {
 
 	public void Win()
 	{
-		// Shared by a real solve and a skip: unlocks loc02, sets the finish flag and returns to
+		// Shared by a real solve and a skip: unlocks Loc_02, sets the finish flag and returns to
 		// Loc_01 after 0.5 s.
 		Debug.Log("WIN MINI GAME");
 
@@ -402,7 +402,7 @@ public class loc_01_Minigame : MonoBehaviourEx {
 
 		UIController.Instance.UIMGController.MinigameExit();
 
-		UIController.Instance.pathfind.MakeLocationAvaliable("loc02");
+		UIController.Instance.pathfind.MakeLocationAvaliable("Loc_02");
 		Gamepoint.Check("loc01_minigame_finish");
 
 		UIController.Instance.UIBBTController.ShowBBT("loc01_mg_win");

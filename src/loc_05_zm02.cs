@@ -17,6 +17,7 @@ public class loc_05_zm02 : ZoomBase
 
 	public void Start()
 	{
+		base.Start();
 		AudioManager.Instance.CreateRepeatableAudioSource("audio/Location_5_fire_zoom", 0f, 0f, 0f, 0.8f);
 	}
 

@@ -146,12 +146,23 @@ namespace UnityEngine
             return clone;
         }
 
-        /// <summary>A copy of a listener's closure whose captured references into the cloned tree point at the clones.</summary>
+        /// <summary>Whether a listener's target is a closure made by the compiler (a call with an inspector argument).</summary>
+        internal static bool IsClosure(object target)
+        {
+            return target != null && !(target is Object) && target.GetType().IsDefined(typeof(CompilerGeneratedAttribute), false);
+        }
+
+        /// <summary>A copy of a listener's closure (and of the closures it holds) whose captured references into the
+        /// cloned tree point at the clones.</summary>
         internal static object CopyClosure(object closure, Dictionary<object, object> map)
         {
-            object copy = RuntimeHelpers.GetUninitializedObject(closure.GetType());
+            if (map.TryGetValue(closure, out object done)) return done;
+            object copy = map[closure] = RuntimeHelpers.GetUninitializedObject(closure.GetType());
             foreach (FieldInfo f in closure.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                f.SetValue(copy, Map(f.GetValue(closure), map));
+            {
+                object value = f.GetValue(closure);
+                f.SetValue(copy, IsClosure(value) ? CopyClosure(value, map) : Map(value, map));
+            }
             return copy;
         }
 

@@ -41,10 +41,8 @@ namespace UnityEngine.Events
             var copy = (UnityEventBase)Activator.CreateInstance(GetType(), true);
             foreach (Delegate d in m_Persistent)
             {
-                object target = Cloner.Map(d.Target, map);
-                // A call with an argument set in the inspector: the listener's closure is copied with its references mapped.
-                if (target == d.Target && target != null && target.GetType().IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false))
-                    target = Cloner.CopyClosure(target, map);
+                // A call with an argument set in the inspector is a closure: it is copied with its references mapped.
+                object target = Cloner.IsClosure(d.Target) ? Cloner.CopyClosure(d.Target, map) : Cloner.Map(d.Target, map);
                 copy.m_Persistent.Add(target == d.Target || d.Target == null ? d : Delegate.CreateDelegate(d.GetType(), target, d.Method));
             }
             return copy;
@@ -115,7 +113,9 @@ namespace UnityEngine.UI
 
     public class Text : MaskableGraphic
     {
-        public string text = "";
+        string m_Text = "";
+        /// <summary>As in Unity, null is kept as an empty text.</summary>
+        public string text { get { return m_Text; } set { m_Text = value ?? ""; } }
         public int fontSize = 14;
         public bool supportRichText = true;
         /// <summary>Width of the text at a fixed advance per character (no fonts are measured).</summary>
