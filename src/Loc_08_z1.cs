@@ -27,6 +27,7 @@ public class Loc_08_z1 : ZoomBase
 	
 	private void Start()
 	{
+		base.Start();
 		if (Gamepoint.Checked("loc08_zm01_item_fountain_sphere") && Gamepoint.Checked("loc08_mg2_win_mg"))
 		{
 		}

@@ -42,6 +42,7 @@ public class Loc_10_zm01 : ZoomBase {
 
 	// Use this for initialization
 	void Start () {
+		base.Start();
 		if(Gamepoint.Checked("loc10_mg_win")){
 		}
 

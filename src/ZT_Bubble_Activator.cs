@@ -46,6 +46,7 @@ public class ZT_Bubble_Activator : ZoomBase
     // Use this for initialization
     private void Start()
     {
+        base.Start();
         // Tutorial profiles only: step 8 is closed when the view opens and step 9 starts half a
         // second later, so the new step shows after the view is up.
         if (ProfileManager.Instance.CurrentProfile.tutorial != 0

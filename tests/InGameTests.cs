@@ -181,7 +181,7 @@ public class InGameTests
     [Fact]
     public void J10_Inventory_RestoredSlotsScrollAndLock_DialogItemPickedUsedAndDestroyed()
     {
-        Profile profile = PlayLoc01(p =>
+        PlayLoc01(p =>
         {
             for (int i = 0; i < 9; i++)
             {
@@ -261,9 +261,8 @@ public class InGameTests
         Assert.True(hint.isReady());
         Assert.Equal(15f, hint._hintCooldownTime);
 
-        Click("zn_01");
         Click("ButtonHint", 2f);
-        Assert.Equal(Find<Transform>("CLICK_stamp").position.x, Marker().position.x, 3);
+        Assert.Equal(Find<Transform>("zn_02").position.y, Marker().position.y, 3);
         Assert.Equal("HintExplode", Marker().GetComponent<Animator>().CurrentState);
         Assert.False(hint.isReady());
         WallClockPasses(15f);

@@ -90,13 +90,14 @@ public class LocationTests
         Assert.StartsWith("id_ShowWrongItemBBT_", BubbleKey());
     }
 
-    /// <summary>The language key of the bubble's text (keys the language data lacks are added as their own text).</summary>
+    /// <summary>The language key of the text in the speech bubble.</summary>
     static string BubbleKey()
     {
         string text = GameObject.Find("BBTText").GetComponent<Text>().text;
         return SmartLocalization.LocalizationManager.languageManager.RawTextDatabase.First(p => p.Value == text).Key;
     }
 
+    /// <summary>Lines the language data lacks, shown as their own keys so the bubble tells which one was said.</summary>
     static void Texts(params string[] keys)
     {
         foreach (string key in keys) SmartLocalization.LocalizationManager.languageManager.RawTextDatabase[key] = key;
@@ -186,7 +187,7 @@ public class LocationTests
     }
 
     [Fact]
-    public void J39_Loc01_ArchieStoodUpButWasNotTalkedTo_IsBackOnReturn_HintGoesToHimThenToTheBook()
+    public void J39_Loc01_ArchieStoodUpButWasNotTalkedTo_IsBackOnReturn_HintGoesToHimThenToTheBook_IntroSkipLoadsTheMenu()
     {
         Enter("Loc_01", Loc01, new string[0], "loc01_zm02_curtain", "loc01_zm02_stone", "Loc01_archi_standup");
         Assert.Equal(1f, Alpha("Archie"));
@@ -194,6 +195,11 @@ public class LocationTests
         HintLandsOn("CLICK_archie_dialog");
         Points.Check("loc01_cs01");
         HintLandsOn("zn_01");
+        Assert.Empty(Host.Errors);
+
+        Build.Add<intro_0>(Build.Object("Intro")).Skip();
+        Host.RunSeconds(2f);
+        Assert.Equal("Menu", Application.loadedLevelName);
         Assert.Empty(Host.Errors);
     }
 
@@ -313,7 +319,7 @@ public class LocationTests
         Assert.Empty(Host.Errors);
     }
 
-    // ---- Loc_04: the harbour ----
+    // ---- Loc_04 ----
 
     static void Loc04()
     {
@@ -479,7 +485,7 @@ public class LocationTests
         Assert.Empty(Host.Errors);
     }
 
-    // ---- Loc_06: the farm ----
+    // ---- Loc_06 ----
 
     static void Loc06()
     {
