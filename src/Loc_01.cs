@@ -17,6 +17,11 @@ public class Loc_01 : LocationBase
         {
             AudioManager.Instance.CreateRepeatableAudioSource("audio/Loc_01_back", 0f, 0f, 0f, 1f);
         });
+        // A new game opens with the tutorial question; its answer gives the first task and remark.
+        if (!Gamepoint.Checked("tutorial_step0"))
+        {
+            UIController.Instance.UIDialogsController.ButtonTutorialAskShow();
+        }
         // Archie stood up but was not talked to before leaving: he and his dialog zone come back.
         if (_zm02 != null && Gamepoint.Checked("Loc01_archi_standup") && !Gamepoint.Checked("loc01_cs01"))
         {

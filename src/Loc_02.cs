@@ -163,7 +163,7 @@ public class Loc_02 : LocationBase
                 else
                 {
                     // No open task matched, so the hint falls back to the map.
-                    MapHint.HintMap("loc02");
+                    MapHint.HintMap("Loc_02");
                 }
             }
         }

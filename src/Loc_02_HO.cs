@@ -835,7 +835,7 @@ public class Loc_02_HO : LocationBase {
 			}
 			else
 			{
-				MapHint.HintMap("loc02");
+				MapHint.HintMap("Loc_02_HO");
 			}
 		}
 	}

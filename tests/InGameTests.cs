@@ -18,6 +18,7 @@ public class InGameTests
         profile.Difficulty = 1;
         profile.LoadDifficilty(DifficultyTypes.Easy);
         profile.tutorial = TutorialType.Off;
+        profile.checkedGamepoints.Add("tutorial_step0");
         setup?.Invoke(profile);
         profile.SaveXml();
         ProfileManager.Instance.CurrentProfile = profile;
@@ -55,7 +56,7 @@ public class InGameTests
         Assert.True(door.Active);
         Assert.True(door.GetComponent<Collider2D>().enabled);
         Assert.Equal(new[] { "loc01_zoom_item_orbkey", "loc01_minigameStart" }, profile.openedGamepoints);
-        Assert.Equal(new[] { "loc01_zoom_book", "loc01_zm03_usekey" }, Saved().checkedGamepoints);
+        Assert.Equal(new[] { "tutorial_step0", "loc01_zoom_book", "loc01_zm03_usekey" }, Saved().checkedGamepoints);
 
         Gamepoints.Check("loc01_zoom_item_orbkey");
         Assert.Equal(new[] { "loc01_minigameStart", "loc01_zm03_usekey" }, Saved().openedGamepoints);
@@ -63,7 +64,7 @@ public class InGameTests
         Gamepoints.Uncheck("loc01_zm03_usekey");
         Gamepoints.Uncheck("loc01_cs01");
         Assert.False(Gamepoints.Checked("loc01_zm03_usekey"));
-        Assert.Equal(new[] { "loc01_zoom_book", "loc01_zoom_item_orbkey" }, Saved().checkedGamepoints);
+        Assert.Equal(new[] { "tutorial_step0", "loc01_zoom_book", "loc01_zoom_item_orbkey" }, Saved().checkedGamepoints);
         Assert.Equal(new[] { "loc01_zm03_usekey" }, Saved().openedGamepoints);
         Assert.Empty(Host.Errors);
     }
@@ -257,6 +258,8 @@ public class InGameTests
         foreach (string button in new[] { "ButtonProfileOk", "ButtonPlay", "ToggleEasy", "ButtonDifficultyOk" }) Click(button);
         Host.RunSeconds(1f);
         Assert.Equal("Loc_01", Application.loadedLevelName);
+        Click("ButtonTutorialNo", 2.5f);
+        Assert.Equal("id_Task_01", ProfileManager.Instance.CurrentProfile.currentTaskId);
         UIHintController hint = UIHintController.Instance;
         Assert.True(hint.isReady());
         Assert.Equal(15f, hint._hintCooldownTime);

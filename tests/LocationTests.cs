@@ -22,6 +22,7 @@ public class LocationTests
         profile.Difficulty = 1;
         profile.LoadDifficilty(DifficultyTypes.Easy);
         profile.tutorial = TutorialType.Off;
+        profile.checkedGamepoints.Add("tutorial_step0");
         profile.checkedGamepoints.AddRange(checkedPoints);
         foreach (string item in items) profile.InventoryList.Add(new ProfileInventoryItem(ItemPrefab(item).name, 1));
         profile.SaveXml();
