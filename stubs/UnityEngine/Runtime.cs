@@ -94,9 +94,16 @@ namespace UnityEngine
 
         static Object LoadFile(string path)
         {
-            string dir = Path.Combine(Application.dataPath, "Resources", Path.GetDirectoryName(path) ?? "");
-            if (!Directory.Exists(dir)) return null;
-            string file = Directory.GetFiles(dir, Path.GetFileName(path) + ".*").Where(f => !f.EndsWith(".meta")).FirstOrDefault();
+            // As in Unity, resource paths are not case-sensitive.
+            string file = Path.Combine(Application.dataPath, "Resources");
+            string[] parts = path.Split('/');
+            for (int i = 0; i < parts.Length && file != null; i++)
+            {
+                bool last = i == parts.Length - 1;
+                file = !Directory.Exists(file) ? null : (last ? Directory.GetFiles(file) : Directory.GetDirectories(file))
+                    .FirstOrDefault(f => !f.EndsWith(".meta") && string.Equals(last ? Path.GetFileNameWithoutExtension(f) : Path.GetFileName(f), parts[i], StringComparison.OrdinalIgnoreCase));
+            }
+            if (file == null) return null;
             if (file == null) return null;
             if (s_Files.TryGetValue(file, out Object cached)) return cached;
             string name = Path.GetFileNameWithoutExtension(file);
