@@ -81,6 +81,12 @@ namespace UnityEngine
             return Camera.main ? (Vector2)Camera.main.WorldToScreenPoint(world) : (Vector2)world;
         }
 
+        /// <summary>The program's window gains or loses focus: OnApplicationFocus goes to every script.</summary>
+        public static void Focus(bool focused)
+        {
+            foreach (MonoBehaviour mb in Engine.Behaviours.ToList()) if (mb.m_Awoken && !mb.m_Destroyed) Engine.Call(mb, "OnApplicationFocus", focused);
+        }
+
         /// <summary>Removes every object and all state between two runs (tests).</summary>
         public static void Reset()
         {
