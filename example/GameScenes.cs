@@ -524,21 +524,7 @@ public static partial class Scenes
         Build.Button("ButtonMenuOptions", menu, 683, 450, dialogs.ButtonOpenOptionsDialog);
         Build.Button("ButtonMenuQuit", menu, 683, 400, dialogs.ButtonOpenQuitDialog);
 
-        Transform optionsDialog = Dialog("GameOptionsDialog", parent, "id_menu_options");
-        Options options = Build.Add<Options>(optionsDialog.gameObject);
-        Toggle fullscreen = Build.Toggle("ToggleGameFullscreen", optionsDialog, 1000, 600);
-        fullscreen.onValueChanged.AddListener(on => options.Fullscreen());
-        Toggle hardwareCursor = Build.Toggle("ToggleGameHardwareCursor", optionsDialog, 1000, 560);
-        hardwareCursor.onValueChanged.AddListener(on => options.HardwareCursor());
-        Build.Set(options, "fullscreen", fullscreen);
-        Build.Set(options, "hardwareCursor", hardwareCursor);
-        Build.Set(options, "musicVolume", Volume("SliderGameMusic", optionsDialog, 520, options.SetMusicVolume));
-        Build.Set(options, "effectsVolume", Volume("SliderGameEffects", optionsDialog, 480, options.SetEffectsVolume));
-        Build.Set(options, "voiceVolume", Volume("SliderGameVoice", optionsDialog, 440, options.SetVoiceVolume));
-        Build.Set(options, "ambientVolume", Volume("SliderGameAmbient", optionsDialog, 400, options.SetAmbientVolume));
-        Build.Set(options, "okBtn", Build.Button("ButtonGameOptionsOk", optionsDialog, 860, 340, options.ButtonOptionsOk));
-        Build.Set(options, "difficultBtn", Build.Button("ButtonGameOptionsDifficulty", optionsDialog, 1000, 340, options.ButtonOptionsDifficulty));
-        Build.Set(options, "cancelBtn", Build.Button("ButtonGameOptionsCancel", optionsDialog, 1140, 340, options.ButtonOptionsCancel));
+        Options options = OptionsDialog(parent, "Game");
 
         Transform difficultyDialog = Dialog("GameDifficultyDialog", parent, "id_menu_difficulty");
         UIDifficulty difficulty = Build.Add<UIDifficulty>(difficultyDialog.gameObject);

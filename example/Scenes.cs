@@ -81,21 +81,7 @@ public static partial class Scenes
         Build.Button("ButtonQuitOk", quit, 610, 150, menu.ButtonQuitOk);
         Build.Button("ButtonQuitCancel", quit, 760, 150, menu.ButtonQuitCancel);
 
-        Transform optionsDialog = Dialog("OptionsDialog", canvas, "id_menu_options");
-        Options options = Build.Add<Options>(optionsDialog.gameObject);
-        Toggle fullscreen = Build.Toggle("ToggleFullscreen", optionsDialog, 1000, 600);
-        fullscreen.onValueChanged.AddListener(on => options.Fullscreen());
-        Toggle hardwareCursor = Build.Toggle("ToggleHardwareCursor", optionsDialog, 1000, 560);
-        hardwareCursor.onValueChanged.AddListener(on => options.HardwareCursor());
-        Build.Set(options, "fullscreen", fullscreen);
-        Build.Set(options, "hardwareCursor", hardwareCursor);
-        Build.Set(options, "musicVolume", Volume("SliderMusic", optionsDialog, 520, options.SetMusicVolume));
-        Build.Set(options, "effectsVolume", Volume("SliderEffects", optionsDialog, 480, options.SetEffectsVolume));
-        Build.Set(options, "voiceVolume", Volume("SliderVoice", optionsDialog, 440, options.SetVoiceVolume));
-        Build.Set(options, "ambientVolume", Volume("SliderAmbient", optionsDialog, 400, options.SetAmbientVolume));
-        Build.Set(options, "okBtn", Build.Button("ButtonOptionsOk", optionsDialog, 860, 340, options.ButtonOptionsOk));
-        Build.Set(options, "difficultBtn", Build.Button("ButtonOptionsDifficulty", optionsDialog, 1000, 340, options.ButtonOptionsDifficulty));
-        Build.Set(options, "cancelBtn", Build.Button("ButtonOptionsCancel", optionsDialog, 1140, 340, options.ButtonOptionsCancel));
+        Options options = OptionsDialog(canvas, "");
 
         Transform difficultyDialog = Dialog("DifficultyDialog", canvas, "id_menu_difficulty");
         UIDifficulty difficulty = Build.Add<UIDifficulty>(difficultyDialog.gameObject);
@@ -152,6 +138,28 @@ public static partial class Scenes
         Build.Set(menu, "_inputFieldNewProfile", field);
         Build.Set(menu, "_toggleProfiles", profiles);
         menu.LocalizationManager = localization;
+    }
+
+    /// <summary>The options dialog with its toggles, volume sliders and buttons; names carry the prefix
+    /// ("" in the menu, "Game" in play) after their kind: "Toggle" + prefix + "Fullscreen".</summary>
+    static Options OptionsDialog(Transform parent, string prefix)
+    {
+        Transform dialog = Dialog(prefix + "OptionsDialog", parent, "id_menu_options");
+        Options options = Build.Add<Options>(dialog.gameObject);
+        Toggle fullscreen = Build.Toggle("Toggle" + prefix + "Fullscreen", dialog, 1000, 600);
+        fullscreen.onValueChanged.AddListener(on => options.Fullscreen());
+        Toggle hardwareCursor = Build.Toggle("Toggle" + prefix + "HardwareCursor", dialog, 1000, 560);
+        hardwareCursor.onValueChanged.AddListener(on => options.HardwareCursor());
+        Build.Set(options, "fullscreen", fullscreen);
+        Build.Set(options, "hardwareCursor", hardwareCursor);
+        Build.Set(options, "musicVolume", Volume("Slider" + prefix + "Music", dialog, 520, options.SetMusicVolume));
+        Build.Set(options, "effectsVolume", Volume("Slider" + prefix + "Effects", dialog, 480, options.SetEffectsVolume));
+        Build.Set(options, "voiceVolume", Volume("Slider" + prefix + "Voice", dialog, 440, options.SetVoiceVolume));
+        Build.Set(options, "ambientVolume", Volume("Slider" + prefix + "Ambient", dialog, 400, options.SetAmbientVolume));
+        Build.Set(options, "okBtn", Build.Button("Button" + prefix + "OptionsOk", dialog, 860, 340, options.ButtonOptionsOk));
+        Build.Set(options, "difficultBtn", Build.Button("Button" + prefix + "OptionsDifficulty", dialog, 1000, 340, options.ButtonOptionsDifficulty));
+        Build.Set(options, "cancelBtn", Build.Button("Button" + prefix + "OptionsCancel", dialog, 1140, 340, options.ButtonOptionsCancel));
+        return options;
     }
 
     /// <summary>A hidden dialog: a shade over the whole screen and its localized title.</summary>

@@ -43,6 +43,7 @@ public class Loc03_MG_02 : MinigameBase
             canvas.blocksRaycasts = true;
             UIController.Instance.UIMGController.MinigameEnter(_HelpText, () =>
             {
+                _curMg.EndMG();
             }, 4);
             _helpSymbols.DOFade(1f, 0.1f);
         }

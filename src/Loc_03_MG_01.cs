@@ -30,7 +30,7 @@ public class Loc_03_MG_01 : MinigameBase
         Debug.Log(Gamepoint.Checked("loc03_mg0"));
 
         // On reload after the gem was placed, the puzzle is reopened without the sound or
-        // consuming an item; the skip callback here is empty, unlike in UseFish.
+        // consuming an item.
         if (Gamepoint.Checked("loc03_mg_use_fish_gem"))
         {
             _CanvasMG.interactable = true;
@@ -43,6 +43,7 @@ public class Loc_03_MG_01 : MinigameBase
             FishMGController.Instance.OnEndMg += EndMG;
             UIController.Instance.UIMGController.MinigameEnter(_HelpText, () =>
             {
+                EndMG();
             }, 4);
         }
 

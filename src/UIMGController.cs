@@ -165,6 +165,7 @@ public class UIMGController : MonoBehaviourEx {
     }
 
     public virtual void ResetButton() {
+        MinigameBase.Instance.ButtonReset();
     }
 
     public virtual void StorySkip() {
