@@ -279,7 +279,9 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
         public Coroutine StartCoroutine(string methodName, object value)
         {
-            return StartCoroutine((IEnumerator)Engine.CallByName(this, methodName, value));
+            Coroutine co = StartCoroutine((IEnumerator)Engine.CallByName(this, methodName, value));
+            if (co != null) co.m_Method = methodName;
+            return co;
         }
         public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
         public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.m_Root == routine); }

@@ -386,7 +386,7 @@ namespace UnityEngine.EventSystems
         public static EventSystem current { get; set; }
         public GameObject currentSelectedGameObject { get; private set; }
         public bool sendNavigationEvents = true;
-        [NonSerialized] GameObject m_Hovered, m_Pressed, m_Over;
+        [NonSerialized] GameObject m_Hovered, m_Pressed;
         [NonSerialized] GameObject[] m_PressedBy = new GameObject[3];
 
         void OnEnable() { current = this; }
