@@ -184,11 +184,6 @@ namespace UnityEngine
                 return null;
             }
         }
-        internal static object CallByName(MonoBehaviour mb, string name, object arg)
-        {
-            object result = Call(mb, name, arg);
-            return result;
-        }
 
         internal static void LogException(Exception e)
         {

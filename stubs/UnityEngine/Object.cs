@@ -193,11 +193,11 @@ namespace UnityEngine
         public void SendMessage(string methodName) { SendMessage(methodName, null); }
         public void SendMessage(string methodName, object value)
         {
-            foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>()) Engine.CallByName(mb, methodName, value);
+            foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>()) Engine.Call(mb, methodName, value);
         }
         public void BroadcastMessage(string methodName)
         {
-            foreach (MonoBehaviour mb in GetComponentsInChildren<MonoBehaviour>()) Engine.CallByName(mb, methodName, null);
+            foreach (MonoBehaviour mb in GetComponentsInChildren<MonoBehaviour>()) Engine.Call(mb, methodName, null);
         }
 
         /// <summary>Finds an active scene object by name, or by a path of names from a root.</summary>
@@ -279,7 +279,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
         public Coroutine StartCoroutine(string methodName, object value)
         {
-            Coroutine co = StartCoroutine((IEnumerator)Engine.CallByName(this, methodName, value));
+            Coroutine co = StartCoroutine((IEnumerator)Engine.Call(this, methodName, value));
             if (co != null) co.m_Method = methodName;
             return co;
         }
