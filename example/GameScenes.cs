@@ -526,35 +526,8 @@ public static partial class Scenes
 
         Options options = OptionsDialog(parent, "Game");
 
-        Transform difficultyDialog = Dialog("GameDifficultyDialog", parent, "id_menu_difficulty");
-        UIDifficulty difficulty = Build.Add<UIDifficulty>(difficultyDialog.gameObject);
-        ToggleGroup levels = Build.Add<ToggleGroup>(difficultyDialog.gameObject);
-        string[] names = { "Easy", "Advanced", "Hard", "Custom" };
-        for (int i = 0; i < names.Length; i++)
-        {
-            Toggle t = Build.Toggle("ToggleGame" + names[i], difficultyDialog, 1180, 640 - 40 * i);
-            t.group = levels;
-            Build.Set(difficulty, "_" + names[i].ToLowerInvariant(), t);
-        }
-        Build.Button("ButtonGameDifficultyCustom", difficultyDialog, 1290, 520, dialogs.ButtonOpenDifficultyCustom);
-        Build.Set(difficulty, "_select", Build.Button("ButtonGameDifficultyOk", difficultyDialog, 1140, 460, difficulty.Select));
-
-        Transform customDialog = Dialog("GameDifficultyCustomDialog", parent, "id_menu_difficulty_custom");
-        UIDifficultyCustom custom = Build.Add<UIDifficultyCustom>(customDialog.gameObject);
-        string[] fields = { "_objectives", "_tasks", "_zt_plus", "_glints", "_ho_sparcles", "_hint", "_skip" };
-        for (int i = 0; i < fields.Length; i++)
-            Build.Set(custom, fields[i], Build.Toggle("ToggleGameCustom" + fields[i], customDialog, 400, 700 - 40 * i));
-        for (int i = 0; i < 2; i++)
-        {
-            string s = i == 0 ? "_hint" : "_skip";
-            Slider slider = Build.Slider("SliderGameCustom" + s, customDialog, 520, 300 - 40 * i);
-            slider.minValue = 5f;
-            slider.maxValue = 60f;
-            slider.onValueChanged.AddListener(v => custom.UpdateSliderText());
-            Build.Set(custom, s + "_slider", slider);
-            Build.Set(custom, s + "_text", Build.Text("GameCustomSeconds" + s, customDialog, 760, 300 - 40 * i, "", 150));
-        }
-        Build.Button("ButtonGameCustomOk", customDialog, 520, 200, custom.Select);
+        var (difficultyDialog, customDialog) = DifficultyDialogs(parent, "Game", dialogs.ButtonOpenDifficultyCustom,
+            d => d.Select, c => c.Select);
 
         Transform quit = Dialog("GameQuitDialog", parent, "id_game_quit");
         Build.Button("ButtonGameQuitOk", quit, 610, 300, dialogs.ButtonQuit);

@@ -1,9 +1,11 @@
 // The scenes and prefabs that the game loads by name, registered with the host.
+using System;
 using System.Collections.Generic;
 using SmartLocalization;
 using SmartLocalization.Editor;
 using UnityEngine;
 using UnityEngine.Audio;
+using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
@@ -83,37 +85,9 @@ public static partial class Scenes
 
         Options options = OptionsDialog(canvas, "");
 
-        Transform difficultyDialog = Dialog("DifficultyDialog", canvas, "id_menu_difficulty");
-        UIDifficulty difficulty = Build.Add<UIDifficulty>(difficultyDialog.gameObject);
-        string[] levels = { "Easy", "Advanced", "Hard", "Custom" };
-        ToggleGroup levelGroup = Build.Add<ToggleGroup>(difficultyDialog.gameObject);
-        for (int i = 0; i < levels.Length; i++)
-        {
-            Toggle t = Build.Toggle("Toggle" + levels[i], difficultyDialog, 1180, 640 - 40 * i);
-            t.group = levelGroup;
-            Build.Set(difficulty, "_" + levels[i].ToLowerInvariant(), t);
-        }
-        Build.Button("ButtonDifficultyCustom", difficultyDialog, 1290, 520, menu.ButtonOpenDifficultyCustom);
-        Build.Set(difficulty, "_select", Build.Button("ButtonDifficultyOk", difficultyDialog, 1140, 460, difficulty.SelectMenu));
+        var (difficultyDialog, customDialog) = DifficultyDialogs(canvas, "", menu.ButtonOpenDifficultyCustom,
+            d => d.SelectMenu, c => c.SelectMenu);
         Build.Button("ButtonDifficultyCancel", difficultyDialog, 1280, 460, menu.ButtonDifficultyCancel);
-
-        Transform customDialog = Dialog("DifficultyCustomDialog", canvas, "id_menu_difficulty_custom");
-        UIDifficultyCustom custom = Build.Add<UIDifficultyCustom>(customDialog.gameObject);
-        string[] switches = { "Objectives", "Tasks", "ZtPlus", "Glints", "HoSparcles", "Hint", "Skip" };
-        string[] fields = { "_objectives", "_tasks", "_zt_plus", "_glints", "_ho_sparcles", "_hint", "_skip" };
-        for (int i = 0; i < switches.Length; i++)
-            Build.Set(custom, fields[i], Build.Toggle("Toggle" + switches[i], customDialog, 400, 640 - 40 * i));
-        foreach (string s in new[] { "Hint", "Skip" })
-        {
-            float y = s == "Hint" ? 300 : 260;
-            Slider slider = Build.Slider("Slider" + s, customDialog, 520, y);
-            slider.maxValue = 60f;
-            slider.minValue = 5f;
-            slider.onValueChanged.AddListener(v => custom.UpdateSliderText());
-            Build.Set(custom, "_" + s.ToLowerInvariant() + "_slider", slider);
-            Build.Set(custom, "_" + s.ToLowerInvariant() + "_text", Build.Text(s + "Seconds", customDialog, 760, y, width: 150));
-        }
-        Build.Button("ButtonCustomOk", customDialog, 520, 200, custom.SelectMenu);
 
         Canvas faderCanvas = Build.Canvas("FaderCanvas", 10);
         Image black = Build.Image("ScreenFader", faderCanvas.transform, 683, 384, Screen.width, Screen.height);
@@ -138,6 +112,44 @@ public static partial class Scenes
         Build.Set(menu, "_inputFieldNewProfile", field);
         Build.Set(menu, "_toggleProfiles", profiles);
         menu.LocalizationManager = localization;
+    }
+
+    /// <summary>The difficulty dialog (Easy/Advanced/Hard/Custom) and the custom one (switches and the
+    /// hint and skip sliders); names carry the prefix after their kind, as in OptionsDialog.</summary>
+    static (Transform difficulty, Transform custom) DifficultyDialogs(Transform parent, string prefix, UnityAction openCustom,
+        Func<UIDifficulty, UnityAction> select, Func<UIDifficultyCustom, UnityAction> customSelect)
+    {
+        Transform difficultyDialog = Dialog(prefix + "DifficultyDialog", parent, "id_menu_difficulty");
+        UIDifficulty difficulty = Build.Add<UIDifficulty>(difficultyDialog.gameObject);
+        string[] levels = { "Easy", "Advanced", "Hard", "Custom" };
+        ToggleGroup levelGroup = Build.Add<ToggleGroup>(difficultyDialog.gameObject);
+        for (int i = 0; i < levels.Length; i++)
+        {
+            Toggle t = Build.Toggle("Toggle" + prefix + levels[i], difficultyDialog, 1180, 640 - 40 * i);
+            t.group = levelGroup;
+            Build.Set(difficulty, "_" + levels[i].ToLowerInvariant(), t);
+        }
+        Build.Button("Button" + prefix + "DifficultyCustom", difficultyDialog, 1290, 520, openCustom);
+        Build.Set(difficulty, "_select", Build.Button("Button" + prefix + "DifficultyOk", difficultyDialog, 1140, 460, select(difficulty)));
+
+        Transform customDialog = Dialog(prefix + "DifficultyCustomDialog", parent, "id_menu_difficulty_custom");
+        UIDifficultyCustom custom = Build.Add<UIDifficultyCustom>(customDialog.gameObject);
+        string[] switches = { "Objectives", "Tasks", "ZtPlus", "Glints", "HoSparcles", "Hint", "Skip" };
+        string[] fields = { "_objectives", "_tasks", "_zt_plus", "_glints", "_ho_sparcles", "_hint", "_skip" };
+        for (int i = 0; i < switches.Length; i++)
+            Build.Set(custom, fields[i], Build.Toggle("Toggle" + prefix + switches[i], customDialog, 400, 640 - 40 * i));
+        foreach (string s in new[] { "Hint", "Skip" })
+        {
+            float y = s == "Hint" ? 300 : 260;
+            Slider slider = Build.Slider("Slider" + prefix + s, customDialog, 520, y);
+            slider.maxValue = 60f;
+            slider.minValue = 5f;
+            slider.onValueChanged.AddListener(v => custom.UpdateSliderText());
+            Build.Set(custom, "_" + s.ToLowerInvariant() + "_slider", slider);
+            Build.Set(custom, "_" + s.ToLowerInvariant() + "_text", Build.Text(prefix + s + "Seconds", customDialog, 760, y, width: 150));
+        }
+        Build.Button("Button" + prefix + "CustomOk", customDialog, 520, 200, customSelect(custom));
+        return (difficultyDialog, customDialog);
     }
 
     /// <summary>The options dialog with its toggles, volume sliders and buttons; names carry the prefix
