@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SmartLocalization;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.EventSystems;
@@ -16,14 +15,6 @@ public class HOTests
     static GamepointManager Gamepoints { get { return GamepointManager.Instance; } }
     static Profile Saved() { return Profile.LoadXML(ProfileManager.Instance.CurrentProfile.name); }
     static List<UIHOItemSlot> Slots { get { return UI.UIHOController.TextLabels(); } }
-
-    /// <summary>The language data of the scenes built here: item names and riddles with their keywords.</summary>
-    static readonly Dictionary<string, string> Texts = new Dictionary<string, string>
-    {
-        ["ho_cup"] = "Cup", ["ho_lamp"] = "Lamp", ["ho_key"] = "Key", ["ho_box"] = "Box",
-        ["ho_riddle_1"] = "Light the lamp, then find the key.", ["ho_riddle_2"] = "Open the box.",
-        ["ho_word_lamp"] = "lamp", ["ho_word_key"] = "key", ["ho_word_box"] = "box",
-    };
 
     /// <summary>A new profile (Easy, no tutorial) playing the location, with the test's scenes registered.</summary>
     static void Play(string location, Action scenes, params string[] checkedGamepoints)
@@ -53,7 +44,6 @@ public class HOTests
     /// <summary>From the location into the HO scene, as its switcher takes the player there.</summary>
     static void Enter(string ho)
     {
-        foreach (var text in Texts) LocalizationManager.languageManager.RawTextDatabase[text.Key] = text.Value;
         UI.GoTo(ho);
         Host.RunSeconds(2.5f);
         Assert.Equal(ho, Application.loadedLevelName);

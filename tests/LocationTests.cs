@@ -98,12 +98,6 @@ public class LocationTests
         return SmartLocalization.LocalizationManager.languageManager.RawTextDatabase.First(p => p.Value == text).Key;
     }
 
-    /// <summary>Lines the language data lacks, shown as their own keys so the bubble tells which one was said.</summary>
-    static void Texts(params string[] keys)
-    {
-        foreach (string key in keys) SmartLocalization.LocalizationManager.languageManager.RawTextDatabase[key] = key;
-    }
-
     /// <summary>Presses the charged hint button; the hint markers come to rest on these objects.</summary>
     static void HintLandsOn(params string[] targets)
     {
@@ -370,7 +364,6 @@ public class LocationTests
     public void J42_Loc04_SwitchWithoutTheCrystalAndWrongItemsRefused_HintGoesToTheShipTheCrystalThenTheSwitch()
     {
         Enter("Loc_04", Loc04, new[] { "Item_empty_crystal", "Item_hammer" }, Loc04Start);
-        Texts("bbt_loc04_zm04_wrong_useHammer");
         Click("zn_04");
         UseOn("Item_hammer", "USE_z4_corkscrew", 1.2f);
         Assert.Equal("bbt_loc04_zm04_wrong_useHammer", BubbleKey());

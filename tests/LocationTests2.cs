@@ -132,10 +132,9 @@ public class LocationTests2
     static string Bubble() { return GameObject.Find("BBTText").GetComponent<Text>().text; }
     static string Line(string key) { return SmartLocalization.LocalizationManager.languageManager.GetTextValue(key); }
 
-    /// <summary>A click on the zone with empty hands shows that line (a key without one in the language data shows itself).</summary>
+    /// <summary>A click on the zone with empty hands shows that line of the language data.</summary>
     static void Says(string zone, string key)
     {
-        SmartLocalization.LocalizationManager.languageManager.RawTextDatabase.TryAdd(key, key);
         Click(zone);
         Assert.Equal(Line(key), Bubble());
     }
