@@ -507,6 +507,7 @@ public class ActionZoneBase : MonoBehaviourEx
             if(_activeItems.Count == 0 && _activeItemsString.Count == 0)
             {
                 UIController.Instance.UIInventoryController.CurrentPickedObject.Drop();
+                return;
             }
 
             // Stays true unless some listed item or spell was accepted; otherwise the held item is

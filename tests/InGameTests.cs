@@ -113,7 +113,7 @@ public class InGameTests
     }
 
     [Fact]
-    public void J8_Zones_CursorOnHover_ZoneMethodWithEmptyHands_WrongItemAndInactiveZoneBubbles_GlintSaved()
+    public void J8_Zones_CursorOnHover_ZoneMethodWithEmptyHands_WrongItemAndInactiveZoneBubbles_AZoneWithoutItemsReturnsIt_GlintSaved()
     {
         PlayLoc01();
         Host.SetMouse(Host.ScreenPosition(GameObject.Find("zn_03")));
@@ -140,6 +140,10 @@ public class InGameTests
         Click("SPELL_dark", 0.1f);
         Assert.StartsWith("id_ShowWrongItemBBT_", BubbleKey());
         Assert.Null(UI.UIInventoryController.CurrentPickedObject);
+        Host.RunSeconds(1f);
+        Host.Click(UI.UIInventoryController._slots[0].Item.gameObject);
+        Click("CLICK_stamp", 1.1f);
+        Assert.Equal(InventoryItemState.None, UI.UIInventoryController._slots[0].Item.State);
 
         Gamepoints.Check("loc01_zm01_dark");
         Assert.False(Find<ActionZoneBase>("SPELL_dark").Active);
@@ -155,9 +159,9 @@ public class InGameTests
     }
 
     [Fact]
-    public void J9_LocationSwitching_FadesLoadsTheSceneAndGivesControlBack_TheSceneIsSaved()
+    public void J9_LocationSwitching_WithAnItemInHand_FadesLoadsTheSceneAndGivesControlBack_TheSceneIsSaved()
     {
-        PlayLoc01();
+        PlayLoc01(p => p.InventoryList.Add(new ProfileInventoryItem("Item_orb_key", 1)));
         Host.RegisterScene("Loc_01_minigame", () => Scenes.Location<LocationBase>("Loc_01_minigame", "audio/music_game"));
         UIController ui = UI;
         CanvasGroup fader = ui.ScreenFader.GetComponent<CanvasGroup>();
@@ -165,6 +169,7 @@ public class InGameTests
         Assert.Equal("Loc_01", Saved().currentScene);
         Gamepoints.Check("loc01_zm03_usekey");
 
+        Host.Click(ui.UIInventoryController._slots[0].Item.gameObject);
         Click("LocationSwitcher_2", 0.5f);
         Assert.False(ui.controlEnabled);
         Assert.InRange(fader.alpha, 0.1f, 0.99f);
@@ -176,6 +181,7 @@ public class InGameTests
         Assert.True(ui.controlEnabled);
         Assert.Equal(0f, fader.alpha);
         Assert.Equal("Loc_01_minigame", Saved().currentScene);
+        Assert.Equal(InventoryItemState.None, ui.UIInventoryController._slots[0].Item.State);
         Assert.Empty(Host.Errors);
     }
 
