@@ -19,8 +19,8 @@ public class Loc_04_z1_Tree01 : ZoomBase {
 	{
 		AddTimer (0.6f, delegate() { 
 			
-			UIController.Instance.UiZoomController.ButtonCloseZoom();
 			UIController.Instance.controlEnabled=true;
+			UIController.Instance.UiZoomController.ButtonCloseZoom();
 
 
 		

@@ -69,7 +69,6 @@ public class Loc_06_z05 : ZoomBase
             // mini-game scene Loc_06_mg01.
             base.AddTimer(2f, delegate
             {
-                UIController.Instance.UiZoomController.ButtonCloseZoomControlDisabled();
                 UIController.Instance.GoTo("Loc_06_mg01");
             });
         }

@@ -333,6 +333,11 @@ public class LocationTests
         Loc_04_z4_Bench bench = Scenes.Zoom<Loc_04_z4_Bench>("Loc_04_z4", loc.transform);
         Scenes.Zone<ActionZoneBase>("USE_z4_corkscrew", ZonesOf(bench), 0f, 0f, bench.Use_corkscrew, ("_activeItems", Accepts("Item_corkscrew_zt", "Item_hammer")));
         Scenes.Zone<ZoomSwitcher>("zn_04", ZonesOf(loc), -4f, 1f, null, ("_zoom", bench), ("_cursor", CursorType.Zoom));
+
+        Loc_04_z1_Tree01 tree = Scenes.Zoom<Loc_04_z1_Tree01>("Loc_04_z1", loc.transform);
+        Build.Set(tree, "_animator", Build.Add<Animator>(tree.gameObject));
+        Scenes.Zone<ActionZoneBase>("USE_hummer", ZonesOf(tree), 0f, 0f, tree.USE_hammer, ("_activeItems", Accepts("Item_hammer")));
+        Scenes.Zone<ZoomSwitcher>("zn_01", ZonesOf(loc), 0f, 3f, null, ("_zoom", tree), ("_cursor", CursorType.Zoom));
     }
 
     /// <summary>The ship's hatch is open, the dark cleared and the fuse in; the crane, bag and fuses are done.</summary>
@@ -340,9 +345,9 @@ public class LocationTests
         "loc04_z5_item_ship_emblem_2", "loc04_z5_use_first", "loc04_z5_use_fuse" };
 
     [Fact]
-    public void J42_Loc04_TheEmptyCrystalIsChargedByTheSwitch_TheChargedCrystalIsTaken()
+    public void J42_Loc04_TheEmptyCrystalIsChargedByTheSwitch_TheChargedCrystalIsTaken_TheHammerOnTheTreeClosesItsCloseUp()
     {
-        Enter("Loc_04", Loc04, new[] { "Item_empty_crystal", "Item_hammer" }, Loc04Start);
+        Enter("Loc_04", Loc04, new[] { "Item_empty_crystal", "Item_hammer" }, Loc04Start.Concat(new[] { "loc04_z1_use_nails" }).ToArray());
         Click("zn_05");
         UseOn("Item_empty_crystal", "USE_zm5_crystal");
         Assert.True(Points.Checked("loc04_z5_use_crystal"));
@@ -357,6 +362,14 @@ public class LocationTests
         Assert.True(Points.Checked("loc04_z5_z5_item_cristall_charged"));
         Assert.True(Has("Item_charged_crystal_loc_04"));
         Assert.Null(UI.UiZoomController.CurrentOpenedZoom);
+
+        Click("zn_01");
+        UseOn("Item_hammer", "USE_hummer");
+        Assert.True(Points.Checked("loc04_z1_use_hammer") && !Has("Item_hammer") && !UI.controlEnabled);
+        GameObject.Find("Loc_04_z1").GetComponent<Loc_04_z1_Tree01>().AnimEndMethod();
+        Host.RunSeconds(1.2f);
+        Assert.Null(UI.UiZoomController.CurrentOpenedZoom);
+        Assert.True(UI.controlEnabled);
         Assert.Empty(Host.Errors);
     }
 
@@ -493,7 +506,9 @@ public class LocationTests
         Scenes.Zone<ActionZoneBase>("USE_z4_scoop", zones, 0f, 0f, shelf.UseScoop, ("_activeItems", Accepts("Item_scoop")),
             ("_disableGamepoints", Ids("loc06_zm04_using_item_scoop")));
         Scenes.Zone<ZoomSwitcher>("zn_04", ZonesOf(loc), -4f, 1f, null, ("_zoom", shelf), ("_cursor", CursorType.Zoom));
-        Scenes.Zone<ZoomSwitcher>("zn_05", ZonesOf(loc), 4f, 1f, null, ("_zoom", Scenes.Zoom<Loc_06_z05>("Loc_06_z05", loc.transform)), ("_cursor", CursorType.Zoom));
+        Loc_06_z05 book = Scenes.Zoom<Loc_06_z05>("Loc_06_z05", loc.transform);
+        Scenes.Zone<ActionZoneBase>("SPELL_memory", ZonesOf(book), 0f, 0f, book.Spell_memory, ("_activeItemsString", Ids("second")));
+        Scenes.Zone<ZoomSwitcher>("zn_05", ZonesOf(loc), 4f, 1f, null, ("_zoom", book), ("_cursor", CursorType.Zoom));
         Scenes.Zone<ItemBase>("ITEM_parcel_2", ZonesOf(loc), 0f, -3f, () => loc.ItemParcel2("loc06_item_parcel_2"), ("_item", ItemPrefab("Item_parcel_2")));
     }
 
@@ -501,9 +516,10 @@ public class LocationTests
     static readonly string[] Loc06Start = { "loc06_first_time", "loc06_zm02_item_bracelet_parts", "loc06_zm04_item_empty_bottle", "loc07_zm04_item_scoop" };
 
     [Fact]
-    public void J44_Loc06_TheScoopTakesThePinkPowder_ItComesToTheInventoryAndTheScoopIsKeptForTheGreen()
+    public void J44_Loc06_TheScoopTakesThePinkPowder_ItComesToTheInventoryAndTheScoopIsKeptForTheGreen_TheMemorySpellLeadsToTheStorybook()
     {
-        Enter("Loc_06", Loc06, new[] { "Item_scoop", "Item_key_loc06" }, Loc06Start);
+        Enter("Loc_06", Loc06, new[] { "Item_scoop", "Item_key_loc06" }, Loc06Start.Concat(new[] { "loc06_zm05_add_item_second_spell" }).ToArray());
+        Host.RegisterScene("Loc_06_mg01", () => Scenes.Location<LocationBase>("Loc_06_mg01", "audio/music_game"));
         Click("zn_04");
         UseOn("Item_scoop", "USE_z4_scoop", 1.2f);
         Assert.True(Points.Checked("loc06_zm04_using_item_scoop"));
@@ -514,6 +530,14 @@ public class LocationTests
         Assert.True(Points.Checked("loc06_zm04__item_powder_pink_get"));
         Assert.True(Has("Item_powder_pink"));
         Assert.True(UI.controlEnabled);
+        Assert.Null(UI.UiZoomController.CurrentOpenedZoom);
+
+        Click("zn_05");
+        Host.Click(GameObject.Find("second"));
+        Click("SPELL_memory", 2.5f);
+        Assert.True(Points.Checked("loc06_zm05_use_spell_second") && !UI.controlEnabled);
+        Host.RunSeconds(1f);
+        Assert.Equal("Loc_06_mg01", Application.loadedLevelName);
         Assert.Null(UI.UiZoomController.CurrentOpenedZoom);
         Assert.Empty(Host.Errors);
     }
