@@ -68,10 +68,13 @@ public class Loc_06_mg_01 : MinigameBase {
 			_page1Obj.SetActive (false);
 		} else if (Gamepoint.Checked ("loc06_mg_page2_2") && !Gamepoint.Checked ("loc06_mg_page3_1")) {
 			Debug.Log ("page 3");
-			_page3.FinishBats();
 			_page3Obj.SetActive (true);
 			_page1Obj.SetActive (false);
 		} else if (Gamepoint.Checked ("loc06_mg_page3_1") && !Gamepoint.Checked ("loc06_mg_page3_2")) {
+			_page3.FinishBats();
+			_page3Obj.SetActive (true);
+			_page1Obj.SetActive (false);
+		} else if (Gamepoint.Checked ("loc06_mg_page3_2")) {
 			_page3.FinishRunes(true);
 			_page1Obj.SetActive (false);
 		}

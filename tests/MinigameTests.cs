@@ -369,7 +369,7 @@ public class MinigameTests
     }
 
     [Fact]
-    public void J32_Loc06Storybook_OneFindPerRoundTurnsThePages_TheChestWinsAndGoesBackToLoc06()
+    public void J32_Loc06Storybook_OneFindPerRoundTurnsThePages_StorySkipWinsAndGoesBackToLoc06()
     {
         Play("Loc_06_mg01", Loc06Book, "Loc_06");
         Assert.True(Shown("StoryText") && Shown("PageCheck3") && !Shown("PageCheck4") && !Shown("ButtonMGSkip") && !Get<ActionZoneBase>("flame1").Active);
@@ -381,23 +381,28 @@ public class MinigameTests
         Click("flame1", 1.5f);
         Assert.True(Done("loc06_mg_page1_2") && !Shown("StoryPage1") && Shown("StoryPage2"));
         foreach (string find in new[] { "book1", "candle1", "bat1", "rune1" }) Click(find, 1.5f);
-        Assert.True(Done("loc06_mg_page2_2") && Done("loc06_mg_page3_2") && Shown("StoryPage4") && !Shown("StoryPage3"));
-        Click("chest1", 0.2f);
+        Assert.True(Done("loc06_mg_page2_2") && Done("loc06_mg_page3_2") && Shown("StoryPage4") && !Shown("StoryPage3") && !Done("loc06_mg_win"));
+        Skip("ButtonStorySkip");
         Assert.True(Done("loc06_mg_win"));
         Back("Loc_06");
     }
 
-    [Fact]
-    public void J32_Loc06Storybook_ResumesOnTheSecondRoundOfPage2_AFindThatDoesNotWin_StorySkipWins()
-    {
-        Play("Loc_06_mg01", Loc06Book, "Loc_06", "loc06_mg_page1_1", "loc06_mg_page1_2", "loc06_mg_page2_1");
-        Assert.True(!Shown("StoryPage1") && Shown("StoryPage2") && Get<ActionZoneBase>("candle1").Active && !Get<ActionZoneBase>("book1").Active);
-        Click("candle1", 1.5f);
-        Assert.True(Done("loc06_mg_page2_2") && Shown("StoryPage3") && !Done("loc06_mg_win"));
+    static readonly string[] Loc06Rounds = { "loc06_mg_page1_1", "loc06_mg_page1_2", "loc06_mg_page2_1", "loc06_mg_page2_2", "loc06_mg_page3_1",
+        "loc06_mg_page3_2", "loc06_mg_win" };
 
-        Skip("ButtonStorySkip");
-        Assert.True(Done("loc06_mg_win") && Shown("StoryPage4"));
-        Back("Loc_06");
+    /// <summary>With the first <paramref name="done"/> rounds saved, the book opens on the next round and its one find ends it.</summary>
+    [Theory]
+    [InlineData(3, "StoryPage2", "candle1", "StoryPage3")]
+    [InlineData(4, "StoryPage3", "bat1", "StoryPage3")]
+    [InlineData(5, "StoryPage3", "rune1", "StoryPage4")]
+    [InlineData(6, "StoryPage4", "chest1", "StoryPage4")]
+    public void J32_Loc06Storybook_ResumesOnTheFirstRoundNotDone_ItsFindEndsIt(int done, string page, string find, string next)
+    {
+        Play("Loc_06_mg01", Loc06Book, "Loc_06", Loc06Rounds.Take(done).ToArray());
+        Assert.True(!Shown("StoryPage1") && Shown(page) && Get<ActionZoneBase>(find).Active && !Done(Loc06Rounds[done]));
+        Click(find, 1.5f);
+        Assert.True(Done(Loc06Rounds[done]) && Shown(next) && Done("loc06_mg_win") == (done == 6));
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]
