@@ -1,6 +1,7 @@
 // Plain stand-in for the Unity engine (the host): the built-in components that scripts read and
 // set (renderers, camera, 2D colliders and point raycasts, particles, animator, animation, audio,
-// mixer). Nothing is drawn or played; the state the code reads back is kept.
+// mixer). Nothing is drawn or heard; the state the code reads back is kept, and the animator's
+// declared clips and the audio sources run on with the frames.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -134,10 +135,17 @@ namespace UnityEngine
         public void Emit(int count) { }
     }
 
-    /// <summary>Keeps the parameters and the state played; it has no clips, so no animation events of its own.</summary>
+    /// <summary>
+    /// Keeps the parameters and the state played. The clips that the host declares play as frames run
+    /// and send their animation events to the object's scripts: a clip named as a state plays once
+    /// Play enters it, one named "parameter=value" while that integer parameter has the value.
+    /// </summary>
     public class Animator : Behaviour
     {
         [NonSerialized] readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
+        [NonSerialized] AnimationClip m_Clip;
+        [NonSerialized] float m_ClipTime;
+        public List<AnimationClip> clips = new List<AnimationClip>();
         public RuntimeAnimatorController runtimeAnimatorController;
         public float speed = 1f;
         public string CurrentState { get; private set; }
@@ -145,7 +153,7 @@ namespace UnityEngine
 
         public void Play(string stateName) { Play(stateName, -1, 0f); }
         public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
-        public void Play(string stateName, int layer, float normalizedTime) { CurrentState = stateName; }
+        public void Play(string stateName, int layer, float normalizedTime) { CurrentState = stateName; m_Clip = null; }
         public void SetInteger(string name, int value) { m_Parameters[name] = value; }
         public int GetInteger(string name) { return m_Parameters.TryGetValue(name, out object v) ? (int)v : 0; }
         public void SetBool(string name, bool value) { m_Parameters[name] = value; }
@@ -154,6 +162,35 @@ namespace UnityEngine
         public float GetFloat(string name) { return m_Parameters.TryGetValue(name, out object v) ? (float)v : 0f; }
         public void SetTrigger(string name) { Triggers.Add(name); }
         public void ResetTrigger(string name) { Triggers.Remove(name); }
+
+        /// <summary>A frame: the clip of the state (started anew when the state changes) moves on and
+        /// sends the events it passes, as Unity's SendMessage does.</summary>
+        internal void Advance(float deltaTime)
+        {
+            AnimationClip clip = clips.FirstOrDefault(c => c.name == CurrentState || c.name.Split('=') is string[] p && p.Length == 2 && GetInteger(p[0]).ToString() == p[1]);
+            if (clip != m_Clip)
+            {
+                m_Clip = clip;
+                m_ClipTime = 0f;
+            }
+            if (clip == null) return;
+            float from = m_ClipTime;
+            m_ClipTime += deltaTime * speed;
+            foreach (AnimationEvent e in clip.events)
+                if (e.time >= from && e.time < m_ClipTime) SendMessage(e.functionName);
+        }
+    }
+
+    /// <summary>A clip as the scripts meet it: the animation events it sends, each a method name at a time.</summary>
+    public class AnimationClip : Object
+    {
+        public AnimationEvent[] events = new AnimationEvent[0];
+    }
+
+    public class AnimationEvent
+    {
+        public float time;
+        public string functionName;
     }
 
     public class Animation : Behaviour
@@ -178,6 +215,7 @@ namespace UnityEngine
         public float time;
         public Audio.AudioMixerGroup outputAudioMixerGroup;
         public bool isPlaying { get; private set; }
+
         public void Play() { isPlaying = clip != null; time = 0f; }
         public void Play(ulong delay) { Play(); }
         public void PlayOneShot(AudioClip c) { }
@@ -185,6 +223,16 @@ namespace UnityEngine
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
         public void UnPause() { isPlaying = clip != null; }
+
+        /// <summary>A frame of real time: a playing source moves on (times pitch); one that does not loop stops at the clip's end.</summary>
+        internal void Advance(float deltaTime)
+        {
+            if (!isPlaying || clip == null) return;
+            time += deltaTime * pitch;
+            if (time < clip.length) return;
+            if (loop) time -= clip.length;
+            else Stop();
+        }
     }
 
     namespace Audio

@@ -206,6 +206,8 @@ namespace UnityEngine
                 if (mb.m_Live && mb.m_Started && !mb.m_Destroyed) Call(mb, "Update");
             RunInvokes();
             RunCoroutines(false);
+            foreach (Animator animator in Object.FindObjectsOfType<Animator>()) if (animator.enabled) animator.Advance(Time.deltaTime);
+            foreach (AudioSource source in Object.FindObjectsOfType<AudioSource>()) source.Advance(Time.unscaledDeltaTime);
             foreach (MonoBehaviour mb in Behaviours.ToList())
                 if (mb.m_Live && mb.m_Started && !mb.m_Destroyed) Call(mb, "LateUpdate");
             Event.current = new Event

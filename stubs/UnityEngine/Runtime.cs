@@ -184,16 +184,18 @@ namespace UnityEngine
 
     public class RenderTexture : Texture { }
 
-    /// <summary>A video asset: Play/Stop only set isPlaying; nothing is decoded.</summary>
+    /// <summary>A video asset: nothing is decoded; one that does not loop stops after its duration.</summary>
     public class MovieTexture : Texture
     {
-        public bool isPlaying { get; private set; }
+        bool m_Playing;
+        float m_Started;
+        public bool isPlaying { get { return m_Playing && (loop || Time.unscaledTime - m_Started < duration); } }
         public bool loop { get; set; }
         public float duration { get; set; }
         public AudioClip audioClip { get; set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
+        public void Play() { m_Playing = true; m_Started = Time.unscaledTime; }
+        public void Stop() { m_Playing = false; }
+        public void Pause() { m_Playing = false; }
     }
 
     public class Sprite : Object
