@@ -77,11 +77,15 @@ public static partial class Scenes
             ("_active", false), ("_activeBBT", true), ("_enableGamepoints", new List<string> { "loc01_zm03_usekey" }));
     }
 
-    /// <summary>The cutscene of Archie's dialog that gives the light spell: it opens from the black screen.</summary>
+    /// <summary>The cutscene of Archie's dialog that gives the light spell: it opens from the black screen; the
+    /// clip of its step shows his line, then lets a click end it.</summary>
     static GameObject LightSpell()
     {
         GameObject cutscene = Build.Object("LightSpell");
-        Build.Add<Cutscene>(cutscene, ("_anim", Build.Add<Animator>(cutscene)), ("_startsWithFade", true), ("_ActiveText", true),
+        Animator anim = Build.Add<Animator>(cutscene);
+        anim.clips.Add(new AnimationClip { name = "stepIndex=0", events = new[] {
+            new AnimationEvent { time = 0.5f, functionName = "SetText" }, new AnimationEvent { time = 1f, functionName = "StartTaking" } } });
+        Build.Add<Cutscene>(cutscene, ("_anim", anim), ("_startsWithFade", true), ("_ActiveText", true),
             ("_cutsceneSteps", new List<Cutscene.CutsceneStep> { new Cutscene.CutsceneStep { CharacterName = "Archie", TextId = "loc01_cs_light_spell" } }));
         return cutscene;
     }

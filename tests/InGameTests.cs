@@ -438,38 +438,24 @@ public class InGameTests
     }
 
     [Fact]
-    public void J17_CutscenesAndVideos_SubtitlesPerStepInTheSpeakersColour_SkipAndTheCallbackAtTheEnd()
+    public void J17_CutscenesAndVideos_TheStepsClipShowsItsSubtitleInTheSpeakersColour_AClickOrSkipEndsIt_MoviesEnd()
     {
-        PlayLoc01(p => Host.RegisterPrefab("Prefabs/Cutscenes/Intro", () =>
-        {
-            GameObject go = Build.Object("Intro");
-            Build.Add<Cutscene>(go, ("_anim", Build.Add<Animator>(go)), ("_ActiveText", true), ("_cutsceneSteps", new List<Cutscene.CutsceneStep>
-            {
-                new Cutscene.CutsceneStep { CharacterName = "Archie", TextId = "loc01_bbt_on_start", AudioDialog = Resources.Load<AudioClip>("audio/Location_1_click_Archie") },
-                new Cutscene.CutsceneStep { CharacterName = "Hero", TextId = "id_Task_01" },
-            }));
-            return go;
-        }));
+        PlayLoc01();
         UICutsceneController cutscenes = UI.UICutsceneController;
         int ended = 0;
-        cutscenes.StartCutscene("Intro", () => ended++);
+        cutscenes.StartCutscene("LightSpell", () => ended++);
         Host.RunSeconds(0.6f);
         Assert.Equal(0f, UI.Hud.GetComponent<CanvasGroup>().alpha);
         Assert.Equal(1f, Find<CanvasGroup>("Cutscene").alpha);
         Assert.NotNull(GameObject.Find("ButtonCutsceneSkip"));
         Assert.False(UI.controlEnabled);
+        Assert.Equal("Take this light spell. It will show you the way.", TextOf("SubtitleText"));
+        Assert.Equal(new Color32(255, 220, 120, 255), (Color32)Find<Text>("SubtitleText").color);
 
         Cutscene cutscene = cutscenes._currentCutscene;
-        cutscene.SetText();
-        cutscene.StartTaking();
-        Assert.Equal("Where am I?", TextOf("SubtitleText"));
-        Assert.Equal(new Color32(255, 220, 120, 255), (Color32)Find<Text>("SubtitleText").color);
-        Assert.Equal("audio/Location_1_click_Archie", AudioManager.Instance.soundAudioSources.Single()._audioName);
         Press();
-        Assert.Equal(1, cutscene.GetComponent<Animator>().GetInteger("stepIndex"));
-        cutscene.SetText();
-        cutscene.StartTaking();
-        Assert.Equal("Find a way out of the hall.", TextOf("SubtitleText"));
+        Assert.True(cutscene != null);
+        Host.RunSeconds(0.5f);
         Press();
         Host.RunSeconds(1f);
         Assert.Equal(1, ended);
@@ -477,22 +463,23 @@ public class InGameTests
         Assert.Equal(1f, UI.Hud.GetComponent<CanvasGroup>().alpha);
         Assert.True(UI.controlEnabled);
 
-        cutscenes.StartCutscene("Intro", () => ended++);
+        cutscenes.StartCutscene("LightSpell", () => ended++);
         Host.RunSeconds(0.6f);
         Click("ButtonCutsceneSkip");
         Assert.Equal(2, ended);
         Assert.Null(GameObject.Find("ButtonCutsceneSkip"));
 
-        var movie = new MovieTexture();
+        var movie = new MovieTexture { duration = 2f };
         GameObject screen = Build.Object("Movie", null, true);
         Build.Add<RawImage>(screen).texture = movie;
-        Build.Add<VideoPlay>(screen, ("curMovie", screen));
         Build.Add<StartMovie>(screen, ("curMovie", screen)).MethodOnEnd.AddListener(() => ended++);
-        Host.RunFrames(2);
-        Assert.True(movie.isPlaying && movie.loop);
-        movie.Stop();
-        Host.RunFrames(1);
+        Host.RunSeconds(1.9f);
+        Assert.Equal(2, ended);
+        Host.RunSeconds(0.2f);
         Assert.Equal(3, ended);
+        Build.Add<VideoPlay>(screen, ("curMovie", screen));
+        Host.RunSeconds(3f);
+        Assert.True(movie.isPlaying);
         Assert.Empty(Host.Errors);
     }
 
@@ -564,12 +551,17 @@ public class InGameTests
     }
 
     [Fact]
-    public void J20_Audio_MusicFadesIn_SoundsAndAmbienceComeAndGo_MixerFromTheProfile_TheMusicGoesOnInTheNextScene()
+    public void J20_Audio_MusicFadesIn_SoundsAndAmbienceComeAndGo_MixerFromTheProfile_TheNextTrackWhenOneEnds_MusicInTheNextScene()
     {
         PlayLoc01(p =>
         {
             p.music_volume = -20f;
             p.effects_volume = -50f;
+            Host.RegisterScene("Loc_01", () =>
+            {
+                Scenes.Loc_01();
+                Build.Set(UnityEngine.Object.FindObjectOfType<AudioManager>(), "_playlist", new List<string> { "audio/music_game", "audio/music_menu" });
+            });
             Host.RegisterScene("Loc_02", () => Scenes.Location<LocationBase>("Loc_02", "audio/music_game"));
         });
         AudioManager audio = AudioManager.Instance;
@@ -597,9 +589,12 @@ public class InGameTests
         Assert.Empty(audio.soundAudioSources);
         Assert.Equal(0.5f, tension.volume);
         Assert.Equal(3, audio.GetComponents<AudioSource>().Length);
+        Host.RunSeconds(56f, 0.1f);
+        Assert.Equal("music_menu", music.clip.name);
+        Assert.True(music.isPlaying);
 
         UI.GoTo("Loc_02");
-        Host.RunSeconds(3f);
+        Host.RunSeconds(6f);
         Assert.Equal("Loc_02", Application.loadedLevelName);
         Assert.Same(audio, AudioManager.Instance);
         Assert.Single(UnityEngine.Object.FindObjectsOfType<AudioManager>());

@@ -188,7 +188,9 @@ public class LocationTests
         Assert.Equal(1f, Alpha("Archie"));
         Assert.True(GameObject.Find("CLICK_archie_dialog").GetComponent<ActionZoneBase>().Active);
         HintLandsOn("CLICK_archie_dialog");
-        Points.Check("loc01_cs01");
+        Click("CLICK_archie_dialog", 2.5f);
+        Click("SubtitleText", 1.5f);
+        Assert.True(Points.Checked("loc01_cs01"));
         HintLandsOn("zn_01");
         Assert.Empty(Host.Errors);
 
