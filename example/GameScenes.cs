@@ -24,6 +24,7 @@ public static partial class Scenes
     {
         Host.RegisterPrefab("Prefabs/UI/UI", GameUI);
         Host.RegisterPrefab("Prefabs/Items/Item_orb_key", () => Item("Item_orb_key").gameObject);
+        Host.RegisterPrefab("Prefabs/Items/Item_charged_crystal", () => Item("Item_charged_crystal").gameObject);
         Host.RegisterPrefab("Prefabs/Cutscenes/LightSpell", LightSpell);
         Host.RegisterScene("Loc_01", Loc_01);
     }
@@ -31,8 +32,9 @@ public static partial class Scenes
     /// <summary>
     /// The first location: the hall with Archie's close-up (zm_02: curtain and stone cleared, Archie
     /// stands up and his dialog gives the light spell), the book close-up (zm_01: the stamp gives the
-    /// orb key, the dark corner takes the light spell) and the niche close-up (zm_03: the orb key
-    /// opens it, which opens the way to the minigame).
+    /// orb key, the crystal is taken, the dark corner takes the light spell) and the niche close-up
+    /// (zm_03: the orb key opens it, which opens the way to the minigame). Tutorial steps 1-3 end as a
+    /// close-up opens, a close-up closes and Archie is talked to.
     /// </summary>
     public static void Loc_01()
     {
@@ -51,7 +53,7 @@ public static partial class Scenes
         dialog.transform.localPosition = new Vector3(0f, 1f, 0f);
         Build.Add<PolygonCollider2D>(dialog).enabled = false;
         ((Button.ButtonClickedEvent)Build.Get(Build.Add<ActionZoneBase>(dialog, ("_active", false), ("_cursor", CursorType.Question)), "_zoneMethod"))
-            .AddListener(archie.StartMovie);
+            .AddListener(() => { hall.TutorStep(3); archie.StartMovie(); });
         archie._dialogArchieZone = dialog;
         Build.Set(hall, "_zm02", archie);
 
@@ -59,20 +61,27 @@ public static partial class Scenes
         Transform bookZones = book.transform.Find("Zones");
         Zone<ActionZoneBase>("CLICK_stamp", bookZones, -2f, 0f, book.CLICK_stamp, ("_cursor", CursorType.Hand));
         Zone<ItemBase>("ITEM_stamp", bookZones, 0f, 0f, book.ITEM_stamp, ("_cursor", CursorType.Hand), ("_active", false),
-            ("_enableGamepoints", new List<string> { "loc01_zoom_book" }), ("_item", ItemPrefab("Item_orb_key")));
+            ("_enableGamepoints", new List<string> { "loc01_zoom_book" }), ("_disableGamepoints", new List<string> { "loc01_zoom_item_orbkey" }),
+            ("_item", ItemPrefab("Item_orb_key")));
+        Zone<ItemBase>("CLICK_zone_crystall", bookZones, 0f, -2f, book.CLICK_zone_crystall, ("_cursor", CursorType.Hand),
+            ("_disableGamepoints", new List<string> { "loc01_zoom_item_crystal" }), ("_item", ItemPrefab("Item_charged_crystal")));
         Zone<ActionZoneBase>("SPELL_dark", bookZones, 2f, 0f, book.SPELL_dark, ("_cursor", CursorType.Use),
             ("_activeItemsString", new List<string> { "first" }), ("_disableGamepoints", new List<string> { "loc01_zm01_dark" }), ("_activeBBT", true));
 
         zm_03 niche = Zoom<zm_03>("zm_03", hall.transform);
         niche._zoomAnimator = Build.Add<Animator>(niche.gameObject);
+        niche._zoomAnimator.clips.Add(new AnimationClip { name = "Loc_01_zm_03_Stamp", events = new[] { new AnimationEvent { time = 1f, functionName = "AnimEndMethod" } } });
         niche._itmKey = Zone<ActionZoneBase>("USE_orb_key", niche.transform.Find("Zones"), 0f, 0f, niche.UseKey, ("_cursor", CursorType.Use),
             ("_activeItems", new List<DraggableObjectBase> { ItemPrefab("Item_orb_key") }), ("_activeBBT", true),
             ("_disableGamepoints", new List<string> { "loc01_zm03_usekey" }));
         niche._loc01NishaClosed = Build.Add<ObjectFader>(Build.Object("NicheClosed", niche.transform));
+        Zone<LocationSwitcher>("GO_minigame", niche.transform.Find("Zones"), 0f, -2f, null, ("_locationName", "Loc_01_minigame"), ("_cursor", CursorType.Up),
+            ("_active", false), ("_enableGamepoints", new List<string> { "loc01_zm03_usekey" }));
+        foreach (ZoomBase zoom in new ZoomBase[] { archie, book, niche }) zoom._zoomFinishedActions.AddListener(() => hall.TutorStep(2));
 
-        Zone<ZoomSwitcher>("zn_01", zones, -4f, 1f, null, ("_zoom", book), ("_cursor", CursorType.Zoom), ("_popupText", "loc01_popup_book"));
-        Zone<ZoomSwitcher>("zn_02", zones, 0f, 3f, null, ("_zoom", archie), ("_cursor", CursorType.Zoom), ("_popupText", "loc01_popup_archie"));
-        Zone<ZoomSwitcher>("zn_03", zones, 4f, 1f, null, ("_zoom", niche), ("_cursor", CursorType.Zoom), ("_popupText", "loc01_popup_niche"));
+        Zone<ZoomSwitcher>("zn_01", zones, -4f, 1f, () => hall.TutorStep(1), ("_zoom", book), ("_cursor", CursorType.Zoom), ("_popupText", "loc01_popup_book"));
+        Zone<ZoomSwitcher>("zn_02", zones, 0f, 3f, () => hall.TutorStep(1), ("_zoom", archie), ("_cursor", CursorType.Zoom), ("_popupText", "loc01_popup_archie"));
+        Zone<ZoomSwitcher>("zn_03", zones, 4f, 1f, () => hall.TutorStep(1), ("_zoom", niche), ("_cursor", CursorType.Zoom), ("_popupText", "loc01_popup_niche"));
         Zone<LocationSwitcher>("LocationSwitcher_2", zones, 4f, -1.5f, null, ("_locationName", "Loc_01_minigame"), ("_cursor", CursorType.Up),
             ("_active", false), ("_activeBBT", true), ("_enableGamepoints", new List<string> { "loc01_zm03_usekey" }));
     }
@@ -430,7 +439,7 @@ public static partial class Scenes
     }
 
     /// <summary>The hidden-object panels, hidden until a hidden-object scene shows its own: the list of
-    /// items to find, the riddle text, and the pair and difference counters.</summary>
+    /// items to find (the difference counter lies inside it), the riddle text and the pair counter.</summary>
     static void HiddenObjectPanels(UIController ui, Transform hud)
     {
         GameObject list = Build.UI("HO", hud, 683, 50, 900, 80);
@@ -453,7 +462,7 @@ public static partial class Scenes
         GameObject pairs = Build.UI("HOPair", hud, 683, 50, 900, 80);
         ui.UIHOPairController = Build.Add<UIHOPairController>(pairs, ("_textField", Build.Text("HOPairText", pairs.transform, 0, 0, "", 900)),
             ("_firstTextPart", "id_ho_pairs_find"), ("_secondTextPart", "id_ho_pairs_left"));
-        GameObject diff = Build.UI("HODiff", hud, 683, 50, 900, 80);
+        GameObject diff = Build.UI("HODiff", list.transform, 0, 0, 900, 80);
         ui.UIHODiffController = Build.Add<UIHODiffController>(diff, ("_textField", Build.Text("HODiffText", diff.transform, 0, 0, "", 900)),
             ("_firstTextPart", "Find "), ("_secondTextPart", " differences."));
         foreach (GameObject panel in new[] { list, riddle, pairs, diff }) panel.SetActive(false);
@@ -471,11 +480,11 @@ public static partial class Scenes
         zone.SetActive(false);
         CanvasGroup skip = Group("TutorialSkip", overlay.transform, 0f, false);
         Build.Button("ButtonTutorialSkip", skip.transform, 1250, 700, dialogs.ButtonTutorialConfimShow);
-        // Where each step points: the zones of Loc_01, the hint button, the inventory, the minigame
-        // help and skip buttons, the map button.
+        // Where each step points: the book zone of Loc_01, the close-up's cross, Archie, the hint
+        // button, the inventory, the minigame help and skip buttons, the map button.
         var arrows = new Dictionary<int, Vector2>
         {
-            [1] = new Vector2(380, 500), [2] = new Vector2(980, 500), [3] = new Vector2(683, 150), [4] = new Vector2(1290, 120),
+            [1] = new Vector2(380, 500), [2] = new Vector2(1100, 680), [3] = new Vector2(683, 520), [4] = new Vector2(1290, 120),
             [8] = new Vector2(291, 130), [14] = new Vector2(990, 200), [15] = new Vector2(1130, 200), [17] = new Vector2(70, 150),
         };
         var steps = new List<TutorialStep>();
@@ -563,6 +572,7 @@ public static partial class Scenes
             string location = MapLocations[i];
             float x = 200 + 160 * (i % 6), y = 520 - 160 * (i / 6);
             Button go = Build.Button("Map" + location, mapDialog, x, y, () => map.SelectLevel(location));
+            go.onClick.AddListener(map.TutorialStep18);
             map.buttons.Add(new LocBtn
             {
                 LevelName = location, LevelButton = go, arrow = Picture("Map" + location + "Here", mapDialog, x, y + 40, 30, 30),
@@ -607,7 +617,7 @@ public static partial class Scenes
     }
 
     /// <summary>The teleport window: a shade that blocks the scene, the location's picture and the zone that
-    /// goes there, all hidden until OpenWindow.</summary>
+    /// goes there, all hidden until OpenWindow; a click on the shade or the zone closes it.</summary>
     static void TeleportWindow(Transform canvas)
     {
         CanvasGroup window = Group("TeleportWindow", canvas, 0f, false);
@@ -615,10 +625,12 @@ public static partial class Scenes
         block.GetComponent<Image>().color = new Color(0f, 0f, 0f, 0.5f);
         Image picture = Picture("TeleportPicture", window.transform, 683, 450, 400, 250);
         GameObject go = Build.Add<Image>(Build.UI("TeleportGo", window.transform, 683, 250, 120, 40)).gameObject;
-        Build.Add<LocationSwitcher>(go, ("_cursor", CursorType.Hand));
+        LocationSwitcher travel = Build.Add<LocationSwitcher>(go, ("_cursor", CursorType.Hand));
         block.SetActive(false);
         go.SetActive(false);
-        Build.Add<UITeleportWindow>(window.gameObject, ("locationSwitcher", go.GetComponent<LocationSwitcher>()), ("locationImage", picture),
+        UITeleportWindow teleport = Build.Add<UITeleportWindow>(window.gameObject, ("locationSwitcher", travel), ("locationImage", picture),
             ("blockZone", block), ("goZone", go));
+        Build.Add<Button>(block).onClick.AddListener(teleport.CloseWindow);
+        ((Button.ButtonClickedEvent)Build.Get(travel, "_zoneMethod")).AddListener(teleport.CloseWindow);
     }
 }

@@ -3,10 +3,10 @@
 // keyboard:
 //   click NAME     puts the mouse on the active object of that name and clicks it
 //   type TEXT      types into the selected input field
-//   wait SECONDS   runs frames for that long
+//   wait SECONDS   runs frames for that long, and waits as long
 //   quit           ends
-// After each line it prints the scene name, the texts of the active Text components and the
-// values of the active toggles and sliders.
+// After each line it prints the scene name, the texts of the active Text components that are not
+// faded out and the values of the active toggles and sliders.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -47,7 +47,11 @@ public static class Program
                     Host.RunFrames(1, FrameTime);
                     break;
                 case "wait":
-                    Host.RunSeconds(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture), FrameTime);
+                    float seconds = float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture);
+                    var clock = System.Diagnostics.Stopwatch.StartNew();
+                    Host.RunSeconds(seconds, FrameTime);
+                    // As long on the clock too: the hint button recharges in real time.
+                    System.Threading.Thread.Sleep(Math.Max(0, (int)(seconds * 1000 - clock.ElapsedMilliseconds)));
                     break;
                 case "quit":
                     Application.Quit();
@@ -62,11 +66,12 @@ public static class Program
         return 0;
     }
 
-    /// <summary>The scene name, the texts on the screen and the toggles and sliders shown.</summary>
+    /// <summary>The scene name, the texts on the screen (not faded out) and the toggles and sliders shown.</summary>
     public static void Print()
     {
         Console.WriteLine("== scene: " + Application.loadedLevelName);
-        foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled && !string.IsNullOrEmpty(t.text)))
+        foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled && !string.IsNullOrEmpty(t.text)
+            && t.GetComponentsInParent<CanvasGroup>().All(g => g.alpha > 0f)))
             Console.WriteLine("   " + t.name + ": " + t.text.Replace("\n", " / "));
         foreach (Toggle t in UnityEngine.Object.FindObjectsOfType<Toggle>())
             Console.WriteLine("   " + t.name + ": " + (t.isOn ? "on" : "off"));

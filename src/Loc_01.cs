@@ -30,6 +30,22 @@ public class Loc_01 : LocationBase
     }
 
     /// <summary>
+    /// Ends tutorial step 1, 2 or 3 when the player does what it asks (a close-up opened, a close-up
+    /// closed, Archie talked to) and starts the next of these steps half a second later.
+    /// </summary>
+    public void TutorStep(int step)
+    {
+        if (ProfileManager.Instance.CurrentProfile.tutorial != TutorialType.Off && UIController.Instance.UITutorial.CurrentTutorialStep == step)
+        {
+            UIController.Instance.UITutorial.EndCurrentTutorialStep();
+            if (step < 3)
+            {
+                AddTimer(0.5f, () => UIController.Instance.UITutorial.StartTutorialStep(step + 1));
+            }
+        }
+    }
+
+    /// <summary>
     /// Called when the light spell cutscene ends: tutorial step 4 (the hint button) follows after 1
     /// second, unless the tutorial is off or the step is done.
     /// </summary>

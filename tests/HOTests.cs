@@ -352,6 +352,7 @@ public class HOTests
         Click("diff2");
         Assert.True(Gamepoints.Checked("ho_diff_win"));
         Assert.False(UI.UIHOController.gameObject.activeSelf);
+        Assert.False(UI.UIHODiffController.gameObject.activeInHierarchy);
         Host.RunSeconds(1f);
         Assert.Equal("Loc_06", Application.loadedLevelName);
         Assert.Empty(Host.Errors);

@@ -359,8 +359,9 @@ public class InGameTests
         PlayLoc01(p =>
         {
             p.Locations.AddRange(new[] { "Loc_03", "Loc_04" });
-            p.checkedGamepoints.Add("loc03_into_chek");
+            p.checkedGamepoints.AddRange(new[] { "loc03_into_chek", "tutorial_step17" });
             p._tasks = true;
+            p.tutorial = TutorialType.On;
             foreach (string name in new[] { "Loc_03", "Loc_04" })
                 Host.RegisterScene(name, () => Scenes.Location<LocationBase>(name, "audio/music_game"));
         });
@@ -372,8 +373,11 @@ public class InGameTests
         Assert.True(Find<Image>("MapLoc_04Task").enabled);
         Assert.False(Find<Image>("MapLoc_03Task").enabled);
 
+        Assert.Equal(18, UI.UITutorial.CurrentTutorialStep);
         Click("MapLoc_04", 2.5f);
         Assert.Equal("Loc_04", Application.loadedLevelName);
+        Assert.True(Gamepoints.Checked("tutorial_step18"));
+        Assert.Equal(TutorialType.Off, ProfileManager.Instance.CurrentProfile.tutorial);
         Assert.Null(GameObject.Find("MapDialog"));
 
         UI.UIDialogsController.ButtonOpenTeleport("Loc_03");
@@ -385,6 +389,12 @@ public class InGameTests
         UI.GetComponentInChildren<UITeleportWindow>().OpenWindow("Loc_04");
         Host.RunSeconds(1f);
         Click("TeleportGo", 2.5f);
+        Assert.Equal("Loc_04", Application.loadedLevelName);
+        Assert.False(Find<CanvasGroup>("TeleportWindow").blocksRaycasts);
+        Assert.Null(GameObject.Find("TeleportGo"));
+        UI.GetComponentInChildren<UITeleportWindow>().OpenWindow("Loc_03");
+        Click("TeleportBlock");
+        Assert.False(Find<CanvasGroup>("TeleportWindow").blocksRaycasts);
         Assert.Equal("Loc_04", Application.loadedLevelName);
         Assert.Empty(Host.Errors);
     }
@@ -484,13 +494,23 @@ public class InGameTests
     }
 
     [Fact]
-    public void J18_Tutorial_StepTextAndArrows_EndingAStepChecksItsGamepoint_SkippingAsksToConfirm()
+    public void J18_Tutorial_Steps1To4EndOnWhatTheyAsk_TextAndArrows_EndingAStepChecksItsGamepoint_SkippingAsksToConfirm()
     {
-        PlayLoc01(p => p.tutorial = TutorialType.On);
+        PlayLoc01(p => p.checkedGamepoints.Clear());
         UITutorial tutorial = UI.UITutorial;
-        Gamepoints.Check("tutorial_step03");
-        tutorial.StartTutorialStep(4);
-        Host.RunSeconds(0.3f);
+        Click("ButtonTutorialYes");
+        Assert.Equal("Click the glowing places to look closer.", TextOf("TutorialText"));
+        Click("zn_02");
+        Assert.True(Gamepoints.Checked("tutorial_step01"));
+        Assert.Equal("Close-ups open in a frame; close them with the cross.", TextOf("TutorialText"));
+        Click("CLICK_curtain");
+        Click("CLICK_stone", 2f);
+        Assert.True(Gamepoints.Checked("tutorial_step02"));
+        Assert.Equal(3, tutorial.CurrentTutorialStep);
+        Click("DIALOG_archie", 2.5f);
+        Assert.True(Gamepoints.Checked("tutorial_step03"));
+        Click("SubtitleText", 2f);
+        Assert.Equal(4, tutorial.CurrentTutorialStep);
         Assert.Equal("Stuck? Press the hint button.", TextOf("TutorialText"));
         Assert.Equal(1f, Find<Image>("TutorialArrow1").color.a);
         Assert.Equal(new Vector2(1290, 120), Find<RectTransform>("TutorialArrow1").anchoredPosition);
@@ -651,11 +671,7 @@ public class InGameTests
     [Fact]
     public void J23_AchievementsAndCollectibles_TheFrogGameIsSkipped_AnAchievementIsSaved()
     {
-        PlayLoc01(p =>
-        {
-            Host.RegisterPrefab("Common/HO_game/HoSkin", () => ScriptableObject.CreateInstance<GUISkin>());
-            Host.RegisterPrefab("Common/HO_game/Graphics/HO_board", () => new Texture2D(600, 120));
-        });
+        PlayLoc01();
         Assert.NotNull(UI.UIFROGController);
         Build.Add<Achievments>(Build.Object("Achievments"));
         Build.Add<Frog>(Build.Object("Frog"));

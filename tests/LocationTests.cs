@@ -113,70 +113,49 @@ public class LocationTests
         Assert.Equal(targets.Length, markers.Count);
     }
 
-    // ---- Loc_01: the hall ----
+    // ---- Loc_01: the hall, as the start builds it ----
 
-    static void Loc01()
-    {
-        Loc_01 loc = Scenes.Location<Loc_01>("Loc_01", "audio/music_game");
-        Transform zones = ZonesOf(loc);
-        zm_02 archie = Scenes.Zoom<zm_02>("zm_02", loc.transform);
-        Build.Set(archie, "_fadeIn", new List<ObjectFader> { Fader("Archie", loc.transform, 0f) });
-        GameObject dialog = Build.Object("CLICK_archie_dialog", zones);
-        dialog.transform.localPosition = new Vector3(0f, -2f, 0f);
-        Build.Add<PolygonCollider2D>(dialog).enabled = false;
-        ((Button.ButtonClickedEvent)Build.Get(Build.Add<ActionZoneBase>(dialog, ("_active", false)), "_zoneMethod")).AddListener(archie.StartMovie);
-        archie._dialogArchieZone = dialog;
-        Build.Set(loc, "_zm02", archie);
-        Scenes.Zone<ZoomSwitcher>("zn_02", zones, 0f, 2f, null, ("_zoom", archie), ("_cursor", CursorType.Zoom));
-        Scenes.Zone<ZoomSwitcher>("zn_01", zones, -4f, 1f, null, ("_zoom", Scenes.Zoom<zm_01>("zm_01", loc.transform)), ("_cursor", CursorType.Zoom));
-
-        zm_03 niche = Scenes.Zoom<zm_03>("zm_03", loc.transform);
-        niche._zoomAnimator = Build.Add<Animator>(niche.gameObject);
-        niche._loc01NishaClosed = Fader("NicheClosed", niche.transform);
-        niche._itmKey = Scenes.Zone<ActionZoneBase>("USE_orb_key", ZonesOf(niche), 0f, 0f, niche.UseKey, ("_activeItems", Accepts("Item_orb_key")));
-        Scenes.Zone<ZoomSwitcher>("zn_03", zones, 4f, 1f, null, ("_zoom", niche), ("_cursor", CursorType.Zoom));
-        Scenes.Zone<LocationSwitcher>("LocationSwitcher_2", zones, 4f, -1.5f, null, ("_locationName", "Loc_01_minigame"), ("_cursor", CursorType.Up),
-            ("_active", false), ("_enableGamepoints", Ids("loc01_zm03_usekey")));
-    }
-
-    /// <summary>The spell given, the dark corner lit, the orb key and the crystal taken from the book close-up.</summary>
-    static readonly string[] Loc01KeyTaken = { "Loc01_archi_standup", "loc01_cs01", "loc01_zm01_dark", "loc01_zoom_book",
-        "loc01_zoom_item_orbkey", "loc01_zoom_item_crystal" };
+    /// <summary>The spell given, the dark corner lit, the orb key taken from the book close-up.</summary>
+    static readonly string[] Loc01KeyTaken = { "Loc01_archi_standup", "loc01_cs01", "loc01_zm01_dark", "loc01_zoom_book", "loc01_zoom_item_orbkey" };
 
     [Fact]
-    public void J39_Loc01_TheOrbKeyOpensTheNiche_TheWayToTheMinigameOpens()
+    public void J39_Loc01_TheOrbKeyOpensTheNiche_ItsAnimationGivesControlBack_TheWayToTheMinigameOpens()
     {
-        Enter("Loc_01", Loc01, new[] { "Item_orb_key", "Item_crystal" }, Loc01KeyTaken);
+        Enter("Loc_01", Scenes.Loc_01, new[] { "Item_orb_key" }, Loc01KeyTaken);
         Host.RegisterScene("Loc_01_minigame", () => Scenes.Location<LocationBase>("Loc_01_minigame", "audio/music_game"));
         Click("zn_03");
-        UseOn("Item_orb_key", "USE_orb_key");
+        UseOn("Item_orb_key", "USE_orb_key", 0.5f);
         Assert.True(Points.Checked("loc01_zm03_usekey"));
         Assert.False(Has("Item_orb_key"));
         Assert.False(GameObject.Find("USE_orb_key").GetComponent<ActionZoneBase>().Active);
-        Assert.Equal(0f, Alpha("NicheClosed"));
         Assert.Equal("Loc_01_zm_03_Stamp", GameObject.Find("zm_03").GetComponent<Animator>().CurrentState);
         Assert.False(UI.controlEnabled);
-        GameObject.Find("zm_03").GetComponent<zm_03>().AnimEndMethod();
+        Host.RunSeconds(1f);
         Assert.True(UI.controlEnabled);
 
-        Click("ButtonCloseZoom");
-        Assert.True(GameObject.Find("LocationSwitcher_2").GetComponent<LocationSwitcher>().Active);
-        Click("LocationSwitcher_2", 2.5f);
+        Click("GO_minigame", 2.5f);
         Assert.Equal("Loc_01_minigame", Application.loadedLevelName);
         Assert.Empty(Host.Errors);
     }
 
     [Fact]
-    public void J39_Loc01_WrongItemRefused_HintGoesToTheNicheAndTheKey_ThenToTheWayOut()
+    public void J39_Loc01_HintGoesToTheCrystal_ThenTheNicheAndTheKey_WrongItemRefused_ThenToTheWayOut()
     {
-        Enter("Loc_01", Loc01, new[] { "Item_orb_key", "Item_crystal" }, Loc01KeyTaken);
+        Enter("Loc_01", Scenes.Loc_01, new[] { "Item_orb_key" }, Loc01KeyTaken);
+        HintLandsOn("zn_01");
+        Click("zn_01");
+        HintLandsOn("CLICK_zone_crystall");
+        Click("CLICK_zone_crystall", 2f);
+        Assert.True(Has("Item_charged_crystal"));
+        Assert.Null(UI.UiZoomController.CurrentOpenedZoom);
         HintLandsOn("zn_03");
         Click("zn_03");
-        Refused("Item_crystal", "USE_orb_key");
+        Refused("Item_charged_crystal", "USE_orb_key");
         Assert.False(Points.Checked("loc01_zm03_usekey"));
         HintLandsOn("Item_orb_key", "USE_orb_key");
-        Click("ButtonCloseZoom");
         Points.Check("loc01_zm03_usekey");
+        HintLandsOn("GO_minigame");
+        Click("ButtonCloseZoom");
         HintLandsOn("LocationSwitcher_2");
         Assert.Empty(Host.Errors);
     }
@@ -184,11 +163,10 @@ public class LocationTests
     [Fact]
     public void J39_Loc01_ArchieStoodUpButWasNotTalkedTo_IsBackOnReturn_HintGoesToHimThenToTheBook_IntroSkipLoadsTheMenu()
     {
-        Enter("Loc_01", Loc01, new string[0], "loc01_zm02_curtain", "loc01_zm02_stone", "Loc01_archi_standup");
-        Assert.Equal(1f, Alpha("Archie"));
-        Assert.True(GameObject.Find("CLICK_archie_dialog").GetComponent<ActionZoneBase>().Active);
-        HintLandsOn("CLICK_archie_dialog");
-        Click("CLICK_archie_dialog", 2.5f);
+        Enter("Loc_01", Scenes.Loc_01, new string[0], "loc01_zm02_curtain", "loc01_zm02_stone", "Loc01_archi_standup");
+        Assert.True(GameObject.Find("DIALOG_archie").GetComponent<ActionZoneBase>().Active);
+        HintLandsOn("DIALOG_archie");
+        Click("DIALOG_archie", 2.5f);
         Click("SubtitleText", 1.5f);
         Assert.True(Points.Checked("loc01_cs01"));
         HintLandsOn("zn_01");

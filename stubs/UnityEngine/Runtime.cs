@@ -104,7 +104,6 @@ namespace UnityEngine
                     .FirstOrDefault(f => !f.EndsWith(".meta") && string.Equals(last ? Path.GetFileNameWithoutExtension(f) : Path.GetFileName(f), parts[i], StringComparison.OrdinalIgnoreCase));
             }
             if (file == null) return null;
-            if (file == null) return null;
             if (s_Files.TryGetValue(file, out Object cached)) return cached;
             string name = Path.GetFileNameWithoutExtension(file);
             Object asset;
@@ -115,6 +114,10 @@ namespace UnityEngine
                     break;
                 case ".png": case ".jpg":
                     asset = new Texture2D(1, 1) { name = name };
+                    break;
+                case ".guiskin":
+                    asset = ScriptableObject.CreateInstance<GUISkin>();
+                    asset.name = name;
                     break;
                 default:
                     asset = new TextAsset(File.ReadAllBytes(file)) { name = name };
