@@ -85,7 +85,7 @@ public class ActionZoneBase : MonoBehaviourEx
         // Creating a GamepointManager is expected to set Instance, since it is read right after.
         if (GamepointManager.Instance == null)
         {
-            new GamepointManager();
+            new GameObject("GamepointManager").AddComponent<GamepointManager>();
         }
 
         _gamepoint = GamepointManager.Instance;

@@ -211,8 +211,9 @@ public class Cutscene : MonoBehaviour
 
     public void HideText()
     {
-        // If the first step has a video, every HideText call advances the index one extra step.
-        if ((bool)_cutsceneSteps[0].Video)
+        // If the first step has a video, every HideText call advances the index one extra step,
+        // up to the end of the list.
+        if ((bool)_cutsceneSteps[0].Video && _currentStepIndex < _cutsceneSteps.Count)
         {
             _currentStepIndex++;
         }

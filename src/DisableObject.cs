@@ -16,6 +16,10 @@ public class DisableObject : MonoBehaviour
 
     private void Start()
     {
+        if (GamepointManager.Instance == null)
+        {
+            new GameObject("GamepointManager").AddComponent<GamepointManager>();
+        }
         _gamepoint = GamepointManager.Instance;
         // Unsubscribing first stops double registration if Start runs again.
         _gamepoint.CheckGamepoint -= OnCheck;
@@ -24,11 +28,6 @@ public class DisableObject : MonoBehaviour
 		LocationBase.Instance.particlesList.Add(this.gameObject);
 
         CheckForVisibility();
-
-        if (GamepointManager.Instance == null)
-        {
-            new GamepointManager();
-        }
     }
 
     private void OnCheck(object sender, EventArgs e)

@@ -91,9 +91,8 @@ public class DraggableItem : DraggableObjectBase
     }
 
     /// <summary>
-    /// A click toggles between picking and dropping. The start position and sorting order are
-    /// captured after the state change, and sorting order 1000 draws the item above the scene while
-    /// held.
+    /// A click toggles between picking and dropping. A pick captures the start position and sorting
+    /// order, and sorting order 1000 draws the item above the scene while held.
     /// </summary>
     public override void OnLeftPointerClick()
     {
@@ -119,9 +118,12 @@ public class DraggableItem : DraggableObjectBase
             RunAction(Actions.FadeOut.Create(UIController.Instance.UIInventoryController.ItemPickFadeTime), g, true);
         }
 
-        _startingPosition = transform.position;
+        if (this.State == InventoryItemState.Picked)
+        {
+            _startingPosition = transform.position;
 
-        _startingSortingOrder = GetComponent<SpriteRenderer>().sortingOrder;
-        GetComponent<SpriteRenderer>().sortingOrder = 1000;
+            _startingSortingOrder = GetComponent<SpriteRenderer>().sortingOrder;
+            GetComponent<SpriteRenderer>().sortingOrder = 1000;
+        }
     }
 }

@@ -68,11 +68,11 @@ public class GamepointManager : MonoBehaviour
     {
         get
         {
-            // Awake sets _instance. The getter's fallback creates a bare instance with no loaded
-            // points.
+            // Awake sets _instance. Before that, the getter finds the scene's manager, or gives null
+            // when the scene has none.
             if (_instance == null)
             {
-                _instance = new GamepointManager();
+                _instance = FindObjectOfType<GamepointManager>();
             }
             return _instance;
         }

@@ -74,7 +74,7 @@ public class HOFontVisibility : MonoBehaviour
 
         if (!GamepointManager.Instance)
         {
-            new GamepointManager();
+            new GameObject("GamepointManager").AddComponent<GamepointManager>();
         }
     }
 

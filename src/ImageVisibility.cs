@@ -52,12 +52,14 @@ public class ImageVisibility : MonoBehaviour
                 }
                 foreach (Transform child in transform)
                 {
-                    // Each child is expected to have a SpriteRenderer here; if one lacks it, this
-                    // branch throws, whereas the branch below skips such children.
-                    imagesList.Add(child.GetComponent<SpriteRenderer>());
-                    Color c = child.GetComponent<SpriteRenderer>().color;
-                    c.a = 1f;
-                    child.GetComponent<SpriteRenderer>().color = c;
+                    // Children without a SpriteRenderer are skipped, as in the branch below.
+                    if (child.GetComponent<SpriteRenderer>())
+                    {
+                        imagesList.Add(child.GetComponent<SpriteRenderer>());
+                        Color c = child.GetComponent<SpriteRenderer>().color;
+                        c.a = 1f;
+                        child.GetComponent<SpriteRenderer>().color = c;
+                    }
                 }
             }
             else
@@ -88,7 +90,7 @@ public class ImageVisibility : MonoBehaviour
 
         if (!GamepointManager.Instance)
         {
-            new GamepointManager();
+            new GameObject("GamepointManager").AddComponent<GamepointManager>();
         }
     }
     /// <summary>

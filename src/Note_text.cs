@@ -37,6 +37,10 @@ public class Note_text : MonoBehaviour {
 		text_obj.enabled = false;
 		gameObject.GetComponent<TextMesh>().text = SmartLocalization.LocalizationManager.languageManager.GetTextValue(text_id);
 
+		if (!GamepointManager.Instance)
+		{
+			new GameObject("GamepointManager").AddComponent<GamepointManager>();
+		}
 		_gamepoint = GamepointManager.Instance;
 		
 		// Removing the handler before adding it prevents a double subscription if Start runs
@@ -45,10 +49,11 @@ public class Note_text : MonoBehaviour {
 		_gamepoint.CheckGamepoint += OnCheck;
 
 		CheckForVisibility();
-		if (!GamepointManager.Instance)
-		{
-			new GamepointManager();
-		}
+	}
+
+	void OnDestroy()
+	{
+		_gamepoint.CheckGamepoint -= OnCheck;
 	}
 
 	void OnCheck(object sender, System.EventArgs e)

@@ -22,8 +22,10 @@ public class ParticleVisibility : MonoBehaviour
 
     void Start()
     {
-        // GamepointManager.Instance is used before the null check below, so it must already exist
-        // here.
+        if (!GamepointManager.Instance)
+        {
+            new GameObject("GamepointManager").AddComponent<GamepointManager>();
+        }
         _gamepoint = GamepointManager.Instance;
 
         // Removing the handler before adding it keeps a single subscription if Start runs again.
@@ -33,11 +35,6 @@ public class ParticleVisibility : MonoBehaviour
         LocationBase.Instance.particlesList.Add(gameObject);
 
         CheckForVisibility();
-
-        if (!GamepointManager.Instance)
-        {
-            new GamepointManager();
-        }
 
         if (_isHoSparcles)
         {

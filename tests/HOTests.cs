@@ -490,6 +490,7 @@ public class HOTests
             Build.Add<BoxCollider2D>(ribbon);
             Build.Add<SpriteRenderer>(ribbon);
             Build.Add<ImageVisibility>(ribbon);
+            Build.Object("RibbonShade", ribbon.transform);
             GameObject niche = Build.Object("Niche", t);
             niche.transform.localPosition = new Vector3(6f, 3f, 0f);
             HO<Loc_04_HO>(t, "Loc_04", "loc04_HO_WIN_Add_Item_knife", ("_hoItems", new List<HOItemDefault> { bow, coin }),

@@ -490,6 +490,24 @@ public class InGameTests
         Build.Add<VideoPlay>(screen, ("curMovie", screen));
         Host.RunSeconds(3f);
         Assert.True(movie.isPlaying);
+
+        // A film cutscene: each click moves two steps on, and the last click still ends it.
+        Host.RegisterPrefab("Prefabs/Cutscenes/Film", () =>
+        {
+            GameObject go = Build.Object("Film");
+            var steps = new List<Cutscene.CutsceneStep> { new Cutscene.CutsceneStep { Video = movie }, new Cutscene.CutsceneStep(), new Cutscene.CutsceneStep() };
+            Build.Add<Cutscene>(go, ("_anim", Build.Add<Animator>(go)), ("_cutsceneSteps", steps), ("_skippable", false));
+            return go;
+        });
+        cutscenes.StartCutscene("Film", () => ended++);
+        Host.RunSeconds(0.6f);
+        for (int i = 0; i < 2; i++)
+        {
+            cutscenes._currentCutscene.StartTaking();
+            Press();
+        }
+        Host.RunSeconds(1f);
+        Assert.Equal(4, ended);
         Assert.Empty(Host.Errors);
     }
 
@@ -641,6 +659,15 @@ public class InGameTests
         Assert.False(note.GetComponent<MeshRenderer>().enabled);
         Gamepoints.Check("loc01_zm03_usekey");
         Assert.True(note.GetComponent<MeshRenderer>().enabled);
+
+        MeshRenderer gone = Build.Add<MeshRenderer>(Build.Object("GoneNote"));
+        Build.Add<TextMesh>(gone.gameObject);
+        Build.Add<Note_text>(gone.gameObject, ("text_id", "loc01_popup_niche"), ("_enableGamepoints", new List<string> { "loc01_zm02_curtain" }));
+        Host.RunFrames(1);
+        UnityEngine.Object.Destroy(gone.gameObject);
+        Host.RunFrames(1);
+        Gamepoints.Check("loc01_zm02_curtain");
+        Assert.False(gone.enabled);
         Assert.Empty(Host.Errors);
     }
 

@@ -27,11 +27,10 @@ namespace SmartLocalization
             SmartCultureInfo systemLanguage = languageManager.GetSupportedSystemLanguage();
             if (systemLanguage != null)
             {
-                StartCoroutine(LoadLanguage(GetStreamingAssetsPath() + "/SmartLocal/Data/LanguageData/Language.en.resx"));
+                StartCoroutine(LoadLanguage(GetStreamingAssetsPath() + "/SmartLocal/Data/LanguageData/Language." + systemLanguage.languageCode + ".resx"));
                 languageManager.ChangeLanguage(systemLanguage);
             }
-
-            if (languageManager.NumberOfSupportedLanguages > 0)
+            else if (languageManager.NumberOfSupportedLanguages > 0)
             {
                 StartCoroutine(LoadLanguage(GetStreamingAssetsPath() + "/SmartLocal/Data/LanguageData/Language.en.resx"));
             }
