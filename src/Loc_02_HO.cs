@@ -566,7 +566,7 @@ public class Loc_02_HO : LocationBase {
 	/// Chain timer both call this, so whichever step comes last triggers it.
 	/// </summary>
 	private void End(){
-		if(Gamepoint.Checked("loc02_ho01_chain") && Gamepoint.Checked("loc02_ho01_coach")){
+		if(Gamepoint.Checked("loc02_ho01_chain") && Gamepoint.Checked("loc02_ho01_coach") && !Gamepoint.Checked("loc02_ho01_end")){
 			UIController.Instance.pathfind.MakeLocationAvaliable("Loc_03");
 			UIController.Instance.pathfind.MakeLocationAvaliable("Loc_04");
 			

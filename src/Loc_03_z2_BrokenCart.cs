@@ -51,7 +51,7 @@ public class Loc_03_z2_BrokenCart : ZoomBase
         if (Application.loadedLevelName != "Loc_03")
             return;
 
-        if (UIController.Instance.UiZoomController.CurrentOpenedZoom.gameObject == null || gameObject == null ||
+        if (UIController.Instance.UiZoomController.CurrentOpenedZoom == null || gameObject == null ||
         UIController.Instance.UiZoomController.CurrentOpenedZoom.gameObject.name != gameObject.name)
             return;
 

@@ -118,7 +118,7 @@ public class Loc_03_z4_Booth : ZoomBase
         if (Application.loadedLevelName != "Loc_03")
             return;
 
-        if (UIController.Instance.UiZoomController.CurrentOpenedZoom.gameObject == null || gameObject == null ||
+        if (UIController.Instance.UiZoomController.CurrentOpenedZoom == null || gameObject == null ||
         UIController.Instance.UiZoomController.CurrentOpenedZoom.gameObject.name != gameObject.name)
             return;
 

@@ -206,7 +206,7 @@ public class Loc_07_zm_04 : ZoomBase {
                 UIHintController.Instance.HintInventory("Item_powder_green", "USE_item_powder_green");
             }
             else
-            if (!Gamepoint.Checked("loc07_zm04_use_full_bottle") && Gamepoint.Checked("loc07_zm04_use_powder_green") && Gamepoint.Checked("loc07_zm02_use_item_empty_bottle"))
+            if (!Gamepoint.Checked("loc07_zm04_use_full_bottle") && Gamepoint.Checked("loc07_zm04_use_powder_green") && Gamepoint.Checked("loc07_zm02_item_full_bottle"))
             {
                 UIHintController.Instance.HintInventory("Item_full_bottle", "USE_item_full_bottle");
             }

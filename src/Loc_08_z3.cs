@@ -80,6 +80,8 @@ public class Loc_08_z3 : ZoomBase
 		if (CursorItem(_item))
 		{
             Gamepoint.Check("loc08_zm03_use_brush");
+            _itmBrush.FadeInByTime(0.5f);
+            _mud.FadeOutByTime(0.5f);
             UIController.Instance.UIInventoryController.CurrentPickedObject.DestroyItem();
 			AudioManager.Instance.CreateSoundAudioSource("audio/Location_8_use_brush", 0.8f, false);
 		}

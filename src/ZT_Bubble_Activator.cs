@@ -204,7 +204,7 @@ public class ZT_Bubble_Activator : ZoomBase
                 // Pressing while a sprite is held sends it back to where it was picked up over 0.3
                 // s; the sort order, the collider and the cursor reference are restored only when
                 // that tween ends.
-                if (Input.GetMouseButton(0))
+                if (Input.GetMouseButtonDown(0))
                 {
                     cursorItemZt.transform
                         .DOMove(

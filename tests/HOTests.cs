@@ -459,6 +459,8 @@ public class HOTests
         Assert.Equal("loc_2_ho_Cart(Clone)", UI.UICutsceneController._currentCutscene.name);
 
         Click("ButtonCutsceneSkip", 1f);
+        Click("coach");
+        Assert.False(UI.UICutsceneController._currentCutscene);
         Click("go_to_loc_03", 1.5f);
         Assert.Equal("square(Clone)", UI.UICutsceneController._currentCutscene.name);
         Click("ButtonCutsceneSkip", 1f);

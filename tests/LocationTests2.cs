@@ -178,6 +178,9 @@ public class LocationTests2
         Set(globeZoom, ("_hoParticles", particles), ("globe_close", globe));
         Zone<ActionZoneBase>("Use_item_globe_part", globeZones, () => globeZoom.UseItemGlodeKey("Item_globe_part"), Takes("Item_globe_part"));
         Zone<ZoomSwitcher>("zn_03", zones, null, ("_zoom", globeZoom));
+        Loc_07_zm_04 shelf = Zoom<Loc_07_zm_04>("zm_04", loc, out _);
+        Set(shelf, ("_Stonesprite", Build.Add<SpriteRenderer>(shelf.gameObject)));
+        Zone<ZoomSwitcher>("zn_04", zones, null, ("_zoom", shelf));
         Prefab("Item_camp_chest_key_loc08");
         Scene("Loc_07_HO");
     }
@@ -221,6 +224,13 @@ public class LocationTests2
         HintPointsAt("Item_hook");
         Click("Item_hook", 1.5f);
         Assert.True(Done("loc07_item_long_hook") && Held("Item_long_hook"));
+
+        // The empty bottle is in the other close-up, the full one not yet taken: the shelf has nothing to hint.
+        foreach (string point in new[] { "loc07_item_lit_torch", "loc07_zm04_item_scoop", "loc07_zm04_use_powder_pink", "loc07_zm04_use_powder_green", "loc07_zm02_use_item_empty_bottle" })
+            Points.Check(point);
+        Click("zn_04");
+        HintPointsAt();
+        Assert.Equal(Line("id_close_zoom"), Bubble());
         Assert.Empty(Host.Errors);
     }
 
@@ -240,6 +250,9 @@ public class LocationTests2
         Zone<ItemBase>("ITEM_z3_key", bagZones, bag.ITEM_key, ("_item", Prefab("Item_key_loc_08")));
         Build.Set(bag, "_bagzone", Zone<ActionZoneBase>("USE_fishing_set", bagZones, () => bag.UseItemFishingSet("Item_fishing_set"),
             Takes("Item_fishing_set")).gameObject);
+        Zone<ActionZoneBase>("USE_item_brush", bagZones, () => bag.UseItemBrush("Item_bursh_loc08"), Takes("Item_bursh_loc08"));
+        Build.Set(bag, "_mud", Fader("Mud", bag.transform, 1f));
+        Faders(bag, "_itmBrush");
         Set(bag, ("_itemAdd", Prefab("Item_paper_rune_4")), ("_emptyItembaseZone", Build.Add<ItemBase>(Build.Object("RunePageFrom", bag.transform))));
         Zone<ZoomSwitcher>("zn_03", zones, null, ("_zoom", bag));
         Host.RegisterScene("Loc_08_1", Loc081);
@@ -262,11 +275,13 @@ public class LocationTests2
     [Fact]
     public void J46_Loc08_HintFirstAtTheFountain_TheBagRefusesEmptyHands_ItsFishingSetGivesRunePage4_ItClosesOnceAllIsTaken()
     {
-        Play("Loc_08", Loc08, new[] { "Item_fishing_set" }, "loc08_zm03_item_paper_rune_3");
+        Play("Loc_08", Loc08, new[] { "Item_fishing_set", "Item_bursh_loc08" }, "loc08_zm03_item_paper_rune_3");
         Assert.True(Done("loc08_deactive_mg"));
         HintPointsAt("zn_01");
         Click("zn_03");
         Says("USE_fishing_set", "bbt_loc08_zm03_useFishingSet");
+        Use("Item_bursh_loc08", "USE_item_brush");
+        Assert.True(Done("loc08_zm03_use_brush") && Alpha("Mud") == 0f && Alpha("_itmBrush") == 1f);
         Click("ITEM_card", 1.5f);
         Click("ITEM_z3_key", 1.5f);
         Assert.True(Done("loc08_zm03_item_card") && Done("loc08_zm03_item_key_loc_08") && Held("Item_card") && Held("Item_key_loc_08"));
@@ -672,6 +687,13 @@ public class LocationTests2
                 ("item_collider", Zone<ItemBase>("ITEM_activator", z, t.ItemActivatorBubble, ("_item", Prefab("Item_bubble_activator")), ("_active", false))));
         }, new string[0]);
         HintPointsAt("i2_dragable", "Use_i2");
+        Click("i1_dragable", 0.2f);
+        Host.SetMouseButton(0, true);
+        Host.RunFrames(4);
+        Host.SetMouseButton(0, false);
+        Host.RunSeconds(0.5f);
+        Assert.True(GameObject.Find("i1_dragable").GetComponent<Collider2D>().enabled);
+        Assert.Empty(Host.Errors);
         Click("i1_dragable", 0.2f);
         Click("Use_i2");
         Assert.True(Done("zt_bubble_activator_use_fork") && !GameObject.Find("i1_dragable"));
