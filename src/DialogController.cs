@@ -28,6 +28,7 @@ public class DialogController : MonoBehaviourEx
 
 	void Start()
 	{
+        itemBaseScale = item.transform.localScale;
     }
 
     public void AnimEnd()

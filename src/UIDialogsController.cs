@@ -335,8 +335,8 @@ public class UIDialogsController : MonoBehaviourEx {
         if (CurrentOpenedDialog != null) {
             if (dialog != null) {
                 // Leaving the item dialog for another dialog first gives the item to the player,
-                // as if closed normally.
-                if (CurrentOpenedDialog == _dialogItems) {
+                // as if closed normally, unless it was already closed and is only fading out.
+                if (CurrentOpenedDialog == _dialogItems && _itemClick.GetComponent<ItemBase>()._item != null) {
                     ButtonCloseDialogItem(false);
                 }
                 // map workaround

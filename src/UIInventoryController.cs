@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Inventory bar: a row of slots that scroll sideways, with eight visible at a time and each step
-/// 112 units wide.
+/// one slot wide (112 units, 84 on 4:3 screens).
 /// </summary>
 public class UIInventoryController : MonoBehaviour
 {
@@ -247,6 +247,7 @@ public class UIInventoryController : MonoBehaviour
         if (AspectRatio.GetAspectRatio(Screen.width, Screen.height) == new Vector2(4f, 3f))
         {
             _collectedItemsHolder.sizeDelta = new Vector2(484f, 64f);
+            _slotWidth = 84f;
 
             for (int i = 0; i < _slots.Count; i++)
             {
@@ -290,13 +291,15 @@ public class UIInventoryController : MonoBehaviour
     /// scrolled with the arrows.
     /// </summary>
     int _currentLeftSlotIndex;
+    // One scroll step: the slot spacing, 84 once Start respaced the slots for a 4:3 screen.
+    float _slotWidth = 112f;
     public void MoveLeft()
     {
         if (_currentLeftSlotIndex > 0)
         {
             foreach (var slot in _slots)
             {
-                slot.TargetPos += new Vector2(112, 0);
+                slot.TargetPos += new Vector2(_slotWidth, 0);
             }
 
             _currentLeftSlotIndex--;
@@ -311,7 +314,7 @@ public class UIInventoryController : MonoBehaviour
         {
             foreach (var slot in _slots)
             {
-                slot.TargetPos -= new Vector2(112, 0);
+                slot.TargetPos -= new Vector2(_slotWidth, 0);
             }
 
             _currentLeftSlotIndex++;
@@ -327,7 +330,7 @@ public class UIInventoryController : MonoBehaviour
         {
             foreach (var slot in _slots)
             {
-                slot.TargetPos -= new Vector2(112, 0);
+                slot.TargetPos -= new Vector2(_slotWidth, 0);
             }
 
             _currentLeftSlotIndex++;
@@ -346,7 +349,7 @@ public class UIInventoryController : MonoBehaviour
             {
                 foreach (var _slot in _slots)
                 {
-                    _slot.TargetPos += new Vector2(112, 0);
+                    _slot.TargetPos += new Vector2(_slotWidth, 0);
                 }
 
                 _currentLeftSlotIndex--;
@@ -359,7 +362,7 @@ public class UIInventoryController : MonoBehaviour
             {
                 foreach (var _slot in _slots)
                 {
-                    _slot.TargetPos -= new Vector2(112, 0);
+                    _slot.TargetPos -= new Vector2(_slotWidth, 0);
                 }
 
                 _currentLeftSlotIndex++;

@@ -48,7 +48,7 @@ public class UIInventoryItem : DraggableObjectBase
     {
         Profile.ZTEventArgs eventArgs = e as Profile.ZTEventArgs;
 
-        _zoomToolPlus.SetActive(eventArgs.enable);
+        _zoomToolPlus.SetActive(false);
         _zoomToolPlusDisabled.SetActive(eventArgs.enable);
         CheckZoomToolAvaliable();
     }
@@ -580,10 +580,10 @@ public class UIInventoryItem : DraggableObjectBase
                             }
                             else
                             {
-                                Slot.Effect.gameObject.SetActive(false);
-                                Slot.Effect.rectTransform.localScale = new Vector3(0f, 0f, 0f);
+                                zoomItem.Effect.gameObject.SetActive(false);
+                                zoomItem.Effect.rectTransform.localScale = new Vector3(0f, 0f, 0f);
                                 zoomItem.Item._zoomToolPlus.SetActive(false);
-                                Destroy(ztLight);
+                                Destroy(zoomItem.Item.ztLight);
                                 zoomItem.Item._zoomToolPlusDisabled.SetActive(true);
 
                                 if (zoomItem.Item.IsEnabledZt() == true)

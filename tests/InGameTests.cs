@@ -188,7 +188,7 @@ public class InGameTests
     [Fact]
     public void J10_Inventory_RestoredSlotsScrollAndLock_DialogItemPickedUsedAndDestroyed()
     {
-        PlayLoc01(p =>
+        Action<Profile> nineItems = p =>
         {
             for (int i = 0; i < 9; i++)
             {
@@ -196,7 +196,13 @@ public class InGameTests
                 Host.RegisterPrefab("Prefabs/Items/" + name, () => Scenes.Item(name).gameObject);
                 p.InventoryList.Add(new ProfileInventoryItem(name, 1));
             }
-        });
+        };
+        PlayLoc01(p => { nineItems(p); Screen.SetResolution(1024, 768, false); });
+        Screen.SetResolution(1366, 768, false);
+        Click("ArrowRight", 2f);
+        Assert.Equal(-242 + 32 - 84, UI.UIInventoryController._slots[0].SlotTransform.anchoredPosition.x, 0);
+
+        PlayLoc01(nineItems);
         UIInventoryController inventory = UI.UIInventoryController;
         Assert.Equal("Item_8", inventory._slots[8].Item.name);
         Button left = Find<Button>("ArrowLeft"), right = Find<Button>("ArrowRight");
@@ -315,9 +321,14 @@ public class InGameTests
     {
         PlayLoc01(p =>
         {
-            Host.RegisterPrefab("Prefabs/Items/Item_zt_box",
-                () => Scenes.Item("Item_zt_box", zoomTool: Scenes.Zoom<ZoomBase>("ZT_box", null, ZoomType.ZoomTool)).gameObject);
+            Host.RegisterPrefab("Prefabs/Items/Item_zt_box", () =>
+            {
+                UIInventoryItem box = Scenes.Item("Item_zt_box", zoomTool: Scenes.Zoom<ZoomBase>("ZT_box", null, ZoomType.ZoomTool));
+                box._zoomToolActivateList = new List<GameObject> { Scenes.Item("Item_orb_key").gameObject };
+                return box.gameObject;
+            });
             p.InventoryList.Add(new ProfileInventoryItem("Item_zt_box", 1));
+            p.InventoryList.Add(new ProfileInventoryItem("Item_orb_key", 1));
         });
         UIZoomController zooms = UI.UiZoomController;
         ZoomBase book = GameObject.Find("Loc_01").transform.Find("zm_01").GetComponent<ZoomBase>();
@@ -335,11 +346,21 @@ public class InGameTests
         Assert.Null(zooms.CurrentOpenedZoom);
         Assert.False(book.gameObject.activeSelf);
         Assert.Equal(1, finished);
-        Click("zn_03");
-        Assert.Equal("zm_03", zooms.CurrentOpenedZoom.name);
-        Click("ButtonCloseZoom");
 
         UIInventoryItem tool = UI.UIInventoryController._slots[0].Item;
+        GameObject plus = tool.transform.Find("Plus").gameObject, glow = UI.UIInventoryController._slots[0].Effect.gameObject;
+        Assert.True(plus.activeSelf && glow.activeSelf && GameObject.Find("ZtLight(Clone)") != null);
+        Click("zn_03");
+        Assert.Equal("zm_03", zooms.CurrentOpenedZoom.name);
+        Click("Item_orb_key");
+        Click("USE_orb_key");
+        Assert.False(plus.activeSelf || glow.activeSelf);
+        Assert.Null(GameObject.Find("ZtLight(Clone)"));
+        foreach (string button in new[] { "ButtonMenu", "ButtonMenuOptions", "ButtonGameOptionsDifficulty", "ToggleGameEasy",
+            "ButtonGameDifficultyOk", "ButtonGameOptionsOk", "ButtonMenuResume" }) Click(button);
+        Assert.True(!plus.activeSelf && tool.transform.Find("PlusDisabled").gameObject.activeSelf);
+        Click("ButtonCloseZoom");
+
         Click(tool.name);
         ZoomBase panel = zooms.CurrentOpenedZoom;
         Assert.Equal("ZT_box(Clone)", panel.name);
@@ -420,6 +441,15 @@ public class InGameTests
         Click("ButtonMenuResume");
         Assert.Null(dialogs.CurrentOpenedDialog);
         Assert.True(UI.controlEnabled);
+
+        int closed = 0;
+        dialogs.ButtonOpenDialogItem("Item_orb_key", () => closed++);
+        Host.RunSeconds(1f);
+        Click("ItemClick", 0.2f);
+        Click("ButtonMenu", 1.5f);
+        Assert.Equal(1, closed);
+        Assert.Equal("MenuDialog", dialogs.CurrentOpenedDialog.name);
+        Click("ButtonMenuResume");
 
         ProfileManager.Instance.CurrentProfile.tutorial = TutorialType.On;
         dialogs.ButtonTutorialAskShow();
