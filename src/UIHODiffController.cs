@@ -29,10 +29,9 @@ public class UIHODiffController : MonoBehaviour
 	string _styleClosing = string.Empty;
     
 	/// <summary>
-	/// The style tags are built here but SetCount does not use them, so the count appears without
-	/// colour, bold or italic.
+	/// Builds the style tags that SetCount puts around the count: colour, bold and italic.
 	/// </summary>
-	void Start () 
+	void Awake () 
 	{
 		_styleOpening = string.Empty;
 		_styleClosing = string.Empty;
@@ -48,7 +47,7 @@ public class UIHODiffController : MonoBehaviour
 
 	public void SetCount(int count)
 	{
-		_textField.text = _firstTextPart + count + _secondTextPart;
+		_textField.text = _firstTextPart + _styleOpening + count + _styleClosing + _secondTextPart;
 	}
 
 	string HexConverter(Color32 c)

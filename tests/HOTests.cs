@@ -335,18 +335,18 @@ public class HOTests
         Enter("HO_Diff");
         Animator camera = GameObject.Find("DiffCamera").GetComponent<Animator>();
         Assert.True(UI.UIHODiffController.gameObject.activeSelf);
-        Assert.Equal("Find 4 differences.", DiffText());
+        Assert.Equal("Find <color=#FFEB04FF>4</color> differences.", DiffText());
         Click("diff2");
-        Assert.Equal("Find 4 differences.", DiffText());
+        Assert.Equal("Find <color=#FFEB04FF>4</color> differences.", DiffText());
         GameObject first = GameObject.Find("diff0");
         Click(first);
         Assert.Equal("HOItem_diffItemFound", first.GetComponent<Animator>().CurrentState);
-        Assert.Equal("Find 3 differences.", DiffText());
+        Assert.Equal("Find <color=#FFEB04FF>3</color> differences.", DiffText());
         Click("diff1");
         Assert.Equal(1, camera.GetInteger("phase"));
         Assert.True(GameObject.Find("diff2").GetComponent<HOItemDifferent>().Active);
         Click("diff3");
-        Assert.Equal("Find 1 differences.", DiffText());
+        Assert.Equal("Find <color=#FFEB04FF>1</color> differences.", DiffText());
         Assert.False(Gamepoints.Checked("ho_diff_win"));
 
         Click("diff2");
@@ -369,7 +369,7 @@ public class HOTests
         Enter("HO_Diff");
         Assert.Null(GameObject.Find("diff0"));
         Assert.Null(GameObject.Find("diff1"));
-        Assert.Equal("Find 2 differences.", DiffText());
+        Assert.Equal("Find <color=#FFEB04FF>2</color> differences.", DiffText());
         Assert.Equal(1, GameObject.Find("DiffCamera").GetComponent<Animator>().GetInteger("phase"));
         Click("diff3");
         Click("diff2");
