@@ -102,8 +102,12 @@ public class ActionZoneBase : MonoBehaviourEx
         CheckZoneForDisabled();
 
         // Reapplies the stored flag through the setter so collider, raycast target and spell
-        // highlight match it.
+        // highlight match it; an inactive zone with _activeBBT keeps its collider for the hint.
         Active = _active;
+        if (_activeBBT)
+        {
+            ActiveBBT = true;
+        }
 
         // Glints are keyed by scene name plus object name, so equal object names in different
         // scenes stay separate.
@@ -613,6 +617,7 @@ public class ActionZoneBase : MonoBehaviourEx
                     }
                     else
                     {
+                        UIController.Instance.UIInventoryController.CurrentPickedObject.Drop();
                         UIController.Instance.UIBBTController.ShowItemNotFullBBT();
                     }
                 }

@@ -52,7 +52,7 @@ public class AmbientAudioSource : MonoBehaviourEx
             AddTimer(startDelay,
                 () =>
                 {
-                    StartCoroutine(TimerCyclic());
+                    StartCoroutine("TimerCyclic");
                 });
         }
     }
@@ -78,16 +78,16 @@ public class AmbientAudioSource : MonoBehaviourEx
         AddTimer(startDelay,
             () =>
             {
-                StartCoroutine(TimerCyclic());
+                StartCoroutine("TimerCyclic");
             });
     }
 
 
     internal void DeleteAmbientAudioSource()
     {
-        if (_repeatAfter != 0)
+        if (_repeatAfter != 0 || _repeatMax != 0)
         {
-            StopCoroutine(TimerCyclic());
+            StopCoroutine("TimerCyclic");
         }
 
         _audioSource.loop = false;

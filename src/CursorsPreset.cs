@@ -79,6 +79,7 @@ public class CursorsPreset : ScriptableObject
         }
         set
         {
+            _currentCursorType = value;
             //magickaCursor
             if ((UIController.Instance != null && UIController.Instance.UIInventoryController.CurrentPickedObject != null) && !ProfileManager.Instance.CurrentProfile.use_default_cursor)
             {

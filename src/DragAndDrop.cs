@@ -34,6 +34,11 @@ public class DragAndDrop : MonoBehaviourEx
         CheckForDisabled();
     }
 
+    private void OnDestroy()
+    {
+        _gamepoint.CheckGamepoint -= OnCheck;
+    }
+
     private void OnCheck(object sender, System.EventArgs e)
     {
         CheckForEnabled();

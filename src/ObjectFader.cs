@@ -27,6 +27,11 @@ public class ObjectFader : MonoBehaviourEx
 				GetComponent<SpriteRenderer>().enabled = true;
 				GetComponent<SpriteRenderer>().DOFade(1, time);
 			}
+			else if (GetComponent<SpriteRenderer>() != null)
+			{
+				// Fade out faded this sprite without disabling it, so only its alpha comes back.
+				GetComponent<SpriteRenderer>().DOFade(1, time);
+			}
 		}
 	}
 	

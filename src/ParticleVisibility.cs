@@ -102,11 +102,10 @@ public class ParticleVisibility : MonoBehaviour
                         {
                             return;
                         }
-                        // Plays or stops this object's own system once per child. The children's
-                        // particle systems are not touched.
+                        // Plays each child's system, then this object's own when it has one.
                         foreach (Transform child in transform)
                         {
-                            GetComponent<ParticleSystem>().Play();
+                            child.GetComponent<ParticleSystem>().Play();
                         }
                         if (GetComponent<ParticleSystem>())
                         {
@@ -130,7 +129,7 @@ public class ParticleVisibility : MonoBehaviour
                     {
                         foreach (Transform child in transform)
                         {
-                            GetComponent<ParticleSystem>().Stop();
+                            child.GetComponent<ParticleSystem>().Stop();
                         }
                         if (GetComponent<ParticleSystem>())
                         {

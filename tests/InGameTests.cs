@@ -371,6 +371,19 @@ public class InGameTests
         Assert.Equal(InventoryItemState.None, tool.State);
         Click(tool.name);
         Assert.Same(panel, zooms.CurrentOpenedZoom);
+
+        // A fader in a close-up not yet opened, faded out and in again, shows its sprite again.
+        GameObject closed = Build.Object("ClosedZoom");
+        closed.SetActive(false);
+        GameObject lamp = Build.Object("Lamp", closed.transform);
+        SpriteRenderer sprite = Build.Add<SpriteRenderer>(lamp);
+        Build.Add<ImageVisibility>(lamp);
+        ObjectFader fader = Build.Add<ObjectFader>(lamp);
+        fader.FadeOutByTime(0.1f);
+        Host.RunSeconds(0.2f);
+        fader.FadeInByTime(0.1f);
+        Host.RunSeconds(0.2f);
+        Assert.Equal(1f, sprite.color.a);
         Assert.Empty(Host.Errors);
     }
 

@@ -303,6 +303,8 @@ public class LocationTests2
         Play("Loc_08", Loc08, new[] { "Item_wrench_2", "Item_card" }, points);
         Assert.True(GameObject.Find("Portal") && GameObject.Find("PortalPS1") && GameObject.Find("PortalPS2"));
         Assert.True(Done("loc08_runes_win") && UI.pathfind.CheckLocationAvaliable("Loc_08_1"));
+        Assert.Equal("GO_loc_08_1", UI.pathfind.GetPathfindingZoneName("Loc_08", "Loc_08_1"));
+        Assert.Equal("GO_loc_08", UI.pathfind.GetPathfindingZoneName("Loc_08_1", "Loc_08"));
         Click("GO_loc_08_1", 0.5f);
         In("Loc_08_1");
         Click("ButtonCutsceneSkip");

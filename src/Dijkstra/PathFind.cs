@@ -188,12 +188,12 @@ namespace Dijkstra
                                 }
                                 else if (targetNode == "Loc_08" && startingNode == "Loc_08_1")
                                 {
-                                    result = "GO_loc_08_1";
+                                    result = "GO_loc_08";
                                     break;
                                 }
                                 else if (targetNode == "Loc_08_1" && startingNode == "Loc_08")
                                 {
-                                    result = "GO_loc_08";
+                                    result = "GO_loc_08_1";
                                     break;
                                 }
                                 else if (startingNode == "Loc_08_1" && targetNode == "Loc_10")
