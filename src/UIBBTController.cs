@@ -74,7 +74,9 @@ public class UIBBTController : MonoBehaviourEx
         // The text is set first, because the display time below depends on the localized length.
         _bbtText.text = SmartLocalization.LocalizationManager.languageManager.GetTextValue(text);
 
-        // Turning the object off and on restarts it when a message is already showing.
+        // Turning the object off and on restarts it when a message is already showing; the earlier
+        // message's hide timer is cancelled so it cannot hide this one.
+        StopAllCoroutines();
         bbt.gameObject.SetActive(false);
         bbt.gameObject.SetActive(true);
 

@@ -110,6 +110,7 @@ public class UIDialogsController : MonoBehaviourEx {
     }
 
     public void ButtonShowTutorialConfim() {
+        step = null;
         SwitchDialog(_tutorialAskConfim);
     }
 
@@ -243,8 +244,8 @@ public class UIDialogsController : MonoBehaviourEx {
     }
 
     public void ButtonOpenDialogItem(string name, Action callback = null) {
-        _endAction = callback;
         SwitchDialog(_dialogItems);
+        _endAction = callback;
         GameObject item = (GameObject)Instantiate(Resources.Load("Prefabs/Items/" + name), new Vector3(0, 0, 0), Quaternion.identity);
         // Strips "(Clone)" so the spawned item keeps the plain prefab name used for later lookups.
         item.name = name.Replace("(Clone)", string.Empty);

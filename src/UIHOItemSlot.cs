@@ -19,6 +19,9 @@ public class UIHOItemSlot : MonoBehaviour
 
 	#endregion
 
+	// The handler added to the current item, removed again when the slot is given another item.
+	private System.Action _onActivate;
+
 	public void ShowAnim()
 	{
 		_anim.Play("hoDefaultController_show");
@@ -49,6 +52,9 @@ public class UIHOItemSlot : MonoBehaviour
 		}
 		set 
 		{
+			if (_currentHOItem != null)
+				_currentHOItem.OnActivate -= _onActivate;
+
 			// A null item hides the slot and clears the binding without touching the text.
 			if (value == null)
 			{
@@ -64,12 +70,15 @@ public class UIHOItemSlot : MonoBehaviour
 			if (_currentHOItem.Active != true)
 			{
 				_itemNameText.color = UIController.Instance.UIHOController.NotFoundWordColor;
-				// The handler is added on every assignment of an unfound item and never removed,
-				// so a reused item gathers several handlers. Each one reads the colour through
-				// UIController.Instance when it fires.
-				_currentHOItem.OnActivate += delegate {
+				// The handler reads the colour through UIController.Instance when it fires.
+				_onActivate = delegate {
 					_itemNameText.color = UIController.Instance.UIHOController.FoundWordColor;
 				};
+				_currentHOItem.OnActivate += _onActivate;
+			}
+			else
+			{
+				_itemNameText.color = UIController.Instance.UIHOController.FoundWordColor;
 			}
 
 			// Back-link so the item can reach its slot.

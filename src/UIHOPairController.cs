@@ -28,7 +28,10 @@ public class UIHOPairController : MonoBehaviour
 	string _styleOpening = string.Empty;
 	string _styleClosing = string.Empty;
     
-	void Start () 
+	/// <summary>
+	/// Builds the style tags that SetCount puts around the count: colour, bold and italic.
+	/// </summary>
+	void Awake () 
 	{
 		_styleOpening = string.Empty;
 		_styleClosing = string.Empty;
@@ -43,10 +46,9 @@ public class UIHOPairController : MonoBehaviour
 
 	public void SetCount(int count)
 	{
-		// Reads "<first> N <second>", with spaces added around the count; the style tags from
-		// Start are not applied.
+		// Reads "<first> N <second>", with spaces added around the styled count.
 		_textField.text = LocalizationManager.languageManager.GetTextValue (_firstTextPart) + " " 
-			+ count + " " + LocalizationManager.languageManager.GetTextValue (_secondTextPart);
+			+ _styleOpening + count + _styleClosing + " " + LocalizationManager.languageManager.GetTextValue (_secondTextPart);
 	}
 
 	string HexConverter(Color32 c)

@@ -128,7 +128,7 @@ public class UIHOTextController : MonoBehaviour
 		SetStyle(true);
 		string word = LocalizationManager.languageManager.GetTextValue (wordLocslizedId);
 		
-		_currentText = _currentText.Replace(word, 
+		_currentText = _currentText.Replace(_notFoundWordUpper ? word.ToUpper() : word, 
 		                                    _styleOpening + (_foundWordUpper ? word.ToUpper() : word) + _styleClosing);
 		
 		_textField.text = _currentText;

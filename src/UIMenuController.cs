@@ -200,6 +200,7 @@ public class UIMenuController : MonoBehaviourEx
 	{
 		if (ProfileManager.Instance.CurrentProfile.Difficulty == 0)
 		{
+			_openDiffFromPlay = true;
 			SwitchDialog(_difficultyDialog);
 			return;
 		}

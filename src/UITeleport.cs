@@ -12,8 +12,10 @@ public class UITeleport : MonoBehaviourEx
     public void ShowLevel(string name)
     {
         // The name must match a child of _levels, or Find returns null and the next line throws.
-        // Every other child is hidden first so only one preview shows.
+        // Every other child is hidden first so only one preview shows, and the hide timers of an
+        // earlier Close are cancelled so they cannot hide this one.
         _level = name;
+        StopAllCoroutines();
         foreach (Transform child in _levels.transform)
         {
             child.gameObject.SetActive(false);

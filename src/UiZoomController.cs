@@ -118,12 +118,11 @@ public class UIZoomController : MonoBehaviourEx
             return;
         }
 
-        _currentOpenedZoom.DelHintEvent();
-
-        // A close request during a zoom animation is dropped. The hint event has already been
-        // removed at this point.
+        // A close request during a zoom animation is dropped, and the zoom keeps its hint event.
         if (!UIController.Instance.controlEnabled)
             return;
+
+        _currentOpenedZoom.DelHintEvent();
 
         foreach (var closeBtn in _closeBtn)
         {
@@ -157,10 +156,10 @@ public class UIZoomController : MonoBehaviourEx
 
             _currentOpenedZoom = null;
 
+            UIController.Instance.controlEnabled = true;
+
             if (onZoomClose != null) 
                 onZoomClose();
-
-            UIController.Instance.controlEnabled = true;
         }), _currentOpenedZoom.gameObject);
         RunAction(Actions.ScaleTo.Create(_zoomingTime, Vector2.zero), _currentOpenedZoom.gameObject);
 

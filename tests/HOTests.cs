@@ -208,7 +208,7 @@ public class HOTests
         Play("Loc_06", () => PairScene(false));
         Enter("HO_Pairs");
         Assert.True(UI.UIHOPairController.gameObject.activeSelf);
-        Assert.Equal("Find 3 pairs.", PairText());
+        Assert.Equal("Find <color=#FFEB04FF>3</color> pairs.", PairText());
         GameObject a = GameObject.Find("pair0a"), b = GameObject.Find("pair0b");
         Click(a);
         Assert.Equal(1000, a.GetComponent<SpriteRenderer>().sortingOrder);
@@ -217,7 +217,7 @@ public class HOTests
         Assert.True(!a.GetComponent<HOItemPair>().Active && !b.GetComponent<HOItemPair>().Active);
         Assert.Equal("HOItem_defaultItemPick", b.GetComponent<Animator>().CurrentState);
         Assert.True(Gamepoints.Checked("HO_Pairs0"));
-        Assert.Equal("Find 2 pairs.", PairText());
+        Assert.Equal("Find <color=#FFEB04FF>2</color> pairs.", PairText());
 
         foreach (string name in new[] { "pair1a", "pair1b", "pair2b", "pair2a" }) Click(name);
         Assert.True(Gamepoints.Checked("ho_pairs_win"));
@@ -249,7 +249,7 @@ public class HOTests
         Restart("Loc_06", () => PairScene(true));
         Enter("HO_Pairs");
         Assert.Null(GameObject.Find("pair1b"));
-        Assert.Equal("Find 2 pairs.", PairText());
+        Assert.Equal("Find <color=#FFEB04FF>2</color> pairs.", PairText());
         foreach (string name in new[] { "pair0a", "pair0b", "pair2a" }) Click(name);
         Assert.False(GameObject.Find("box").GetComponent<HOItemDefault>().Active);
         Click("pair2b", 0.6f);
@@ -575,7 +575,7 @@ public class HOTests
         Enter("Loc_05_1_HO");
         Assert.Null(GameObject.Find("Round_0"));
         Assert.True(GameObject.Find("HOGame").GetComponent<HOPair>().enabled && !GameObject.Find("HOGame").GetComponent<HODefault>().enabled);
-        Assert.Equal("Find 1 pairs.", PairText());
+        Assert.Equal("Find <color=#FFEB04FF>1</color> pairs.", PairText());
         Click("ring_left");
         Click("ring_right", 0.1f);
         Assert.True(Gamepoints.Checked("loc05_1_HO1_win") && !Gamepoints.Checked("loc05_1_HO2_win"));
