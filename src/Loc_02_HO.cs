@@ -189,7 +189,7 @@ public class Loc_02_HO : LocationBase {
 	}
 	public void Bucket(){
 		if(cursorItem){ShowWrongBBT();}
-		if(Gamepoint.Checked("loc02_ho01_faucet") && !Gamepoint.Checked("loc02_ho01_bucket")){
+		else if(Gamepoint.Checked("loc02_ho01_faucet") && !Gamepoint.Checked("loc02_ho01_bucket")){
 			Debug.Log("loc02_ho01_bucket");
 			Gamepoint.Check("loc02_ho01_bucket");
 			FadeOut("bucket", 0.5f);
@@ -679,7 +679,7 @@ public class Loc_02_HO : LocationBase {
 			// to the position saved at pickup, restores its sorting order and collider, and only
 			// then is cursorItem cleared. Until that chain completes, the item is still treated as
 			// carried.
-			if(Input.GetMouseButton(0)){
+			if(Input.GetMouseButtonDown(0)){
 				UIController.Instance.UIInventoryController.CurrentPickedObject = null;
 				
 				cursorItem.transform.DOScaleX(1.0f, 0.15f).OnComplete(() => {

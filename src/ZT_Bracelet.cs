@@ -294,7 +294,7 @@ public class ZT_Bracelet : ZoomBase
 			cursorItemZt.transform.position = _mousePos;
 			// A click while dragging sends the piece back to where it was picked up; it becomes
 			// clickable again only after the 0.3 s tween, and the drag ends there.
-			if (Input.GetMouseButton(0))
+			if (Input.GetMouseButtonDown(0))
 			{
 				cursorItemZt.transform.DOMove(new Vector3(cursorItemZt.GetComponent<DragAndDrop>()._posLocX,
 						cursorItemZt.GetComponent<DragAndDrop>()._posLocY, 0f), 0.3f)

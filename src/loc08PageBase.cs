@@ -89,9 +89,9 @@ public class loc08PageBase : MonoBehaviourEx
 			Vector2 rayPoint = Camera.main.ScreenToWorldPoint(cursorItem.transform.position);
 			cursorItem.transform.position = rayPoint;
 			
-			// A held button drops the item: it scales back, tweens to its stored origin, and only
+			// A press drops the item: it scales back, tweens to its stored origin, and only
 			// when that tween ends restores sort order and collider and clears cursorItem.
-			if (Input.GetMouseButton(0))
+			if (Input.GetMouseButtonDown(0))
 			{
 				UIController.Instance.UIInventoryController.CurrentPickedObject = null;
 

@@ -61,7 +61,7 @@ public class loc_08_1_zm01 : ZoomBase
 		{
 			if (!Gamepoint.Checked("loc08_1_z1_item_horn"))
 				UIHintController.Instance.Hint("ITEM_horn");
-			else if (!Gamepoint.Checked("loc08_1_z1_item_fuse_2") && Gamepoint.Checked("zt_item_wrench_2"))
+			else if (!Gamepoint.Checked("loc08_1_z1_item_fuse_2") && Gamepoint.Checked("zt_item_wrench_2") && !Gamepoint.Checked("loc08_1_z1_use_wrench"))
 				UIHintController.Instance.HintInventory("Item_wrench_2", "Use_item_wrench_2");
 			else if (Gamepoint.Checked("loc08_1_z1_use_wrench") && !Gamepoint.Checked("loc08_1_z1_item_fuse_2"))
 				UIHintController.Instance.Hint("ITEM_fuse");

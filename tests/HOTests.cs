@@ -448,6 +448,8 @@ public class HOTests
         Assert.False(Gamepoints.Checked("loc02_ho01_end"));
 
         Click("_nippers", 0.1f);
+        TestHost.HoldOnCarried("_nippers", 0.8f);
+        Click("_nippers", 0.1f);
         Click("chain", 0.5f);
         Assert.True(Gamepoints.Checked("loc02_ho01_chain"));
         Assert.Equal("Loc_02_HO_Nippers", GameObject.Find("Loc_02_HO").GetComponent<Animator>().CurrentState);

@@ -665,6 +665,8 @@ public class LocationTests2
         HintPointsAt("zt_f5", "zt_o5");
         SpriteRenderer home = Sprite("Placed5");
         Click("zt_f5", 0.2f);
+        TestHost.HoldOnCarried("zt_f5", 0.5f);
+        Click("zt_f5", 0.2f);
         Click("zt_o5", 0.2f);
         Assert.True(Done("zt_bracelet_part_fin5"));
         Host.RunSeconds(1.5f);
@@ -688,12 +690,7 @@ public class LocationTests2
         }, new string[0]);
         HintPointsAt("i2_dragable", "Use_i2");
         Click("i1_dragable", 0.2f);
-        Host.SetMouseButton(0, true);
-        Host.RunFrames(4);
-        Host.SetMouseButton(0, false);
-        Host.RunSeconds(0.5f);
-        Assert.True(GameObject.Find("i1_dragable").GetComponent<Collider2D>().enabled);
-        Assert.Empty(Host.Errors);
+        TestHost.HoldOnCarried("i1_dragable", 0.5f);
         Click("i1_dragable", 0.2f);
         Click("Use_i2");
         Assert.True(Done("zt_bubble_activator_use_fork") && !GameObject.Find("i1_dragable"));

@@ -609,6 +609,8 @@ public class MinigameTests
         Assert.True(Shown("Mg2Page1") && !Shown("Mg2Page2"));
         Click("stone_2", 0.7f);
         Assert.True(Bubble() && !Done("loc08_mg02_stone_2"));
+        Click("stone_1", 0.1f);
+        TestHost.HoldOnCarried("stone_1", 0.8f);
         for (int i = 0; i < 3; i++)
         {
             Click(Page1[i] + "_1", 0.1f);

@@ -39,4 +39,18 @@ public static class TestHost
         typeof(ProfileManager).GetField("_loaded", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(ProfileManager.Instance, false);
         Scenes.Register();
     }
+
+    /// <summary>
+    /// A press held for a few frames on the piece carried: it goes back once, its collider on again
+    /// after the given time, and no callback fails.
+    /// </summary>
+    public static void HoldOnCarried(string piece, float seconds)
+    {
+        Host.SetMouseButton(0, true);
+        Host.RunFrames(4);
+        Host.SetMouseButton(0, false);
+        Host.RunSeconds(seconds);
+        Assert.True(GameObject.Find(piece).GetComponent<Collider2D>().enabled);
+        Assert.Empty(Host.Errors);
+    }
 }
