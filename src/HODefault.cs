@@ -133,11 +133,12 @@ public class HODefault : HOBase
 	{
 		base.Hint(sender, e);
 
-		for (int i = 0; i < _hoItems.Count; i++)
+		List<HOItemDefault> items = _hoItems.Concat(_finalHoItems).ToList();
+		for (int i = 0; i < items.Count; i++)
 		{
-			if (_hoItems[i] != null && _hoItems[i].gameObject.activeSelf && _hoItems[i].Active)
+			if (items[i] != null && items[i].gameObject.activeSelf && items[i].Active)
 			{
-				UIHintController.Instance.HintHO(_hoItems[i].transform);
+				UIHintController.Instance.HintHO(items[i].transform);
 			}
 		}
 	}

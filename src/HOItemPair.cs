@@ -9,6 +9,8 @@ public class HOItemPair : HOItemBase
     
     private SpriteRenderer _sprite;
 
+    private string _itemName;
+
     [SerializeField]
     private SpriteRenderer _cover; //картинка на обложку предмета (датчик тыка)
 
@@ -16,6 +18,7 @@ public class HOItemPair : HOItemBase
     {
         base.Start();
         _sprite = GetComponent<SpriteRenderer>();
+        _itemName = name;
         // The original sorting order is kept so deselecting can restore it after the 1000 lift.
         _sortingOrderTmp = _sprite.sortingOrder;
     }
@@ -34,8 +37,7 @@ public class HOItemPair : HOItemBase
         if (select)
         {
             _sprite.sortingOrder = 1000;
-            // Selecting renames the object before any save, so Find must not rely on the name
-            // after a select.
+            // Selecting renames the object before any save, so Find saves the name kept at Start.
             name = "PickedItem";
 
             Anim.Play("HOItem_pairItemSelect");
@@ -65,17 +67,16 @@ public class HOItemPair : HOItemBase
         {
             Active = false;
 
-            // The profile records whatever name the object has now, which is "PickedItem" if
-            // Select(true) ran first.
+            // The profile records the item's own name, kept at Start before any select renamed it.
             if (ProfileManager.Instance.CurrentProfile.Hogs.Count == 0
                 || ProfileManager.Instance.CurrentProfile.Hogs.FirstOrDefault(x => x.hogId == HOBase.Instance.GamePointName) == null)
             {
-                ProfileManager.Instance.CurrentProfile.Hogs.Add(new Hog(HOBase.Instance.GamePointName, new List<string> {name}));
+                ProfileManager.Instance.CurrentProfile.Hogs.Add(new Hog(HOBase.Instance.GamePointName, new List<string> {_itemName}));
                 ProfileManager.Instance.CurrentProfile.SaveXml();
             }
             else
             {
-                ProfileManager.Instance.CurrentProfile.Hogs.First(x => x.hogId == HOBase.Instance.GamePointName).AddToHog(name);
+                ProfileManager.Instance.CurrentProfile.Hogs.First(x => x.hogId == HOBase.Instance.GamePointName).AddToHog(_itemName);
                 ProfileManager.Instance.CurrentProfile.SaveXml();
             }
 

@@ -103,7 +103,7 @@ public class HOText : HOBase
         foreach (var kwi in CurrentStage.KeyWordItems)
         {
             // Hints go to the first unfound word in list order within the current stage.
-            if (!kwi.Found)
+            if (!kwi.Found && kwi.Item != null)
             {
                 UIHintController.Instance.HintHO(kwi.Item.transform);
                 break;

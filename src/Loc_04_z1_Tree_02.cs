@@ -147,7 +147,7 @@ public class Loc_04_z1_Tree_02 : ZoomBase {
 			&& Gamepoint.Checked("loc04_z2_click_symbols")
 			)
 		{UIHintController.Instance.Hint("ITEM_zm2_symbol_code");}
-		else if(!Gamepoint.Checked("loc04_z2_item_stone_bracelet"))
+		else if(!Gamepoint.Checked("loc04_z2_item_stone_bracelet") && _zone_bracelet.Active)
 		{UIHintController.Instance.Hint("ITEM_stone_bracelet");}
 			
 		else if(!Gamepoint.Checked("loc04_z2_click_symbols") 

@@ -167,7 +167,7 @@ public class Loc_04_z4_Bench : ZoomBase {
 		
 		
 		
-		Gamepoint.Check(_narrativeVarClose);
+		Gamepoint.Check(_narrativeVarOpen);
 		
 		
 	}

@@ -194,10 +194,13 @@ public class Loc_04_z5_Ship : ZoomBase
 		// The pickup flag name differs from the charged flag by "item_"; ITEM_zm5_glass_cutter
 		// tests this exact string.
 		base.Gamepoint.Check("loc04_z5_z5_item_cristall_charged");
-		base.AddTimer(0.6f, delegate
+		if (base.Gamepoint.Checked("loc04_z5_item_glass_cutter"))
 		{
-			UIController.Instance.UiZoomController.ButtonCloseZoom();
-		});
+			base.AddTimer(0.6f, delegate
+			{
+				UIController.Instance.UiZoomController.ButtonCloseZoom();
+			});
+		}
 	}
 
 	private void OpenWindow()

@@ -69,7 +69,7 @@ public class Loc_07_zm_05 : ZoomBase {
             AudioManager.Instance.CreateSoundAudioSource("audio/Location_7_use_torch_fuse", 0.8f, false);
             // Loc_08 is unlocked as soon as the torch is used, before the cutscene plays.
             UIController.Instance.pathfind.MakeLocationAvaliable("Loc_08");
-            _fuses.FadeInByTime(0.5f);
+            _fuses.FadeOutByTime(0.5f);
             _stones.FadeOutByTime(0.5f);
             // The zoom closes before the cutscene; the broken stones and bubble appear only when
             // the cutscene ends.

@@ -25,15 +25,23 @@ public class ZT_Parcel_02 : ZoomBase
 
     public void ItemFishingSet()
     {
-        // Sets the flag only; the view stays open so the key can still be taken.
+        // The view stays open while the key is still there; the last of the two pickups closes it.
         this.Gamepoint.Check(_itemFishingSetGamepoint);
+        if (this.Gamepoint.Checked(_itemWindowKeGamepoint))
+        {
+            UIController.Instance.UiZoomController.ButtonCloseZoom();
+            ZoomToolItem.DestroyItem();
+        }
     }
 
     public void ItemWindowKey()
     {
         this.Gamepoint.Check(_itemWindowKeGamepoint);
-        UIController.Instance.UiZoomController.ButtonCloseZoom();
-        ZoomToolItem.DestroyItem();
+        if (this.Gamepoint.Checked(_itemFishingSetGamepoint))
+        {
+            UIController.Instance.UiZoomController.ButtonCloseZoom();
+            ZoomToolItem.DestroyItem();
+        }
     }
 
     public void UseDiamondRing(string _item)

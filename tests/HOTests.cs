@@ -62,6 +62,15 @@ public class HOTests
         Host.RunSeconds(seconds);
     }
 
+    /// <summary>The charged hint button pressed: a marker comes to rest on the item.</summary>
+    static void HintLandsOn(string item)
+    {
+        UIHintController.Instance._lastHintTime -= TimeSpan.FromSeconds(60);
+        Click("ButtonHint", 3.2f);
+        Vector2 at = GameObject.Find(item).transform.position;
+        Assert.Contains(UI.Hud.transform.Cast<Transform>(), m => m.name == "HintMarker(Clone)" && m.gameObject.activeSelf && Vector2.Distance(m.position, at) < 0.01f);
+    }
+
     /// <summary>Back in the location after the finish, the reward offered there is taken.</summary>
     static void TakeReward(string location, string item)
     {
@@ -165,6 +174,7 @@ public class HOTests
         Assert.Equal("Box", Slots[0].Text().text);
         Assert.False(Slots[1].gameObject.activeSelf);
         Assert.False(Gamepoints.Checked("ho_list_win"));
+        HintLandsOn("box");
 
         Click("box", 0.2f);
         Assert.True(Gamepoints.Checked("ho_list_win"));
@@ -266,7 +276,9 @@ public class HOTests
     }
 
     /// <summary>HO_Text: the riddle of the lamp and the key, then that of the box.</summary>
-    static void TextScene()
+    static void TextScene() { TextScene(false); }
+
+    static void TextScene(bool wordWithoutItem)
     {
         Location("Loc_06");
         Host.RegisterScene("HO_Text", () =>
@@ -276,9 +288,12 @@ public class HOTests
             {
                 return new HOText.HOKeyWordItem { KeyWord = "ho_word_" + word, Item = Item<HOItemText>(word, t, x, y, ("_active", active)) };
             }
+            var first = new List<HOText.HOKeyWordItem> { Word("lamp", -4f, 1f), Word("key", 4f, 1f) };
+            // A keyword entry left without its item in the inspector.
+            if (wordWithoutItem) first.Insert(0, new HOText.HOKeyWordItem { KeyWord = "ho_word_box" });
             HO<HOText>(t, "Loc_06", "ho_text_win", ("_autostartFromFirstStage", true), ("_stages", new List<HOText.HOTextStage>
             {
-                new HOText.HOTextStage { Text = "ho_riddle_1", KeyWordItems = new List<HOText.HOKeyWordItem> { Word("lamp", -4f, 1f), Word("key", 4f, 1f) } },
+                new HOText.HOTextStage { Text = "ho_riddle_1", KeyWordItems = first },
                 new HOText.HOTextStage { Text = "ho_riddle_2", KeyWordItems = new List<HOText.HOKeyWordItem> { Word("box", 0f, -2f, false) } },
             }));
         });
@@ -309,6 +324,11 @@ public class HOTests
         Assert.True(UI.UIInventoryController.gameObject.activeSelf);
         Host.RunSeconds(1f);
         Assert.Equal("Loc_06", Application.loadedLevelName);
+        Assert.Empty(Host.Errors);
+
+        Play("Loc_06", () => TextScene(true));
+        Enter("HO_Text");
+        HintLandsOn("lamp");
         Assert.Empty(Host.Errors);
     }
 

@@ -318,11 +318,18 @@ public class LocationTests
         Build.Set(tree, "_animator", Build.Add<Animator>(tree.gameObject));
         Scenes.Zone<ActionZoneBase>("USE_hummer", ZonesOf(tree), 0f, 0f, tree.USE_hammer, ("_activeItems", Accepts("Item_hammer")));
         Scenes.Zone<ZoomSwitcher>("zn_01", ZonesOf(loc), 0f, 3f, null, ("_zoom", tree), ("_cursor", CursorType.Zoom));
+
+        Loc_04_z1_Tree_02 top = Scenes.Zoom<Loc_04_z1_Tree_02>("Loc_04_z2", loc.transform);
+        Build.Set(top, "_zm2_zoom_up", Fader("ZoomUp", top.transform, 0f));
+        Build.Set(top, "_zone_bracelet", Scenes.Zone<ItemBase>("ITEM_stone_bracelet", ZonesOf(top), 2f, 0f, top.ITEM_Stone_bracelet));
+        Scenes.Zone<ActionZoneBase>("CLICK_zm2_telescope", ZonesOf(top), -2f, 0f, top.CLICK_zm2_telescope);
+        Scenes.Zone<ActionZoneBase>("CLICK_symbols", ZonesOf(top), 0f, -2f, () => top.CLICK_symbols("loc04_z2_click_symbols"));
+        Scenes.Zone<ZoomSwitcher>("zn_02", ZonesOf(loc), 0f, -3f, null, ("_zoom", top), ("_cursor", CursorType.Zoom));
     }
 
-    /// <summary>The ship's hatch is open, the dark cleared and the fuse in; the crane, bag and fuses are done.</summary>
+    /// <summary>The ship's hatch is open, the dark cleared, the fuse in and the glass cutter taken; the crane, bag and fuses are done.</summary>
     static readonly string[] Loc04Start = { "loc04_z3_itm_Hummer", "loc04_z4_bottle_fly_anim", "loc04_item_fuses_loc07", "loc04_z5_item_ship_emblem_1",
-        "loc04_z5_item_ship_emblem_2", "loc04_z5_use_first", "loc04_z5_use_fuse" };
+        "loc04_z5_item_ship_emblem_2", "loc04_z5_use_first", "loc04_z5_use_fuse", "loc04_z5_item_glass_cutter" };
 
     [Fact]
     public void J42_Loc04_TheEmptyCrystalIsChargedByTheSwitch_TheChargedCrystalIsTaken_TheHammerOnTheTreeClosesItsCloseUp()
@@ -372,6 +379,12 @@ public class LocationTests
         HintLandsOn("Item_empty_crystal", "USE_zm5_crystal");
         Points.Check("loc04_z5_use_crystal");
         HintLandsOn("CLICK_zm5_switcher");
+
+        Click("ButtonCloseZoom");
+        Points.Check("loc04_z2_item_fish_gem");
+        Click("zn_02");
+        Click("CLICK_zm2_telescope");
+        HintLandsOn("CLICK_symbols");
         Assert.Empty(Host.Errors);
     }
 

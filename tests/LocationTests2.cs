@@ -509,7 +509,7 @@ public class LocationTests2
     }
 
     [Fact]
-    public void J49_Parcel02_TheDiamondRingCutsIt_TheFishingSetIsTakenThenTheWindowKeyClosesIt()
+    public void J49_Parcel02_TheDiamondRingCutsIt_TheHintedWindowKeyIsTakenThenTheFishingSetClosesIt()
     {
         OpenTool<ZT_Parcel_02>((t, z) =>
         {
@@ -520,10 +520,11 @@ public class LocationTests2
             Zone<ItemBase>("ITEM_window_key", z, t.ItemWindowKey, Gives("Item_window_key", "zt_parcel_use_diamond_ring"));
         }, new[] { "Item_diamond_ring" });
         ToolUses("Item_diamond_ring", "USE_diamond_ring", "zt_parcel_use_diamond_ring", "_glassHole");
-        Click("ITEM_fishing_line", 1.5f);
-        Assert.True(Done("zt_parcel_item_fishing_set") && Held("Item_fishing_set"));
+        HintPointsAt("ITEM_window_key");
+        Click("ITEM_window_key", 1.5f);
+        Assert.True(Done("zt_parcel_item_window_key") && Held("Item_window_key"));
         Assert.NotNull(UI.UiZoomController.CurrentOpenedZoom);
-        ToolDone("ITEM_window_key", "zt_parcel_item_window_key", "Item_window_key");
+        ToolDone("ITEM_fishing_line", "zt_parcel_item_fishing_set", "Item_fishing_set");
     }
 
     [Fact]
