@@ -79,6 +79,7 @@ public class CursorsPreset : ScriptableObject
         }
         set
         {
+            // Stored first, so the getter reports it whichever branch below applies it.
             _currentCursorType = value;
             //magickaCursor
             if ((UIController.Instance != null && UIController.Instance.UIInventoryController.CurrentPickedObject != null) && !ProfileManager.Instance.CurrentProfile.use_default_cursor)
@@ -130,7 +131,7 @@ public class CursorsPreset : ScriptableObject
             }
 
             // With use_default_cursor set, nothing is applied here. The type is still stored
-            // below, so switching the option back can reuse it.
+            // above, so switching the option back can reuse it.
             if (ProfileManager.Instance.CurrentProfile != null && !ProfileManager.Instance.CurrentProfile.use_default_cursor)
             {
                 switch (value)
@@ -262,10 +263,6 @@ public class CursorsPreset : ScriptableObject
                         }
                 }
             }
-
-            // Reached only when no item is held, or when the custom-cursor branch above was
-            // skipped.
-            _currentCursorType = value;
         }
     }
 
