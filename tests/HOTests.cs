@@ -62,15 +62,6 @@ public class HOTests
         Host.RunSeconds(seconds);
     }
 
-    /// <summary>The charged hint button pressed: a marker comes to rest on the item.</summary>
-    static void HintLandsOn(string item)
-    {
-        UIHintController.Instance._lastHintTime -= TimeSpan.FromSeconds(60);
-        Click("ButtonHint", 3.2f);
-        Vector2 at = GameObject.Find(item).transform.position;
-        Assert.Contains(UI.Hud.transform.Cast<Transform>(), m => m.name == "HintMarker(Clone)" && m.gameObject.activeSelf && Vector2.Distance(m.position, at) < 0.01f);
-    }
-
     /// <summary>Back in the location after the finish, the reward offered there is taken.</summary>
     static void TakeReward(string location, string item)
     {
@@ -174,7 +165,7 @@ public class HOTests
         Assert.Equal("Box", Slots[0].Text().text);
         Assert.False(Slots[1].gameObject.activeSelf);
         Assert.False(Gamepoints.Checked("ho_list_win"));
-        HintLandsOn("box");
+        LocationTests2.HintPointsAt("box");
 
         Click("box", 0.2f);
         Assert.True(Gamepoints.Checked("ho_list_win"));
@@ -328,7 +319,7 @@ public class HOTests
 
         Play("Loc_06", () => TextScene(true));
         Enter("HO_Text");
-        HintLandsOn("lamp");
+        LocationTests2.HintPointsAt("lamp");
         Assert.Empty(Host.Errors);
     }
 

@@ -149,7 +149,7 @@ public class LocationTests2
     }
 
     /// <summary>The hint button pressed once charged: markers land on each target (item, spell or zone).</summary>
-    static void HintPointsAt(params string[] targets)
+    internal static void HintPointsAt(params string[] targets)
     {
         UIHintController.Instance._lastHintTime -= TimeSpan.FromSeconds(60);
         Host.RunFrames(1);
