@@ -104,21 +104,21 @@ public class ImageVisibility : MonoBehaviour
     }
     void CheckImageForVisibility()
     {
-        int count = 0;
+        int enableCount = 0;
 
         if (_enableGamepoints.Count > 0)
         {
-            foreach (string s in _enableGamepoints)
+            foreach (string gamepointName in _enableGamepoints)
             {
-                foreach (string s2 in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
+                foreach (string checkedName in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
                 {
-                    if (s2 == s)
+                    if (checkedName == gamepointName)
                     {
-                        count++;
+                        enableCount++;
                         // The counter goes up once per matching entry, so repeated names in
                         // checkedGamepoints can reach the list size before every distinct name is
                         // checked.
-                        if (count == _enableGamepoints.Count)
+                        if (enableCount == _enableGamepoints.Count)
                         {
                             // Goes through the ImageVisibility on this same object, so it acts on
                             // this instance's own imagesList and image.
@@ -142,20 +142,20 @@ public class ImageVisibility : MonoBehaviour
             }
         }
 
-        int count1 = 0;
+        int disableCount = 0;
 
         // The disable check runs after the enable check, so when both lists are fully checked the
         // sprite ends up hidden.
         if (_disableGamepoints.Count > 0)
         {
-            foreach (string s in _disableGamepoints)
+            foreach (string gamepointName in _disableGamepoints)
             {
-                foreach (string s2 in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
+                foreach (string checkedName in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
                 {
-                    if (s2 == s)
+                    if (checkedName == gamepointName)
                     {
-                        count1++;
-                        if (count1 == _disableGamepoints.Count)
+                        disableCount++;
+                        if (disableCount == _disableGamepoints.Count)
                         {
                             foreach (var child in GetComponent<ImageVisibility>().imagesList)
                             {

@@ -72,17 +72,17 @@ public class Note_text : MonoBehaviour {
 	/// </summary>
 	void CheckForVisibility()
 	{
-		int count = 0;
+		int enableCount = 0;
 		if (_enableGamepoints.Count > 0)
 		{
 			foreach (string enableName in _enableGamepoints)
 			{
-				foreach (string store in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
+				foreach (string checkedName in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
 				{
-					if (store == enableName)
+					if (checkedName == enableName)
 					{
-						count++;
-						if (count == _enableGamepoints.Count)
+						enableCount++;
+						if (enableCount == _enableGamepoints.Count)
 						{
 							text_obj.enabled = true;
 						}
@@ -91,17 +91,17 @@ public class Note_text : MonoBehaviour {
 			}
 		}
 
-		int allCount = 0;
+		int disableCount = 0;
 		if (_disableGamepoints.Count > 0)
 		{
 			foreach (string disableName in _disableGamepoints)
 			{
-				foreach (string store in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
+				foreach (string checkedName in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
 				{
-					if (store == disableName)
+					if (checkedName == disableName)
 					{
-						allCount++;
-						if (allCount == _disableGamepoints.Count)
+						disableCount++;
+						if (disableCount == _disableGamepoints.Count)
 						{
 							text_obj.enabled = false;
 						}

@@ -46,9 +46,9 @@ public class ParticleVisibility : MonoBehaviour
 
     private void DifficultySwitchHO(object sender, System.EventArgs e)
     {
-        Profile.HOEventArgs me = e as Profile.HOEventArgs;
+        Profile.HOEventArgs args = e as Profile.HOEventArgs;
 
-        if (me.enable)
+        if (args.enable)
         {
             GetComponent<ParticleSystem>().Play();
         }
@@ -88,15 +88,15 @@ public class ParticleVisibility : MonoBehaviour
             return;
         }
 
-        int count = 0;
-        foreach (string s in _enableGamepoints)
+        int enableCount = 0;
+        foreach (string gamepointName in _enableGamepoints)
         {
-            foreach (string s2 in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
+            foreach (string checkedName in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
             {
-                if (s2 == s)
+                if (checkedName == gamepointName)
                 {
-                    count++;
-                    if (count == _enableGamepoints.Count)
+                    enableCount++;
+                    if (enableCount == _enableGamepoints.Count)
                     {
                         if (transform == null)
                         {
@@ -116,16 +116,16 @@ public class ParticleVisibility : MonoBehaviour
             }
         }
 
-        int count1 = 0;
+        int disableCount = 0;
         // The disable pass runs last, so it wins when both lists are fully checked.
-        foreach (string s in _disableGamepoints)
+        foreach (string gamepointName in _disableGamepoints)
         {
-            foreach (string s2 in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
+            foreach (string checkedName in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
             {
-                if (s2 == s)
+                if (checkedName == gamepointName)
                 {
-                    count1++;
-                    if (count1 == _disableGamepoints.Count)
+                    disableCount++;
+                    if (disableCount == _disableGamepoints.Count)
                     {
                         foreach (Transform child in transform)
                         {

@@ -53,17 +53,17 @@ public class ZoomSwitcher : ActionZoneBase
 
     protected override void CheckZoneForDisabled()
     {
-        // num counts matches over all pairs, so a gamepoint appearing twice in checkedGamepoints
-        // can reach the count before every listed point is checked.
-        int num = 0;
+        // disableCount counts matches over all pairs, so a gamepoint appearing twice in
+        // checkedGamepoints can reach the count before every listed point is checked.
+        int disableCount = 0;
         foreach (string disPoint in _disableGamepoints)
         {
-            foreach (string check in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
+            foreach (string checkedName in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
             {
-                if (check == disPoint)
+                if (checkedName == disPoint)
                 {
-                    num += 1;
-                    if (num == _disableGamepoints.Count)
+                    disableCount += 1;
+                    if (disableCount == _disableGamepoints.Count)
                     {
                         // Auto close happens only while this switcher's own zoom is open.
                         if (_autoClose && UIController.Instance.UiZoomController.CurrentOpenedZoom == _zoom && UIController.Instance.UiZoomController.CurrentOpenedZoom)
