@@ -24,28 +24,28 @@ public static class MapHint
         Debug.Log("hint_map");
         foreach (string gp in ProfileManager.Instance.CurrentProfile.openedGamepoints)
         {
-            int countGpInCurernt = 0;
-            int countGougMatch = 0;
-            foreach (string gp2 in ProfileManager.Instance.CurrentProfile.openedGamepoints)
+            int openedCount = 0;
+            int onCheckCount = 0;
+            foreach (string openedName in ProfileManager.Instance.CurrentProfile.openedGamepoints)
             {
-                if (gp2 == gp)
+                if (openedName == gp)
                 {
-                    countGpInCurernt++;
+                    openedCount++;
                 }
             }
             foreach (Gamepoint gamepoint in GamepointManager.Instance.Gamepoints)
             {
-                foreach (string gmpt in gamepoint.GetOnCheckList())
+                foreach (string onCheckName in gamepoint.GetOnCheckList())
                 {
-                    if (gmpt == gp)
+                    if (onCheckName == gp)
                     {
-                        countGougMatch++;
+                        onCheckCount++;
                     }
                 }
             }
             // A gamepoint is used only when it appears in other gamepoints' on-check lists exactly
             // as many times as it sits in openedGamepoints.
-            if (countGougMatch == countGpInCurernt)
+            if (onCheckCount == openedCount)
             {
                 Debug.Log(gp);
                 // Names look like "locNN_X…". For example, "loc05_1" gives "Loc_05_1", while
@@ -65,10 +65,10 @@ public static class MapHint
                 // opens the teleport dialog. The first gamepoint that qualifies ends the search.
                 if (UIController.Instance.pathfind.CheckLocationAvaliable(loc) && UIController.Instance.pathfind.GetDistance(currentLoc, loc) == 1)
                 {
-                    string _zone = UIController.Instance.pathfind.GetPathfindingZoneName(currentLoc, loc);
+                    string zoneName = UIController.Instance.pathfind.GetPathfindingZoneName(currentLoc, loc);
                     foreach (var zone in LocationBase.Instance.CurrentScene.GetComponent<LocationBase>()._zonesInScene)
                     {
-                        if (zone != null && zone.transform.name == _zone && zone.GetComponent<ActionZoneBase>()._cursor == CursorType.Back)
+                        if (zone != null && zone.transform.name == zoneName && zone.GetComponent<ActionZoneBase>()._cursor == CursorType.Back)
                         {
                             UIController.Instance.UiButtons._zoneBack.Play("zone_back");
                             UIController.Instance.UiButtons._zoneBack.GetComponent<UnityEngine.UI.Image>().DOFade(1f, 0.2f);
@@ -79,9 +79,9 @@ public static class MapHint
                                 UIController.Instance.UiButtons._zoneBack.GetComponent<UnityEngine.UI.Image>().DOFade(0f, 0.2f);
                             });
                         }
-                        else if(zone != null && zone.transform.name == _zone && zone.GetComponent<ActionZoneBase>()._cursor != CursorType.Back)
+                        else if(zone != null && zone.transform.name == zoneName && zone.GetComponent<ActionZoneBase>()._cursor != CursorType.Back)
                         {
-                            UIHintController.Instance.Hint(_zone);
+                            UIHintController.Instance.Hint(zoneName);
                         }
                     }
                     Debug.Log("hint to another loc " + loc);
@@ -103,46 +103,46 @@ public static class MapHint
     /// </summary>
     public static List<string> MapExclamationMark()
     {
-        List<string> loc = new List<string>();
+        List<string> locations = new List<string>();
         foreach (string gp in ProfileManager.Instance.CurrentProfile.openedGamepoints)
         {
-            int countGpInCurernt = 0;
-            int countGougMatch = 0;
-            foreach (string gp2 in ProfileManager.Instance.CurrentProfile.openedGamepoints)
+            int openedCount = 0;
+            int onCheckCount = 0;
+            foreach (string openedName in ProfileManager.Instance.CurrentProfile.openedGamepoints)
             {
-                if (gp2 == gp)
+                if (openedName == gp)
                 {
-                    countGpInCurernt++;
+                    openedCount++;
                 }
             }
             foreach (Gamepoint gamepoint in GamepointManager.Instance.Gamepoints)
             {
-                foreach (string gmpt in gamepoint.GetOnCheckList())
+                foreach (string onCheckName in gamepoint.GetOnCheckList())
                 {
-                    if (gmpt == gp)
+                    if (onCheckName == gp)
                     {
-                        countGougMatch++;
+                        onCheckCount++;
                     }
                 }
             }
-            if (countGougMatch == countGpInCurernt)
+            if (onCheckCount == openedCount)
             {
                 Debug.Log(gp);
                 string[] splitString = gp.Split(System.Convert.ToChar("_"));
-                string ep = splitString[0].Replace("loc", "Loc_");
-                if (ep == "Loc_05" || ep == "Loc_08")
+                string loc = splitString[0].Replace("loc", "Loc_");
+                if (loc == "Loc_05" || loc == "Loc_08")
                 {
                     if (splitString[1] == "1")
                     {
-                        ep = ep + "_" + splitString[1];
+                        loc = loc + "_" + splitString[1];
                     }
                 }
-                if (UIController.Instance.pathfind.CheckLocationAvaliable(ep))
+                if (UIController.Instance.pathfind.CheckLocationAvaliable(loc))
                 {
-                    loc.Add(ep);
+                    locations.Add(loc);
                 }
             }
         }
-        return loc;
+        return locations;
     }
 }
