@@ -187,23 +187,23 @@ public class Profile
         List<string> newList = new List<string>();
 
         newList.Clear();
-        foreach (string gmpnt in openedGamepoints)
+        foreach (string openedName in openedGamepoints)
         {
-            if (gmpnt != name)
+            if (openedName != name)
             {
-                newList.Add(gmpnt);
+                newList.Add(openedName);
             }
         }
 
         openedGamepoints.Clear();
         openedGamepoints = newList;
 
-        foreach (string s in gamepoints)
+        foreach (string onCheckName in gamepoints)
         {
             // Empty entries in an on-check list are skipped.
-            if (s != string.Empty)
+            if (onCheckName != string.Empty)
             {
-                openedGamepoints.Add(s);
+                openedGamepoints.Add(onCheckName);
             }
         }
     }
@@ -225,11 +225,11 @@ public class Profile
 
         List<string> gamepoints = gamepoint.GetOnCheckList();
 
-        foreach (string s in gamepoints)
+        foreach (string onCheckName in gamepoints)
         {
-            if (s != string.Empty)
+            if (onCheckName != string.Empty)
             {
-                openedGamepoints.Remove(s);
+                openedGamepoints.Remove(onCheckName);
             }
         }
 
