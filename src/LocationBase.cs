@@ -68,26 +68,26 @@ public class LocationBase : MonoBehaviourEx
 		}
 
 		// Only zones with both glint enabled and Active are candidates, rebuilt each tick.
-		List<ActionZoneBase> zonesInScene = new List<ActionZoneBase>();
+		List<ActionZoneBase> candidates = new List<ActionZoneBase>();
 		
 		foreach (var item in _zonesInScene)
 		{
 			if (item != null)
 			{
-				var temp = item.GetComponent<ActionZoneBase>();
-				if (temp.glintEnabled && temp.Active)
+				var zone = item.GetComponent<ActionZoneBase>();
+				if (zone.glintEnabled && zone.Active)
 				{
-					zonesInScene.Add(temp);
+					candidates.Add(zone);
 				}
 			}
 		}
-		if (zonesInScene.Count > 0)
+		if (candidates.Count > 0)
 		{
-			for (int i = 0; i < zonesInScene.Count; i++)
+			for (int i = 0; i < candidates.Count; i++)
 			{
 				// _glintNum cycles through candidates, wrapping to 0 after the last, so successive
 				// ticks highlight different zones.
-				if (_glintNum >= zonesInScene.Count - 1)
+				if (_glintNum >= candidates.Count - 1)
 				{
 					_glintNum = -1;
 				}
@@ -99,17 +99,17 @@ public class LocationBase : MonoBehaviourEx
 				// nothing shown.
 				if (UIController.Instance.UiZoomController.CurrentOpenedZoom != null)
 				{
-					if (zonesInScene [_glintNum].transform.parent.parent == UIController.Instance.UiZoomController.CurrentOpenedZoom.transform)
+					if (candidates [_glintNum].transform.parent.parent == UIController.Instance.UiZoomController.CurrentOpenedZoom.transform)
 					{
-						GlintEffect (zonesInScene [_glintNum].transform);
+						GlintEffect (candidates [_glintNum].transform);
 						break;
 					}
 				}
 				else
 				{
-					if (zonesInScene [_glintNum].transform.parent.parent.GetComponent<ZoomBase> () == false)
+					if (candidates [_glintNum].transform.parent.parent.GetComponent<ZoomBase> () == false)
 					{
-						GlintEffect (zonesInScene [_glintNum].transform);
+						GlintEffect (candidates [_glintNum].transform);
 						break;
 					}
 				}
@@ -117,14 +117,14 @@ public class LocationBase : MonoBehaviourEx
 		}
 	}
 
-	private void GlintEffect (Transform transform)
+	private void GlintEffect (Transform zone)
 	{
-		if (transform.GetComponent<ActionZoneBase> ().Active && transform.GetComponent<ActionZoneBase> ().glintEnabled)
+		if (zone.GetComponent<ActionZoneBase> ().Active && zone.GetComponent<ActionZoneBase> ().glintEnabled)
 		{
-            Debug.Log("glint " + transform.name);
+            Debug.Log("glint " + zone.name);
 			var glintTransform = UIController.Instance.glint.transform;
 			// z is set to 1 so the glint keeps a fixed depth whatever the zone's z.
-			glintTransform.position = new Vector3(transform.position.x, transform.position.y, 1);
+			glintTransform.position = new Vector3(zone.position.x, zone.position.y, 1);
 			glintTransform.DOLocalRotate(new Vector3(0, 0, 180), 2f, RotateMode.Fast).OnComplete(() => 
 			{
 				glintTransform.rotation = Quaternion.Euler(0, 0, 0);
