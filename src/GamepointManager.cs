@@ -17,7 +17,7 @@ public class Gamepoint
 
     public List<string> GetOnCheckList()
     {
-        List<string> list = new List<string>();
+        List<string> points = new List<string>();
         // Splitting happens only when ", " appears. A list with bare commas and no spaces stays
         // one entry. An empty string gives an empty list.
         if (this.on_check.Contains(", "))
@@ -26,14 +26,14 @@ public class Gamepoint
             foreach (string check in onChecks)
             {
                 if (check != null)
-                    list.Add(check.Replace(" ", String.Empty));
+                    points.Add(check.Replace(" ", String.Empty));
             }
         }
         else if (this.on_check != String.Empty)
         {
-            list.Add(this.on_check);
+            points.Add(this.on_check);
         }
-        return list;
+        return points;
     }
 }
 

@@ -58,14 +58,14 @@ public static class ObjectPoolExtensions
     /// Deactivates a spawned copy and returns it to its prefab's pool. An object that did not come
     /// from a pool is destroyed.
     /// </summary>
-    public static void Recycle(this Component obj)
+    public static void Recycle(this Component component)
     {
-        if (obj == null)
+        if (component == null)
         {
             return;
         }
 
-        GameObject go = obj.gameObject;
+        GameObject go = component.gameObject;
         GameObject prefabGO;
         if (!_prefabOfCopy.TryGetValue(go, out prefabGO) || prefabGO == null)
         {

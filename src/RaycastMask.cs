@@ -19,23 +19,23 @@ public class RaycastMask : MonoBehaviour, ICanvasRaycastFilter
 		_image = GetComponent<Image>();
 	}
 
-	public bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera)
+	public bool IsRaycastLocationValid(Vector2 screenPoint, Camera eventCamera)
 	{
 		_sprite = _image.sprite;
 
-		var t = (RectTransform)transform;
+		var rectTransform = (RectTransform)transform;
 		Vector2 coord;
-		RectTransformUtility.ScreenPointToLocalPointInRectangle(transform as RectTransform, sp, eventCamera, out coord);
+		RectTransformUtility.ScreenPointToLocalPointInRectangle(transform as RectTransform, screenPoint, eventCamera, out coord);
 
 		// Shifts the point from pivot-relative to bottom-left-relative. With pivot 0.5 and width
 		// 200, local x -100 becomes 0.
 		coord = new Vector2(
-			coord.x + t.pivot.x * t.rect.width,
-			coord.y + t.pivot.y * t.rect.height
+			coord.x + rectTransform.pivot.x * rectTransform.rect.width,
+			coord.y + rectTransform.pivot.y * rectTransform.rect.height
 			);
 
 		var rect = _sprite.textureRect;
-		var bounds = t.rect;
+		var bounds = rectTransform.rect;
 		int x = 0;
 		int y = 0;
 
