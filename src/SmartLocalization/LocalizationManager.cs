@@ -12,8 +12,7 @@ namespace SmartLocalization
 
             WWW data = new WWW(url);
             yield return data;
-            string Text = data.text;
-            languageManager.ChangeLanguageWithData(Text, "en");
+            languageManager.ChangeLanguageWithData(data.text, "en");
             Debug.Log("lol");
         }
         private void Awake()
