@@ -76,7 +76,7 @@ public class ItemBase : ActionZoneBase
         }
     }
 
-    void TakeItem()
+    void fz()
     {
         UIInventoryItem item = _item.Spawn<UIInventoryItem>();
         AudioManager.Instance.CreateSoundAudioSource("audio/item_take", 0.8f, false);
