@@ -37,12 +37,12 @@ namespace DG.Tweening
 
         public static Sequence Sequence() { return Add(new Sequence()); }
 
+        internal static void Clear() { s_Tweens.Clear(); }
+
         /// <summary>
         /// Advances every playing tween by deltaTime (scaled: nothing here uses unscaled updates).
         /// Tweens created during this call start on the next one.
         /// </summary>
-        internal static void Clear() { s_Tweens.Clear(); }
-
         public static void ManualUpdate(float deltaTime, float unscaledDeltaTime)
         {
             foreach (Tween tween in s_Tweens.ToArray())
