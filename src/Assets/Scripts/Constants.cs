@@ -26,8 +26,7 @@ namespace Assets.Scripts
         {
             // The "file:" prefix makes a URL for the streaming assets folder, not a plain file
             // path.
-            string path = "file:" + Application.dataPath + "/StreamingAssets";
-            return path;
+            return "file:" + Application.dataPath + "/StreamingAssets";
         }
     }
 }
