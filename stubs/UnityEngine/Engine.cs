@@ -312,15 +312,15 @@ namespace UnityEngine
                     co.m_Stack.Pop();
                     continue;
                 }
-                object y = top.Current;
-                if (y is IEnumerator nested && !(y is CustomYieldInstruction))
+                object yielded = top.Current;
+                if (yielded is IEnumerator nested && !(yielded is CustomYieldInstruction))
                 {
                     co.m_Stack.Push(nested);
                     continue;
                 }
-                co.m_Wait = y;
-                if (y is WaitForSeconds w) co.m_WaitUntil = Time.time + w.m_Seconds;
-                if (y is WaitForSecondsRealtime r) co.m_WaitUntil = Time.realtimeSinceStartup + r.m_Seconds;
+                co.m_Wait = yielded;
+                if (yielded is WaitForSeconds w) co.m_WaitUntil = Time.time + w.m_Seconds;
+                if (yielded is WaitForSecondsRealtime r) co.m_WaitUntil = Time.realtimeSinceStartup + r.m_Seconds;
                 return;
             }
             co.m_Done = true;
