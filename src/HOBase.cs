@@ -46,23 +46,23 @@ public class HOBase : MonoBehaviourEx
 		// Instance points to whichever component woke last, not necessarily the enabled one.
 		Instance = this;
 
-		List<HOBase> _hoBases = GetComponents<HOBase>().ToList();
+		List<HOBase> hoBases = GetComponents<HOBase>().ToList();
 
-		for (int i = 0; i < _hoBases.Count; i++)
+		for (int i = 0; i < hoBases.Count; i++)
 		{
-			_hoBases[i].enabled = false;
+			hoBases[i].enabled = false;
 		}
 
-		for (int i = 0; i < _hoBases.Count; i++)
+		for (int i = 0; i < hoBases.Count; i++)
 		{
 			// First throws when no component has index i, so the indices must run 0..n-1 without
 			// gaps.
-			HOBase _hoBase = _hoBases.First(x => x.InstanceIndex == i);
+			HOBase hoBase = hoBases.First(x => x.InstanceIndex == i);
 			// Gamepoint is taken from a field initializer, so GamepointManager must exist before
 			// this object is created.
-			if (!Gamepoint.Checked(_hoBase.GamePointName))
+			if (!Gamepoint.Checked(hoBase.GamePointName))
 			{
-				_hoBase.enabled = true;
+				hoBase.enabled = true;
 				break;
 			}
 		}
@@ -135,15 +135,15 @@ public class HOBase : MonoBehaviourEx
 	/// </summary>
 	protected void ParticleOn(string imgName)
 	{
-		foreach (GameObject _object in particlesList)
+		foreach (GameObject particle in particlesList)
 		{
-			if (_object.name == imgName)
+			if (particle.name == imgName)
 			{
-				foreach (Transform childTrans in _object.transform)
+				foreach (Transform childTrans in particle.transform)
 				{
 					childTrans.GetComponent<ParticleSystem>().Play();
 				}
-				_object.gameObject.GetComponent<ParticleSystem>().Play();
+				particle.gameObject.GetComponent<ParticleSystem>().Play();
 				break;
 			}
 		}
@@ -151,15 +151,15 @@ public class HOBase : MonoBehaviourEx
 
 	protected void ParticleOff(string imgName)
 	{
-		foreach (GameObject _object in particlesList)
+		foreach (GameObject particle in particlesList)
 		{
-			if (_object.name == imgName)
+			if (particle.name == imgName)
 			{
-				foreach (Transform childTrans in _object.transform)
+				foreach (Transform childTrans in particle.transform)
 				{
 					childTrans.GetComponent<ParticleSystem>().Stop();
 				}
-				_object.gameObject.GetComponent<ParticleSystem>().Stop();
+				particle.gameObject.GetComponent<ParticleSystem>().Stop();
 				break;
 			}
 		}
@@ -171,21 +171,21 @@ public class HOBase : MonoBehaviourEx
 	/// </summary>
 	protected void FadeIn(string imgName, float length)
 	{
-		foreach (GameObject _image in imagesList)
+		foreach (GameObject image in imagesList)
 		{
-			if (_image != null)
+			if (image != null)
 			{
-				if (_image.gameObject.name == imgName)
+				if (image.gameObject.name == imgName)
 				{
-					foreach (SpriteRenderer child in _image.GetComponent<ImageVisibility>().imagesList)
+					foreach (SpriteRenderer child in image.GetComponent<ImageVisibility>().imagesList)
 					{
 						child.enabled = true;
 						child.DOFade(1f, length);
 					}
-					if (_image.GetComponent<ImageVisibility>().image != null)
+					if (image.GetComponent<ImageVisibility>().image != null)
 					{
-						_image.GetComponent<ImageVisibility>().image.enabled = true;
-						_image.GetComponent<SpriteRenderer>().DOFade(1f, length);
+						image.GetComponent<ImageVisibility>().image.enabled = true;
+						image.GetComponent<SpriteRenderer>().DOFade(1f, length);
 					}
 					break;
 				}
@@ -199,27 +199,24 @@ public class HOBase : MonoBehaviourEx
 	/// </summary>
 	protected void FadeOut(string imgName, float length)
 	{
-		foreach (GameObject _image in imagesList)
+		foreach (GameObject image in imagesList)
 		{
-			// The local copy gives each completion callback its own object to capture.
-			GameObject _check = _image;
-			if (_check != null)
+			if (image != null)
 			{
-				if (_check.gameObject.name == imgName)
+				if (image.gameObject.name == imgName)
 				{
-					foreach (SpriteRenderer child in _check.GetComponent<ImageVisibility>().imagesList)
+					foreach (SpriteRenderer child in image.GetComponent<ImageVisibility>().imagesList)
 					{
-						SpriteRenderer child2 = child;
-						child2.DOFade(0f, length).OnComplete(delegate
+						child.DOFade(0f, length).OnComplete(delegate
 						{
-							child2.enabled = false;
+							child.enabled = false;
 						});
 					}
-					_check.gameObject.GetComponent<SpriteRenderer>().DOFade(0f, length).OnComplete(delegate
+					image.gameObject.GetComponent<SpriteRenderer>().DOFade(0f, length).OnComplete(delegate
 					{
-						if (_check.GetComponent<ImageVisibility>().image != null)
+						if (image.GetComponent<ImageVisibility>().image != null)
 						{
-							_check.GetComponent<ImageVisibility>().image.enabled = false;
+							image.GetComponent<ImageVisibility>().image.enabled = false;
 						}
 					});
 					break;
