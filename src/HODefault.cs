@@ -49,12 +49,12 @@ public class HODefault : HOBase
 
 		UIController.Instance.UIHOController.gameObject.SetActive(true);
 
-		List<UIHOItemSlot> _Items = UIController.Instance.UIHOController.TextLabels();
-		foreach (UIHOItemSlot _item in _Items)
+		List<UIHOItemSlot> slots = UIController.Instance.UIHOController.TextLabels();
+		foreach (UIHOItemSlot slot in slots)
 		{
 			// Resets slot scale and colour that earlier picks may have animated.
-			_item.transform.localScale = new Vector3(1, 1, 1);
-			_item.Text().color = Color.white;
+			slot.transform.localScale = new Vector3(1, 1, 1);
+			slot.Text().color = Color.white;
 
 		}
 
