@@ -31,7 +31,7 @@ public class HODifference : HOBase
 				else
 				{
 					CamAnim.SetInteger("phase", 1);
-					if (!second)
+					if (!_secondHalfActive)
 					{
 						SetSecondItemsList();
 					}
@@ -47,7 +47,7 @@ public class HODifference : HOBase
     [SerializeField]
     Animator CamAnim;
 
-    private bool second = false;
+    private bool _secondHalfActive = false;
 
 	public override void Start()
 	{
@@ -136,7 +136,7 @@ public class HODifference : HOBase
 			}
 		}
 
-        second = true;
+        _secondHalfActive = true;
 	}
 
 	/// <summary>
