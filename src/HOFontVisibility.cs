@@ -89,24 +89,24 @@ public class HOFontVisibility : MonoBehaviour
     }
     void CheckImageForVisibility()
     {
-        int a = 0;
+        int yellowCount = 0;
 
         if (_disableYellowGamepoints.Count > 0)
         {
             // Every text with a yellow list starts in _yellowColor, and this replaces the alpha
             // set in Start.
             text.color = _yellowColor;
-            foreach (string s in _disableYellowGamepoints)
+            foreach (string gamepoint in _disableYellowGamepoints)
             {
-                foreach (string s2 in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
+                foreach (string checkedGamepoint in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
                 {
-                    if (s2 == s)
+                    if (checkedGamepoint == gamepoint)
                     {
                         // A counter rather than a set is used, so a duplicate in checkedGamepoints
                         // counts twice. With a list of 2 and one of its names checked twice, the
                         // text still turns white.
-                        a++;
-                        if (a == _disableYellowGamepoints.Count)
+                        yellowCount++;
+                        if (yellowCount == _disableYellowGamepoints.Count)
                         {
                             if (text != null)
                             {
@@ -118,20 +118,20 @@ public class HOFontVisibility : MonoBehaviour
             }
         }
 
-        int b = 0;
+        int enableCount = 0;
 
         if (_enableGamepoints.Count > 0)
         {
-            foreach (string s in _enableGamepoints)
+            foreach (string gamepoint in _enableGamepoints)
             {
-                foreach (string s2 in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
+                foreach (string checkedGamepoint in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
                 {
-                    if (s2 == s)
+                    if (checkedGamepoint == gamepoint)
                     {
-                        b++;
+                        enableCount++;
                         // Both the enable and disable lists dim to 0.3 once all their names are
                         // checked; neither one restores full alpha.
-                        if (b == _enableGamepoints.Count)
+                        if (enableCount == _enableGamepoints.Count)
                         {
                             if (text != null)
                             {
@@ -145,18 +145,18 @@ public class HOFontVisibility : MonoBehaviour
             }
         }
 
-        int d = 0;
+        int disableCount = 0;
 
         if (_disableGamepoints.Count > 0)
         {
-            foreach (string s in _disableGamepoints)
+            foreach (string gamepoint in _disableGamepoints)
             {
-                foreach (string s2 in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
+                foreach (string checkedGamepoint in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
                 {
-                    if (s2 == s)
+                    if (checkedGamepoint == gamepoint)
                     {
-                        d++;
-                        if (d == _disableGamepoints.Count)
+                        disableCount++;
+                        if (disableCount == _disableGamepoints.Count)
                         {
                             if (text != null)
                             {
