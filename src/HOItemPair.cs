@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class HOItemPair : HOItemBase
 {
-    private int _sortingOrderTmp;
+    private int _originalSortingOrder;
     
     private SpriteRenderer _sprite;
 
@@ -20,7 +20,7 @@ public class HOItemPair : HOItemBase
         _sprite = GetComponent<SpriteRenderer>();
         _itemName = name;
         // The original sorting order is kept so deselecting can restore it after the 1000 lift.
-        _sortingOrderTmp = _sprite.sortingOrder;
+        _originalSortingOrder = _sprite.sortingOrder;
     }
 
     public override void OnLeftPointerClick()
@@ -50,7 +50,7 @@ public class HOItemPair : HOItemBase
         }
         else
         {
-            _sprite.sortingOrder = _sortingOrderTmp;
+            _sprite.sortingOrder = _originalSortingOrder;
 
             if (_cover != null)
             {

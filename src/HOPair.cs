@@ -141,14 +141,14 @@ public class HOPair : HOBase
         UIController.Instance.UIHOPairController.gameObject.SetActive(false);        
     }
 
-    private HOItemsPair CheckPair(HOItemPair item0, HOItemPair item1)
+    private HOItemsPair CheckPair(HOItemPair firstItem, HOItemPair secondItem)
     {
         var index = 0;
         foreach (HOItemsPair pair in _pairs)
         {
             // Both items must belong to the same pair; the found pair is also checked as a
             // gamepoint here.
-            if (pair.items.Contains(item0) && pair.items.Contains(item1))
+            if (pair.items.Contains(firstItem) && pair.items.Contains(secondItem))
             {
                 GamePointPairName = Application.loadedLevelName + index;
                 Gamepoint.Check(GamePointPairName);

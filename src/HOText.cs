@@ -50,9 +50,9 @@ public class HOText : HOBase
         }
     }
 
-    public HOTextStage GetStage(int num)
+    public HOTextStage GetStage(int index)
     {
-        return _stages[num];
+        return _stages[index];
     }
            
         
@@ -67,9 +67,9 @@ public class HOText : HOBase
             CurrentStage = _stages[0]; //изначальный шаг
 
         //устанавливаем коллбэки всем найденным предметам 
-        foreach (var s in _stages)
+        foreach (var stage in _stages)
         {
-            foreach (var kwi in s.KeyWordItems)
+            foreach (var kwi in stage.KeyWordItems)
             {
                 // Entries without an item get no handler and stay unfound, which blocks their
                 // stage.
