@@ -12,9 +12,9 @@ using DG.Tweening;
 		Gamepoint.Check ("loc06_mg02_item_zt_parcel_2");
 	}
 
-	public void UseBraslerPart(ObjectFader _obj){
+	public void UseBraslerPart(ObjectFader part){
 		if (CursorItem ("Item_braclet_part")) {
-			_obj.FadeInByTime (0.5f);
+			part.FadeInByTime (0.5f);
 						Gamepoint.Check ("loc06_mg02_win");
 						Gamepoint.Check ("loc06_zm05_add_item_second_spell");
 						UIController.Instance.UIMagicController._second.SetActive (true);

@@ -39,8 +39,8 @@ public class Loc_06_mg_01 : MinigameBase {
 	/// <summary>
 	/// Names may repeat; the hint lookup only asks whether a name is present.
 	/// </summary>
-	public void CheckFindObject(string _obj){
-		_findedObject.Add (_obj);
+	public void CheckFindObject(string objectName){
+		_findedObject.Add (objectName);
 		AudioManager.Instance.CreateSoundAudioSource("audio/drop_item_general", 0.8f);
 	}
 

@@ -39,9 +39,9 @@ public class RuneBase : ZoomBase
         }
     }
 
-    public void UsePaper(string _usingItm)
+    public void UsePaper(string itemName)
     {
-        if (CursorItem(_usingItm))
+        if (CursorItem(itemName))
         {
             Gamepoint.Check(_gamepointPaperName);
             _paperImage.FadeInByTime(0.5f);
@@ -94,7 +94,7 @@ public class RuneBase : ZoomBase
             AddTimer(0.6f, () => {
                 UIController.Instance.UiZoomController.ButtonCloseZoom();
                 _finishedRune.Invoke();
-                TestGlodalWin();
+                TestGlobalWin();
 
            });
         }
@@ -105,7 +105,7 @@ public class RuneBase : ZoomBase
         UIController.Instance.UiZoomController.ButtonCloseZoom();
     }
 
-    private void TestGlodalWin()
+    private void TestGlobalWin()
     {
         _curLoc.CheckWinAllRuns();
     }

@@ -26,23 +26,23 @@ public class loc08PageBase : MonoBehaviourEx
 	private string _wrongClickBBT = "Some parts are mising.";
 
 	/// <summary>
-	/// itmName is the clicked spot; it only counts when its name equals the carried item's name.
+	/// expectedItem is what the clicked spot takes; it only counts when the carried item has its name.
 	/// </summary>
-	public void UseItmTorightSpot(ObjectFader itmName)
+	public void UseItmTorightSpot(ObjectFader expectedItem)
 	{
 		string spotName = string.Empty;
-		Debug.Log("itmName: " + itmName.name);
+		Debug.Log("itmName: " + expectedItem.name);
 		if (cursorItem)
 		{
-			if (cursorItem.name == itmName.name)
+			if (cursorItem.name == expectedItem.name)
 			{   
 				Debug.Log("spotName: " + spotName);
 
-				itmName.gameObject.GetComponent<ActionZoneBase>().Active = false;
-				itmName.gameObject.SetActive(false);
+				expectedItem.gameObject.GetComponent<ActionZoneBase>().Active = false;
+				expectedItem.gameObject.SetActive(false);
 				// The target spot name is the source name with its last character replaced by "2",
 				// for example "stone_1" becomes "stone_2".
-				spotName = itmName.name.Substring(0, itmName.name.Length - 1) + "2";
+				spotName = expectedItem.name.Substring(0, expectedItem.name.Length - 1) + "2";
 				AudioManager.Instance.CreateSoundAudioSource("audio/drop_item_general", 0.8f, false);
 
 				foreach (var item in _itmsToUse)
