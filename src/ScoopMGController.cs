@@ -155,15 +155,15 @@ public class ScoopMGController : BaseMGController
 	}
 
     /// <summary>
-    /// l true means the game is finished. Otherwise the board is reshuffled once the lamp has
+    /// isFinished true means the game is finished. Otherwise the board is reshuffled once the lamp has
     /// shown.
     /// </summary>
-    IEnumerator WaitForShuffle(bool l, ScoopMGBrick.BrickState curStateCheck)
+    IEnumerator WaitForShuffle(bool isFinished, ScoopMGBrick.BrickState curStateCheck)
     {
         yield return new WaitForSeconds(0.5f);
         lights[(int)(curStateCheck)].SetActive(true);
         yield return new WaitForSeconds(1);
-        if (!l)
+        if (!isFinished)
         {
             Shuffle(brickList);
         }

@@ -17,13 +17,13 @@ public class ShadowMGRunePhase : MonoBehaviour
 				correctPosId = i;
 		}
 
-		System.Random r = new System.Random();
+		System.Random random = new System.Random();
 		int secondPos = -1;
 		// Needs at least two runes and one marked correct, or the loop never ends or the index is
 		// -1.
 		while (true)
 		{
-			secondPos = r.Next(runeList.Count);
+			secondPos = random.Next(runeList.Count);
 			if (secondPos != correctPosId)
 				break;
 		}
@@ -37,9 +37,9 @@ public class ShadowMGRunePhase : MonoBehaviour
 		runeList[correctPosId].transform.position = tmpPos;
 		runeList[secondPos] = tmpRune;
 	}
-	public void SetRunesActive(bool flag)
+	public void SetRunesActive(bool active)
 	{
 		foreach(ShadowMGRune rune in runeList)
-			rune.GetComponent<UnityEngine.UI.Button>().interactable = flag;
+			rune.GetComponent<UnityEngine.UI.Button>().interactable = active;
 	}
 }
