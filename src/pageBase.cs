@@ -8,7 +8,7 @@ using SmartLocalization;
 /// </summary>
 public class pageBase : MonoBehaviourEx {
 
-	private int _foundetObj;
+	private int _foundCount;
 
 	[SerializeField]
 	private ObjectFader[] _listToFind1;
@@ -41,7 +41,7 @@ public class pageBase : MonoBehaviourEx {
 		get { return _activeList2; }
 		set {
 			_activeList2 = value;
-			_foundetObj = _listToFind1.Length;
+			_foundCount = _listToFind1.Length;
 			foreach (var itm in _listToFind2) {
 				itm.gameObject.GetComponent<ActionZoneBase> ().Active = true;
 			}
@@ -58,14 +58,14 @@ public class pageBase : MonoBehaviourEx {
 			_listToFind1 [id].FadeOutByTime (0.5f);
 			_listToFind1 [id].gameObject.GetComponent<ActionZoneBase> ().Active = false;
 			_curMinigame.CheckFindObject (_listToFind1 [id].gameObject.name);
-			_foundetObj++;
-			UIController.Instance.UIMGController.CheckPage (_foundetObj);
+			_foundCount++;
+			UIController.Instance.UIMGController.CheckPage (_foundCount);
 		} else {
 			_listToFind2 [id].FadeOutByTime (0.5f);
 			_listToFind2 [id].gameObject.GetComponent<ActionZoneBase> ().Active = false;
 			_curMinigame.CheckFindObject (_listToFind2 [id].gameObject.name);
-			_foundetObj++;
-			UIController.Instance.UIMGController.CheckPage (_foundetObj - (_listToFind1.Length));
+			_foundCount++;
+			UIController.Instance.UIMGController.CheckPage (_foundCount - (_listToFind1.Length));
 		}
 		CheckWinPage ();
 	}
@@ -76,7 +76,7 @@ public class pageBase : MonoBehaviourEx {
 	/// </summary>
 	private void CheckWinPage() {
 		
-		if (_foundetObj == _listToFind1.Length) {
+		if (_foundCount == _listToFind1.Length) {
 			_method_1.Invoke();
 			// Marks are cleared half a second after the round ends.
 			AddTimer (0.5f, () => {		
@@ -84,7 +84,7 @@ public class pageBase : MonoBehaviourEx {
 				UIController.Instance.UIMGController.UncheckPage(2);
 				UIController.Instance.UIMGController.UncheckPage(3);});
 		}
-		else if (_foundetObj == _listToFind1.Length + _listToFind2.Length) {
+		else if (_foundCount == _listToFind1.Length + _listToFind2.Length) {
 			_method_2.Invoke();
 			ActiveSwichTask = false;
 			Debug.Log("Win page => next page");
