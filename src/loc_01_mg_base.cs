@@ -73,9 +73,9 @@ public class loc_01_mg_base : MinigameBase {
 			
 			AddTimer(3f, () => UIController.Instance.controlEnabled = true);
 
-			GameObject _eff = Instantiate(UIController.Instance.transform.FindChild("Canvas/Effects/MagicLight").
-				gameObject) as GameObject;
-			_eff.SetActive(true);
+			GameObject effect = Instantiate(UIController.Instance.transform.FindChild("Canvas/Effects/MagicLight").
+				gameObject);
+			effect.SetActive(true);
 
 			AddTimer(1.5f, () => {
 				_darkness.FadeOutByTime(0.5f);
