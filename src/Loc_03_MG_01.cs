@@ -103,7 +103,7 @@ public class Loc_03_MG_01 : MinigameBase
     }
 
     /// <summary>
-    /// Exit from mg if we start mg, it fix bug with BackButton.
+    /// Exit from mg if we start mg, for use with the BackButton.
     /// </summary>
     public void ExitMG()
     {
