@@ -111,9 +111,9 @@ public class ActionZoneBase : MonoBehaviourEx
 
         // Glints are keyed by scene name plus object name, so equal object names in different
         // scenes stay separate.
-        foreach (string name in ProfileManager.Instance.CurrentProfile.checkedGlints)
+        foreach (string glint in ProfileManager.Instance.CurrentProfile.checkedGlints)
         {
-            if (name == Application.loadedLevelName + this.name)
+            if (glint == Application.loadedLevelName + this.name)
             {
                 glintEnabled = false;
             }
@@ -126,11 +126,11 @@ public class ActionZoneBase : MonoBehaviourEx
     /// </summary>
     public ActionZoneBase Zone(string name)
     {
-        foreach (GameObject g in LocationBase.Instance._zonesInScene)
+        foreach (GameObject zone in LocationBase.Instance._zonesInScene)
         {
-            if (g.name == name)
+            if (zone.name == name)
             {
-                return g.GetComponent<ActionZoneBase>();
+                return zone.GetComponent<ActionZoneBase>();
             }
         }
 
@@ -158,16 +158,16 @@ public class ActionZoneBase : MonoBehaviourEx
     /// </summary>
     protected virtual void CheckZoneForEnabled()
     {
-        int tmpInt = 0;
-        foreach (string name in _enableGamepoints)
+        int matchCount = 0;
+        foreach (string gamepoint in _enableGamepoints)
         {
-            foreach (string tmpName in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
+            foreach (string checkedGamepoint in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
             {
-                if (tmpName == name)
+                if (checkedGamepoint == gamepoint)
                 {
-                    tmpInt++;
+                    matchCount++;
 
-                    if (tmpInt == _enableGamepoints.Count)
+                    if (matchCount == _enableGamepoints.Count)
                     {
                         Active = true;
 
@@ -185,16 +185,16 @@ public class ActionZoneBase : MonoBehaviourEx
     /// </summary>
     protected virtual void CheckZoneForDisabled()
     {
-        int tmpInt = 0;
-        foreach (string name in _disableGamepoints)
+        int matchCount = 0;
+        foreach (string gamepoint in _disableGamepoints)
         {
-            foreach (string tmpName in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
+            foreach (string checkedGamepoint in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
             {
-                if (tmpName == name)
+                if (checkedGamepoint == gamepoint)
                 {
-                    tmpInt++;
+                    matchCount++;
 
-                    if (tmpInt == _disableGamepoints.Count)
+                    if (matchCount == _disableGamepoints.Count)
                     {
                         Active = false;
 
@@ -215,16 +215,16 @@ public class ActionZoneBase : MonoBehaviourEx
     /// </summary>
     public bool IsEnabledZt()
     {
-        int tmpInt = 0;
-        foreach (string name in _enableGamepoints)
+        int matchCount = 0;
+        foreach (string gamepoint in _enableGamepoints)
         {
-            foreach (string tmpName in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
+            foreach (string checkedGamepoint in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
             {
-                if (tmpName == name)
+                if (checkedGamepoint == gamepoint)
                 {
-                    tmpInt++;
+                    matchCount++;
 
-                    if (tmpInt == _enableGamepoints.Count)
+                    if (matchCount == _enableGamepoints.Count)
                     {
                         return true;
 
@@ -366,7 +366,7 @@ public class ActionZoneBase : MonoBehaviourEx
                     return;
                 }
 
-                entryDelegate.Invoke((BaseEventData)eventData);
+                entryDelegate.Invoke(eventData);
             });
         }
 
@@ -516,24 +516,24 @@ public class ActionZoneBase : MonoBehaviourEx
 
             // Stays true unless some listed item or spell was accepted; otherwise the held item is
             // dropped as wrong.
-            bool img_vis = true;
+            bool noItemAccepted = true;
 
-            foreach (DraggableObjectBase g in _activeItems)
+            foreach (DraggableObjectBase item in _activeItems)
             {
-                if (UIController.Instance.UIInventoryController.CurrentPickedObject != null && UIController.Instance.UIInventoryController.CurrentPickedObject.name == g.name && UIController.Instance.controlEnabled == true)
+                if (UIController.Instance.UIInventoryController.CurrentPickedObject != null && UIController.Instance.UIInventoryController.CurrentPickedObject.name == item.name && UIController.Instance.controlEnabled == true)
                 {
                     if (UIController.Instance.UIInventoryController.CurrentPickedObject.ItemFull == true)
                     {
                         _zoneMethod.Invoke();
 
-                        img_vis = false;
+                        noItemAccepted = false;
 
 
                         // Accepting an item fades out scene objects and disables their images at
                         // the end, then fades in the objects in _fadeIntListEvent.
-                        foreach (var fo_ev in FadeOutListEvent)
+                        foreach (var fadeOutObject in FadeOutListEvent)
                         {
-                            foreach (var child in fo_ev.GetComponent<ImageVisibility>().imagesList)
+                            foreach (var child in fadeOutObject.GetComponent<ImageVisibility>().imagesList)
                             {
                                 DOTween.ToAlpha(
                                 () => child.color,
@@ -546,16 +546,16 @@ public class ActionZoneBase : MonoBehaviourEx
                             }
 
 
-                            SpriteRenderer seeker = fo_ev.gameObject.GetComponent<SpriteRenderer>();
+                            SpriteRenderer sprite = fadeOutObject.gameObject.GetComponent<SpriteRenderer>();
 
                             DOTween.ToAlpha(
-                                        () => seeker.color,
-                                        (c) => seeker.color = c,
+                                        () => sprite.color,
+                                        (c) => sprite.color = c,
                                         0f, 0.5f).OnComplete(() =>
                                         {
-                                            if (fo_ev.GetComponent<ImageVisibility>().image != null)
+                                            if (fadeOutObject.GetComponent<ImageVisibility>().image != null)
                                             {
-                                                fo_ev.GetComponent<ImageVisibility>().image.enabled = false;
+                                                fadeOutObject.GetComponent<ImageVisibility>().image.enabled = false;
                                             }
                                         });
 
@@ -563,10 +563,10 @@ public class ActionZoneBase : MonoBehaviourEx
                         }
 
 
-                        foreach (var fi_ev in _fadeIntListEvent)
+                        foreach (var fadeInObject in _fadeIntListEvent)
                         {
                             {
-                                foreach (var child in fi_ev.GetComponent<ImageVisibility>().imagesList)
+                                foreach (var child in fadeInObject.GetComponent<ImageVisibility>().imagesList)
                                 {
                                     child.enabled = true;
                                     child.DOFade(1f, 0.5f);
@@ -575,13 +575,13 @@ public class ActionZoneBase : MonoBehaviourEx
 
                               
                             
-                            if (fi_ev.GetComponent<ImageVisibility>().image != null)
+                            if (fadeInObject.GetComponent<ImageVisibility>().image != null)
                             {
-                                fi_ev.GetComponent<ImageVisibility>().image.enabled = true;
+                                fadeInObject.GetComponent<ImageVisibility>().image.enabled = true;
                                 
-                                fi_ev.GetComponent<SpriteRenderer>().enabled = true;
+                                fadeInObject.GetComponent<SpriteRenderer>().enabled = true;
 
-                                fi_ev.GetComponent<SpriteRenderer>().DOFade(1f, 0.5f);
+                                fadeInObject.GetComponent<SpriteRenderer>().DOFade(1f, 0.5f);
                             }
                         }
                     }
@@ -604,16 +604,16 @@ public class ActionZoneBase : MonoBehaviourEx
 
 
             // String entries match inventory items, including spells, by object name.
-            foreach (string i in _activeItemsString)
+            foreach (string itemName in _activeItemsString)
             {
-                if (UIController.Instance.UIInventoryController.CurrentPickedObject != null && UIController.Instance.UIInventoryController.CurrentPickedObject.name == i && UIController.Instance.controlEnabled == true)
+                if (UIController.Instance.UIInventoryController.CurrentPickedObject != null && UIController.Instance.UIInventoryController.CurrentPickedObject.name == itemName && UIController.Instance.controlEnabled == true)
                 {
                     if (UIController.Instance.UIInventoryController.CurrentPickedObject.ItemFull == true)
                     {
 
                         _zoneMethod.Invoke();
 
-                        img_vis = false;
+                        noItemAccepted = false;
                     }
                     else
                     {
@@ -630,7 +630,7 @@ public class ActionZoneBase : MonoBehaviourEx
             }
 
 
-            if (img_vis == true)
+            if (noItemAccepted == true)
             {
                 UIController.Instance.UIInventoryController.CurrentPickedObject.Drop();
 
@@ -658,15 +658,15 @@ public class ActionZoneBase : MonoBehaviourEx
     {
         if (_activeItemsString.Count > 0 && gameObject.activeInHierarchy == true)
         {
-            foreach (string er in _activeItemsString)
+            foreach (string spell in _activeItemsString)
             {
-                if (er == "first" && UIController.Instance != null && GamepointManager.Instance.Checked("loc01_cs01"))
+                if (spell == "first" && UIController.Instance != null && GamepointManager.Instance.Checked("loc01_cs01"))
                 {
                     UIController.Instance.UIMagicController.effects[0].gameObject.SetActive(true);
 
                     UIController.Instance.UIMagicController.effects[0].transform.DOScale(1.5f, 0.5f);
                 }
-                else if (er == "second" && UIController.Instance != null && GamepointManager.Instance.Checked("loc06_zm05_add_item_second_spell"))
+                else if (spell == "second" && UIController.Instance != null && GamepointManager.Instance.Checked("loc06_zm05_add_item_second_spell"))
                 {
                     UIController.Instance.UIMagicController.effects[1].gameObject.SetActive(true);
 
@@ -680,9 +680,9 @@ public class ActionZoneBase : MonoBehaviourEx
     {
         if (_activeItemsString.Count > 0)
         {
-            foreach (string er in _activeItemsString)
+            foreach (string spell in _activeItemsString)
             {
-                if (er.Contains("first") && UIController.Instance != null)
+                if (spell.Contains("first") && UIController.Instance != null)
                 {
                     UIController.Instance.UIMagicController.effects[0].transform.DOScale(0f, 0.5f).OnComplete(() =>
                     {
@@ -690,7 +690,7 @@ public class ActionZoneBase : MonoBehaviourEx
                     });
 
                 }
-                else if (er.Contains("second") && UIController.Instance != null)
+                else if (spell.Contains("second") && UIController.Instance != null)
                 {
                     UIController.Instance.UIMagicController.effects[1].transform.DOScale(0f, 0.5f).OnComplete(() =>
                     {
