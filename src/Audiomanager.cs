@@ -172,14 +172,14 @@ public class AudioManager: MonoBehaviourEx
 
     public void CreateRepeatableAudioSource(string audioName, float repeatAfter, float fadeTime, float startDelay, float volume)
     {
-        var obj = gameObject.AddComponent<AmbientAudioSource>();
-        obj.AddAmbientAudioSource(audioName, repeatAfter, fadeTime, startDelay, volume);
+        var ambientSource = gameObject.AddComponent<AmbientAudioSource>();
+        ambientSource.AddAmbientAudioSource(audioName, repeatAfter, fadeTime, startDelay, volume);
     }
 
     public void CreateRepeatableAudioSource(string audioName, float repeatMin, float repeatMax, float fadeTime, float startDelay, float volume)
     {
-        var obj = gameObject.AddComponent<AmbientAudioSource>();
-        obj.AddAmbientAudioSource(audioName, repeatMin, repeatMax, fadeTime, startDelay, volume);
+        var ambientSource = gameObject.AddComponent<AmbientAudioSource>();
+        ambientSource.AddAmbientAudioSource(audioName, repeatMin, repeatMax, fadeTime, startDelay, volume);
     }
 
     /// <summary>
@@ -223,18 +223,18 @@ public class AudioManager: MonoBehaviourEx
         // A sound is skipped if any AudioSource here, music and ambient included, has a clip whose
         // name is a substring of audioName, e.g. "Sfx/Click" against a clip named "Click".
         var audioSources = GetComponents<AudioSource>();
-        var flag = true;
+        var noMatchingClip = true;
         foreach (var source in audioSources)
         {
             if (source.clip != null && audioName.Contains(source.clip.name))
             {
-                flag = false;
+                noMatchingClip = false;
             }
         }
-        if (flag)
+        if (noMatchingClip)
         {
-            var obj = gameObject.AddComponent<SoundAudioSource>();
-            obj.AddSoundAudioSource(audioName, volume, dialog);
+            var soundSource = gameObject.AddComponent<SoundAudioSource>();
+            soundSource.AddSoundAudioSource(audioName, volume, dialog);
         }
     }
 
@@ -242,9 +242,9 @@ public class AudioManager: MonoBehaviourEx
     {
         SoundAudioSource audioSource;
 
-        foreach (var srcAudioSoource in Instance.soundAudioSources)
+        foreach (var soundSrc in Instance.soundAudioSources)
         {
-            audioSource = srcAudioSoource;
+            audioSource = soundSrc;
             if (audioSource._audioName == name)
             {
                 audioSource._audioSource.DOFade(0, 1).OnComplete(() =>
@@ -370,9 +370,9 @@ public class AudioManager: MonoBehaviourEx
 
             Instance._playlist = _playlist;
 
-            foreach (var audSource in Instance.ambientAudioSources)
+            foreach (var ambientSource in Instance.ambientAudioSources)
             {
-                audSource.DeleteAmbientAudioSource();
+                ambientSource.DeleteAmbientAudioSource();
             }
 
             // If the new playlist contains the track now playing, it keeps playing and nothing
