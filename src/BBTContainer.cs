@@ -29,16 +29,15 @@ public class BBTContainer : MonoBehaviour
             xmldoc.Load(path);
             // Reads every "x" child under every "string_id" element, so several branches in an old
             // file are merged into one list.
-            XmlNodeList lst = xmldoc.GetElementsByTagName("string_id");
-            foreach (XmlNode node in lst)
+            XmlNodeList branches = xmldoc.GetElementsByTagName("string_id");
+            foreach (XmlNode node in branches)
             {
-                XmlNodeList xnl = node.ChildNodes;
-                foreach (XmlNode xnd in xnl)
+                XmlNodeList children = node.ChildNodes;
+                foreach (XmlNode child in children)
                 {
-                    if (xnd.Name == "x")
+                    if (child.Name == "x")
                     {
-                        string s = xnd.InnerText;
-                        bbts.Add(s);
+                        bbts.Add(child.InnerText);
                     }
                 }
             }
