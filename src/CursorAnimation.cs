@@ -4,7 +4,7 @@ using UnityEngine;
 public class CursorAnimation : MonoBehaviour
 {
     private int count;
-    private CursorsPreset Cursor;
+    private CursorsPreset _preset;
 
     /// <summary>
     /// Picks the cursor preset from the menu controller if present, otherwise from the in-game
@@ -16,7 +16,7 @@ public class CursorAnimation : MonoBehaviour
         {
             // On the menu scene the lookup is repeated after 0.1 s, in case the controller or
             // profile is not yet ready at Start.
-            StartCoroutine(GetCoursor(0.1f));
+            StartCoroutine(GetCursorsPreset(0.1f));
         }
         if (UIMenuController.Instance)
         {
@@ -26,7 +26,7 @@ public class CursorAnimation : MonoBehaviour
             }
             else
             {
-                Cursor = UIMenuController.Instance._cursorsPreset;
+                _preset = UIMenuController.Instance._cursorsPreset;
             }
         }
         else if (UIController.Instance)
@@ -37,13 +37,13 @@ public class CursorAnimation : MonoBehaviour
             }
             else
             {
-                Cursor = UIController.Instance.CursorsPreset;
+                _preset = UIController.Instance.CursorsPreset;
             }
         }
 
     }
 
-    IEnumerator GetCoursor(float waitTime)
+    IEnumerator GetCursorsPreset(float waitTime)
     {
         yield return new WaitForSeconds(waitTime);
         if (UIMenuController.Instance)
@@ -54,7 +54,7 @@ public class CursorAnimation : MonoBehaviour
             }
             else
             {
-                Cursor = UIMenuController.Instance._cursorsPreset;
+                _preset = UIMenuController.Instance._cursorsPreset;
             }
         }
         else if (UIController.Instance)
@@ -65,12 +65,12 @@ public class CursorAnimation : MonoBehaviour
             }
             else
             {
-                Cursor = UIController.Instance.CursorsPreset;
+                _preset = UIController.Instance.CursorsPreset;
             }
         }
     }
 
-    private void GetCoursor()
+    private void GetCursorsPreset()
     {
         if (UIMenuController.Instance)
         {
@@ -80,7 +80,7 @@ public class CursorAnimation : MonoBehaviour
             }
             else
             {
-                Cursor = UIMenuController.Instance._cursorsPreset;
+                _preset = UIMenuController.Instance._cursorsPreset;
             }
         }
         else if (UIController.Instance)
@@ -91,7 +91,7 @@ public class CursorAnimation : MonoBehaviour
             }
             else
             {
-                Cursor = UIController.Instance.CursorsPreset;
+                _preset = UIController.Instance.CursorsPreset;
             }
         }
     }
@@ -104,15 +104,15 @@ public class CursorAnimation : MonoBehaviour
     {
         if (ProfileManager.Instance.CurrentProfile != null && !ProfileManager.Instance.CurrentProfile.use_default_cursor)
         {
-            GetCoursor();
+            GetCursorsPreset();
 
             // cursor_dt is static on CursorsPreset, so this frame counter is shared by all
             // instances.
             count = CursorsPreset.cursor_dt;
             count++;
             CursorsPreset.cursor_dt = count;
-            if (Cursor != null)
-                Cursor.CurrentCursorType = Cursor.CurrentCursorType;
+            if (_preset != null)
+                _preset.CurrentCursorType = _preset.CurrentCursorType;
         }
     }
 

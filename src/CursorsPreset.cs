@@ -267,12 +267,12 @@ public class CursorsPreset : ScriptableObject
     }
 
     /// <summary>
-    /// L must hold at least one frame, or L[0] throws. Example: cursor_dt 25 with 4 frames shows
+    /// frames must hold at least one frame, or frames[0] throws. Example: cursor_dt 25 with 4 frames shows
     /// frame 2. When cursor_dt/10 runs past the last frame, the counter is reset to -1000.
     /// </summary>
-    private void NextFrame(List<Texture2D> L, Vector2 HotSpot)
+    private void NextFrame(List<Texture2D> frames, Vector2 hotSpot)
     {
-        if((cursor_dt/10) > (L.Count - 1))
+        if((cursor_dt/10) > (frames.Count - 1))
         {
             // A negative counter shows frame 0 until it climbs back above zero, which adds a pause
             // before the animation loops.
@@ -281,11 +281,11 @@ public class CursorsPreset : ScriptableObject
         // Zero or below, frame 0 is used. This also avoids a negative index after the reset.
         if (cursor_dt > 0)
         {
-            Cursor.SetCursor(L[cursor_dt/10], HotSpot, CursorMode.ForceSoftware);
+            Cursor.SetCursor(frames[cursor_dt/10], hotSpot, CursorMode.ForceSoftware);
         }
         else
         {
-            Cursor.SetCursor(L[0], HotSpot, CursorMode.ForceSoftware);
+            Cursor.SetCursor(frames[0], hotSpot, CursorMode.ForceSoftware);
         }
     }
 
