@@ -47,17 +47,17 @@ public class DisableObject : MonoBehaviour
 
     public void CheckForVisibility()
     {
-        // Counts matches across all listed points. A duplicate entry in either list adds to d more
+        // Counts matches across all listed points. A duplicate entry in either list adds to matchCount more
         // than once.
-        int d = 0;
+        int matchCount = 0;
         foreach (var disableGamepoint in _disableGamepoints)
         {
-            foreach (var cpoint in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
+            foreach (var checkedGamepoint in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
             {
-                if(cpoint == disableGamepoint)
+                if(checkedGamepoint == disableGamepoint)
                 {
-                    d++;
-                    if(d == _disableGamepoints.Count)
+                    matchCount++;
+                    if(matchCount == _disableGamepoints.Count)
                     {
                         gameObject.SetActive(false);
                     }

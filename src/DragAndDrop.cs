@@ -51,17 +51,17 @@ public class DragAndDrop : MonoBehaviourEx
     /// </summary>
     private void CheckForEnabled()
     {
-        int countEn = 0;
-        foreach (string strEn in _enableGamepoints)
+        int matchCount = 0;
+        foreach (string gamepoint in _enableGamepoints)
         {
-            foreach (string strCheckEn in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
+            foreach (string checkedGamepoint in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
             {
-                if (strCheckEn == strEn)
+                if (checkedGamepoint == gamepoint)
                 {
                     // Counts matches, so a gamepoint that appears twice in the profile's list is
                     // counted twice.
-                    countEn++;
-                    if (countEn == _enableGamepoints.Count)
+                    matchCount++;
+                    if (matchCount == _enableGamepoints.Count)
                     {
                         Active = true;
                     }
@@ -76,15 +76,15 @@ public class DragAndDrop : MonoBehaviourEx
     /// </summary>
     private void CheckForDisabled()
     {
-        int countDis = 0;
-        foreach (string strDis in _disableGamepoints)
+        int matchCount = 0;
+        foreach (string gamepoint in _disableGamepoints)
         {
-            foreach (string strCheckDis in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
+            foreach (string checkedGamepoint in ProfileManager.Instance.CurrentProfile.checkedGamepoints)
             {
-                if (strCheckDis == strDis)
+                if (checkedGamepoint == gamepoint)
                 {
-                    countDis++;
-                    if (countDis == _disableGamepoints.Count)
+                    matchCount++;
+                    if (matchCount == _disableGamepoints.Count)
                     {
                         Active = false;
                     }
