@@ -68,9 +68,9 @@ public class DraggableItem : DraggableObjectBase
 
         transform.DOMove(_startingPosition, 0.5f).OnComplete(() =>
         {
-            foreach(GameObject g in FadeOutListEvent)
+            foreach(GameObject fadeOutObject in FadeOutListEvent)
             {
-                g.GetComponent<SpriteRenderer>().color = Color.white;
+                fadeOutObject.GetComponent<SpriteRenderer>().color = Color.white;
             }
 
 
@@ -113,9 +113,9 @@ public class DraggableItem : DraggableObjectBase
             this.State = InventoryItemState.Picked;
         }
 
-        foreach (var g in FadeOutListEvent)
+        foreach (var fadeOutObject in FadeOutListEvent)
         {
-            RunAction(Actions.FadeOut.Create(UIController.Instance.UIInventoryController.ItemPickFadeTime), g, true);
+            RunAction(Actions.FadeOut.Create(UIController.Instance.UIInventoryController.ItemPickFadeTime), fadeOutObject, true);
         }
 
         if (this.State == InventoryItemState.Picked)

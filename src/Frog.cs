@@ -55,13 +55,13 @@ public class Frog : MonoBehaviour
         GUI.Label(desc, _curText, skinSkip.GetStyle("main"));
 
         // 'Skip' button
-        Rect skpPosBtn = new Rect(Screen.width - 150, 20, 100, 40);
-        GUI.Label(skpPosBtn, "Skip", skinSkip.GetStyle("Skip"));
+        Rect skipRect = new Rect(Screen.width - 150, 20, 100, 40);
+        GUI.Label(skipRect, "Skip", skinSkip.GetStyle("Skip"));
 
         Event e = Event.current;
 
         // Skip fires on left-button release inside the label, and only once while win is false.
-        if (skpPosBtn.Contains(e.mousePosition) && e.button == 0 && e.type == EventType.MouseUp && !win)
+        if (skipRect.Contains(e.mousePosition) && e.button == 0 && e.type == EventType.MouseUp && !win)
         {
             win = true;
             print("win Skip");
