@@ -16,8 +16,8 @@ public class AnimEvent : MonoBehaviour
     {
 	}
 
-    public void EndAnim(int ivent)
+    public void EndAnim(int eventId)
     {
-        _IventAnimEnd = ivent;
+        _IventAnimEnd = eventId;
     }
 }
