@@ -49,7 +49,7 @@ public class ZT_Bubble_Activator : ZoomBase
         base.Start();
         // Tutorial profiles only: step 8 is closed when the view opens and step 9 starts half a
         // second later, so the new step shows after the view is up.
-        if (ProfileManager.Instance.CurrentProfile.tutorial != 0
+        if (ProfileManager.Instance.CurrentProfile.tutorial != TutorialType.Off
             && !this.Gamepoint.Checked("tutorial_step08"))
         {
             UIController.Instance.UITutorial.EndCurrentTutorialStep();
@@ -64,7 +64,7 @@ public class ZT_Bubble_Activator : ZoomBase
     {
         // Both parts must be placed before the item collider turns on; each handler sets its own
         // flag and then checks the other one, so the order of placement does not matter.
-        if ((bool)cursorItemZt && cursorItemZt.name == "i1_dragable")
+        if (cursorItemZt && cursorItemZt.name == "i1_dragable")
         {
             // This handler treats i1 as the bubble, while UseItem treats i1 as the fork; the two
             // flags are set the other way round depending on which one the scene calls.
@@ -82,7 +82,7 @@ public class ZT_Bubble_Activator : ZoomBase
 
     public void UseItem2()
     {
-        if ((bool)cursorItemZt && cursorItemZt.name == "i2_dragable")
+        if (cursorItemZt && cursorItemZt.name == "i2_dragable")
         {
             this.Gamepoint.Check("zt_bubble_activator_use_fork");
             FadeIn("zt_i2", .5f);
@@ -99,7 +99,7 @@ public class ZT_Bubble_Activator : ZoomBase
 
     public void UseItem()
     {
-        if ((bool)cursorItemZt)
+        if (cursorItemZt)
         {
             // Placing either part plays the same sound; the collider only turns on once the other
             // part's flag is already set.
@@ -142,7 +142,7 @@ public class ZT_Bubble_Activator : ZoomBase
     {
         // Closes the tutorial step only between step 8 and step 9; in every other state this does
         // nothing.
-        if (ProfileManager.Instance.CurrentProfile.tutorial != 0
+        if (ProfileManager.Instance.CurrentProfile.tutorial != TutorialType.Off
             && this.Gamepoint.Checked("tutorial_step08")
             && !this.Gamepoint.Checked("tutorial_step09"))
         {
@@ -199,8 +199,8 @@ public class ZT_Bubble_Activator : ZoomBase
                 // The mouse position is written to the transform first only to feed
                 // ScreenToWorldPoint, and is then replaced by the world point.
                 cursorItemZt.transform.position = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
-                Vector2 cursorWord = Camera.main.ScreenToWorldPoint(cursorItemZt.transform.position);
-                cursorItemZt.transform.position = cursorWord;
+                Vector2 cursorWorld = Camera.main.ScreenToWorldPoint(cursorItemZt.transform.position);
+                cursorItemZt.transform.position = cursorWorld;
                 // Pressing while a sprite is held sends it back to where it was picked up over 0.3
                 // s; the sort order, the collider and the cursor reference are restored only when
                 // that tween ends.
@@ -225,10 +225,10 @@ public class ZT_Bubble_Activator : ZoomBase
             {
                 // Layer 8 only. A zero direction turns the raycast into a point test under the
                 // cursor.
-                int layerMask1 = 1 << 8;
+                int layerMask = 1 << 8;
                 RaycastHit2D hit = Physics2D.Raycast(
                     Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero,
-                    Mathf.Infinity, layerMask1);
+                    Mathf.Infinity, layerMask);
                 Debug.Log("hit.collider");
                 if (hit.collider != null)
                 {
