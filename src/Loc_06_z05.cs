@@ -56,10 +56,9 @@ public class Loc_06_z05 : ZoomBase
         if (this.CursorItem("second"))
         {
             UIController.Instance.controlEnabled = false;
-            GameObject effect = null;
             // The effect is cloned from a template under the UI canvas and placed at the spell
             // target, so "SPELL_memory" must exist in the scene.
-            effect = UnityEngine.Object.Instantiate<GameObject>(UIController.Instance.transform.transform.FindChild("Canvas/Effects/MagicMemory").gameObject);
+            GameObject effect = UnityEngine.Object.Instantiate<GameObject>(UIController.Instance.transform.transform.FindChild("Canvas/Effects/MagicMemory").gameObject);
             effect.transform.position = GameObject.Find("SPELL_memory").transform.position;
             effect.SetActive(true);
             this.Gamepoint.Check("loc06_zm05_use_spell_second");

@@ -148,7 +148,7 @@ public class Loc_08_z1 : ZoomBase
 			
 			// A copy of the MagicMemory effect under the UI canvas is placed on the spell zone and
 			// shown.
-			GameObject spell = GameObject.Instantiate(UIController.Instance.transform.transform.FindChild("Canvas/Effects/MagicMemory").gameObject) as GameObject;
+			GameObject spell = GameObject.Instantiate(UIController.Instance.transform.transform.FindChild("Canvas/Effects/MagicMemory").gameObject);
 			spell.transform.position = _memorySpellZone.transform.position;
 			spell.SetActive(true);
 
