@@ -10,10 +10,9 @@ public class Loc_07_HO : HODefault
         base.Start();
         foreach (HOItemDefault item in this.HoItems)
         {
-            if (!(item == null))
+            if (item != null)
             {
-                HOItemBase hoItem = item;
-                hoItem.OnPick += delegate
+                item.OnPick += delegate
                 {
                 };
             }
