@@ -31,18 +31,18 @@ public class Loc_06_z02 : ZoomBase
     [SerializeField]
     private ObjectFader[] _papersLoc;
 
-    public void UseWpetchedKey(ObjectFader obj)
+    public void UseWpetchedKey(ObjectFader lockKey)
     {
         if (this.CursorItem("Item_wretched_key"))
         {
             // The passed object is the key shown in the lock; it fades out again once the hatch
             // opens.
-            obj.FadeInByTime(0.5f);
+            lockKey.FadeInByTime(0.5f);
             UIController.Instance.UIInventoryController.CurrentPickedObject.DestroyItem();
             AudioManager.Instance.CreateSoundAudioSource("audio/Location_6_use_wretched_key", 0.8f, false);
             base.AddTimer(0.6f, delegate
             {
-                obj.FadeOutByTime(0.5f);
+                lockKey.FadeOutByTime(0.5f);
                 this._openRug.FadeInByTime(0.5f);
                 this._openRugLocation.FadeInByTime(0.5f);
                 AudioManager.Instance.CreateSoundAudioSource("audio/Location_6_hatch_opens", 0.8f, false);

@@ -34,9 +34,9 @@ public class Loc_08_z2_Columns_2 : RuneBase
 		});
 
 		// The listed zoom switchers are disabled right away, while the cutscene is still playing.
-		foreach (var i in _zoomsTurnOff)
+		foreach (var zoomSwitcher in _zoomsTurnOff)
 		{
-			i.Active = false;
+			zoomSwitcher.Active = false;
 		}
 	} 
 

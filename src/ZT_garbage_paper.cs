@@ -9,9 +9,9 @@ public class ZT_garbage_paper : ZoomBase
         ZoomToolItem.DestroyItem();
     }
 
-    public void ClickPaper(ObjectFader _obj)
+    public void ClickPaper(ObjectFader _paper)
     {
-        _obj.FadeOutByTime(0.5f);
+        _paper.FadeOutByTime(0.5f);
         this.Gamepoint.Check("zt_garbage_paper_taked_away");
     }
 }
