@@ -107,9 +107,9 @@ public class Loc_08_z3 : ZoomBase
 	{
 		// A spawned copy is renamed to the prefab name, since hints and cursor checks look items
 		// up by name.
-		UIInventoryItem InvItem = _item.Spawn();
-		InvItem.name = _item.name;
-		InvItem.Drop(_emptyItembaseZone);
+		UIInventoryItem spawnedItem = _item.Spawn();
+		spawnedItem.name = _item.name;
+		spawnedItem.Drop(_emptyItembaseZone);
 	}
 
 	protected override void Hint(object sender, EventArgs e)

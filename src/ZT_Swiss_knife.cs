@@ -36,10 +36,10 @@ public class ZT_Swiss_knife : ZoomBase
 
     void AddItem(UIInventoryItem _item)
     {
-        UIInventoryItem item = _item.Spawn();
+        UIInventoryItem spawnedItem = _item.Spawn();
         // The spawned copy takes the template's name, since items are matched by name.
-        item.name = _item.name;
-        item.Drop(_zoneitem);
+        spawnedItem.name = _item.name;
+        spawnedItem.Drop(_zoneitem);
     }
 
     protected override void Hint(object sender, System.EventArgs e)
