@@ -24,7 +24,7 @@ public class loc_08_1_zm01 : ZoomBase
             UIController.Instance.UIInventoryController.CurrentPickedObject.DestroyItem();
 			AudioManager.Instance.CreateSoundAudioSource("audio/Location_8_1_use_wrench", 0.8f, false);
             // The fuse is picked after 0.8 s, once the dark fade-in is done.
-            AddTimer(0.8f, Callback);
+            AddTimer(0.8f, PickFuse);
         }
         else
         {
@@ -32,7 +32,7 @@ public class loc_08_1_zm01 : ZoomBase
         }
 	}
 
-	private void Callback()
+	private void PickFuse()
 	{
 		_itemFuse.OnLeftPointerClick();
         // Also checked in Loc_08_1.Start as the sign that the fuse was given.

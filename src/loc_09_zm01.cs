@@ -34,9 +34,9 @@ public class Loc_09_zm01 : ZoomBase
         {
             UIController.Instance.UIInventoryController.CurrentPickedObject.DestroyItem();
 			AudioManager.Instance.CreateSoundAudioSource("audio/Location_9_use_claw", 0.8f, false);
-			// Claw fades in now; the swap of images follows 0.5 s later in Callback.
+			// Claw fades in now; the swap of images follows 0.5 s later in SwapClawImages.
 			_fadeInClaw2.FadeInByTime(0.5f);
-            AddTimer(0.5f, Callback);
+            AddTimer(0.5f, SwapClawImages);
             Gamepoint.Check(_useItemClawGamepoint);
         }
         else
@@ -45,7 +45,7 @@ public class Loc_09_zm01 : ZoomBase
         }
     }
 
-    private void Callback()
+    private void SwapClawImages()
     {
 		_fadeOutClaw.FadeOutByTime(0.5f);
         _fadeInClaw.FadeInByTime(0.5f);
