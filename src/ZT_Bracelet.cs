@@ -290,8 +290,8 @@ public class ZT_Bracelet : ZoomBase
 			// Mouse pixels are first written to the transform and then changed to world space, so
 			// the piece follows the cursor.
 			cursorItemZt.transform.position = new Vector2(Input.mousePosition.x , Input.mousePosition.y);
-			Vector2 _mousePos = Camera.main.ScreenToWorldPoint(cursorItemZt.transform.position);
-			cursorItemZt.transform.position = _mousePos;
+			Vector2 mousePos = Camera.main.ScreenToWorldPoint(cursorItemZt.transform.position);
+			cursorItemZt.transform.position = mousePos;
 			// A click while dragging sends the piece back to where it was picked up; it becomes
 			// clickable again only after the 0.3 s tween, and the drag ends there.
 			if (Input.GetMouseButtonDown(0))
@@ -318,12 +318,12 @@ public class ZT_Bracelet : ZoomBase
 			{
 				Debug.Log("contact");
 				cursorItemZt = hit.collider.gameObject;
-				DragAndDrop _dragAndDropItem = cursorItemZt.GetComponent<DragAndDrop>();
+				DragAndDrop dragAndDrop = cursorItemZt.GetComponent<DragAndDrop>();
 				Debug.Log(cursorItemZt);
 				// The start position is saved so a cancelled drag can put the piece back.
-				_dragAndDropItem._posLocX = _dragAndDropItem.transform.position.x;
-				_dragAndDropItem._posLocY = _dragAndDropItem.transform.position.y;
-				cursorItemZt.GetComponent<SpriteRenderer>().sortingOrder = _dragAndDropItem._setOrder;
+				dragAndDrop._posLocX = dragAndDrop.transform.position.x;
+				dragAndDrop._posLocY = dragAndDrop.transform.position.y;
+				cursorItemZt.GetComponent<SpriteRenderer>().sortingOrder = dragAndDrop._setOrder;
 				// The collider is off while dragging so the piece does not block clicks on the
 				// drop targets.
 				cursorItemZt.GetComponent<Collider2D>().enabled = false;
