@@ -109,7 +109,7 @@ public class Loc_03 : LocationBase
 
         // Resumes tutorial step 17 only after the intro has finished, because the intro callback
         // starts the same step itself.
-        if (ProfileManager.Instance.CurrentProfile.tutorial != 0 && !Gamepoint.Checked("tutorial_step17") && Gamepoint.Checked("loc03_into_chek"))
+        if (ProfileManager.Instance.CurrentProfile.tutorial != TutorialType.Off && !Gamepoint.Checked("tutorial_step17") && Gamepoint.Checked("loc03_into_chek"))
         {
             AddTimer(0.5f, () => 
             {
