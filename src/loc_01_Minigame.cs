@@ -67,7 +67,7 @@ public class loc_01_Minigame : MonoBehaviourEx {
 	/// Counts lights turned on; Win runs only when it reaches exactly 6, since each light is
 	/// switched on once.
 	/// </summary>
-	private int							varWin;
+	private int							litCount;
 	
 	[SerializeField]
 	private List<ObjectFader>			tWinLightToFade;
@@ -84,7 +84,7 @@ public class loc_01_Minigame : MonoBehaviourEx {
 			UIController.Instance.UIMGController.MinigameEnter(_HelpText, () => { WinSkip(); }, 4);
 		}
 		
-		if (ProfileManager.Instance.CurrentProfile.tutorial != 0) {
+		if (ProfileManager.Instance.CurrentProfile.tutorial != TutorialType.Off) {
 			
 			if (!Gamepoint.Checked("tutorial_step14") && Gamepoint.Checked("loc01_minigameStart"))
 				AddTimer(0.5f, () => UIController.Instance.UITutorial.StartTutorialStep(14));
@@ -384,8 +384,8 @@ public class loc_01_Minigame : MonoBehaviourEx {
 					tWinLight[t].SetActive(true);
 					tWinLightToFade[t].FadeInByTime(0.5f);
 
-					varWin += 1;
-					if (varWin == 6)
+					litCount += 1;
+					if (litCount == 6)
 						Win();
 				}
 			}
@@ -423,8 +423,8 @@ public class loc_01_Minigame : MonoBehaviourEx {
 				fader.FadeInByTime(0.5f);
 		}
 
-		GameObject tExit = Instantiate(UIController.Instance.transform.FindChild("Canvas/Effects/Skip").gameObject);
-		tExit.SetActive(true);
+		GameObject skipEffect = Instantiate(UIController.Instance.transform.FindChild("Canvas/Effects/Skip").gameObject);
+		skipEffect.SetActive(true);
 		Win();
 	}
 
