@@ -11,7 +11,7 @@ public class Loc_04_z3_Crane : ZoomBase {
     [SerializeField] GameObject _narrativeSpBig;
     [SerializeField] GameObject _narrativeSpLoc;
 
-	bool _narrativeClose;
+	bool _narrativeOpen;
 
 	[SerializeField] string _narrativeId_BBT;
 
@@ -23,7 +23,7 @@ public class Loc_04_z3_Crane : ZoomBase {
 		
 		// While the note is open the hammer click only closes the zoom and doesn't take the
 		// hammer.
-		if(!_narrativeClose)
+		if(!_narrativeOpen)
 		{
 			Gamepoint.Check("loc04_z3_itm_Hummer");
 			
@@ -64,7 +64,7 @@ public class Loc_04_z3_Crane : ZoomBase {
 		Gamepoint.Check(_narrativeVarOpen);
 		// The note text appears 2 s after the note opens, after the 0.5 s fade.
 		AddTimer(2F, delegate() {UIController.Instance.UIBBTController.ShowBBT(_narrativeId_BBT);			});
-		_narrativeClose=true;
+		_narrativeOpen=true;
 	}
 	public void NarrativeClose()
 	{
@@ -72,6 +72,6 @@ public class Loc_04_z3_Crane : ZoomBase {
 		FadeOut(_narrativeSpBig.name, 0.5F);
 		FadeOut(_narrativeSpLoc.name, 0.5F);
         Gamepoint.Check(_narrativeVarClose);
-		_narrativeClose=false;
+		_narrativeOpen=false;
 	}
 }
