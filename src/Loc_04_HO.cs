@@ -40,12 +40,10 @@ public class Loc_04_HO : HODefault
         {
             if (item != null)
             {
-                var item2 = item as HOItemBase;
-                // Every picked item sends a particle to the niche; the cast assumes all HoItems
-                // are HOItemBase.
-                item2.OnPick += () =>
+                // Every picked item sends a particle to the niche.
+                item.OnPick += () =>
                 {
-                    LaunchParticleToTarget(item2.PivotPoint.position);
+                    LaunchParticleToTarget(item.PivotPoint.position);
                 };
             }
         }
@@ -71,7 +69,7 @@ public class Loc_04_HO : HODefault
         var  particleClone = _foundParticle.Spawn(from);
         particleClone.gameObject.SetActive(true);
         // The niche updates only when the particle arrives, about one second after the pick.
-        RunAction(BezierTo.Create(1f, _foundParticleTargetPos, callback2 =>
+        RunAction(BezierTo.Create(1f, _foundParticleTargetPos, particle =>
         {
             _nicheAnimator.Play("HO_04_niche_"+ItemsCollected);
             AudioManager.Instance.CreateSoundAudioSource("audio/HO_4_niche");
@@ -84,11 +82,11 @@ public class Loc_04_HO : HODefault
     /// Matches by GameObject name, so renaming a clickable prop breaks its reveal; every entry with
     /// that name runs.
     /// </summary>
-    public void ClickRegionInteractine(string mame)
+    public void ClickRegionInteractine(string objName)
     {
         foreach (var item in _ClickItemsInteractive)
         {
-            if (item._clickObjName == mame)
+            if (item._clickObjName == objName)
             {
                 foreach (var fadeInSp in item._interactiveSpFadeIn)
                 {
@@ -103,19 +101,19 @@ public class Loc_04_HO : HODefault
                 item._item.Active = true;
             }
         }
-        Debug.Log(mame.ToString());
+        Debug.Log(objName.ToString());
         // These names also drive the hint order, so each must match its prop name.
-        if (mame == "ribbon")
+        if (objName == "ribbon")
         {
             Gamepoint.Check("loc04_ho01_bow");
             AudioManager.Instance.CreateSoundAudioSource("audio/HO_4_bow");
         }
-        else if (mame == "purse_closed")
+        else if (objName == "purse_closed")
         {
             Gamepoint.Check("loc04_ho01_purse_opened");
             AudioManager.Instance.CreateSoundAudioSource("audio/HO_4_purse");
         }
-        else if (mame == "chest_closed")
+        else if (objName == "chest_closed")
         {
             Gamepoint.Check("loc04_ho01_chest_opened");
             AudioManager.Instance.CreateSoundAudioSource("audio/HO_4_chest");
