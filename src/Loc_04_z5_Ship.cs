@@ -97,8 +97,8 @@ public class Loc_04_z5_Ship : ZoomBase
 			});
 			// The effect is cloned from an inactive template under the UI canvas, so it must be
 			// activated after instantiation.
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(UIController.Instance.transform.transform.FindChild("Canvas/Effects/MagicLight").gameObject);
-			gameObject.SetActive(true);
+			GameObject magicLight = UnityEngine.Object.Instantiate<GameObject>(UIController.Instance.transform.FindChild("Canvas/Effects/MagicLight").gameObject);
+			magicLight.SetActive(true);
 			base.Gamepoint.Check("loc04_z5_use_first");
 			// The spell is dropped rather than destroyed, unlike the placed inventory items.
 			UIController.Instance.UIInventoryController.CurrentPickedObject.Drop(null);

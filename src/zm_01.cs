@@ -84,9 +84,9 @@ public class zm_01 : ZoomBase {
 			UIController.Instance.controlEnabled = false;
 			AddTimer(3f, () => UIController.Instance.controlEnabled = true);
 
-			GameObject _eff = Instantiate(UIController.Instance.transform.FindChild("Canvas/Effects/MagicLight").
-				gameObject) as GameObject;
-			_eff.SetActive(true);
+			GameObject magicLight = Instantiate(UIController.Instance.transform.FindChild("Canvas/Effects/MagicLight").
+				gameObject);
+			magicLight.SetActive(true);
 
 			AddTimer(1.5f, () => { FadeOut("z1_dark", 2); UIController.Instance.UIBBTController.ShowBBT("loc01_zm1_useSpell"); });
 			Gamepoint.Check("loc01_zm01_dark");
