@@ -103,8 +103,8 @@ public class zm_02 : ZoomBase {
 				// Hides the first empty magic slot at once, since the spell icon now fills it.
 				UIController.Instance.UIMagicController.emptySlots[0].DOFade(0f, 0f);
 
-				Animator _an = UIController.Instance.UIMagicController.first.gameObject.GetComponent<Animator>();
-				_an.enabled = true;
+				Animator animator = UIController.Instance.UIMagicController.first.gameObject.GetComponent<Animator>();
+				animator.enabled = true;
 				UIController.Instance.UIMagicController.first.transform.DOScale(1.5f, 0.5f).OnComplete((delegate
 				{
 					UIController.Instance.UIMagicController.first.transform.DOScale(1f, 0.5f);
