@@ -41,7 +41,7 @@ public class loc_05_zm02 : ZoomBase
 			base.AddTimer(2f, delegate
 			{
 				base.FadeIn("z2_torch_lit", 0.5f);
-				base.AddTimer(0.5f, new Action(this.Callback));
+				base.AddTimer(0.5f, this.Callback);
 			});
 			// The item is destroyed at once, although the lit torch appears only after the timers.
 			UIController.Instance.UIInventoryController.CurrentPickedObject.DestroyItem();
