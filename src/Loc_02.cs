@@ -10,7 +10,7 @@ public class Loc_02 : LocationBase
     /// <summary>
     /// Index into _BBt_text for the next remark in Zn_02_BBT; cycles 0 to 5 and back to 0.
     /// </summary>
-    private int _forBBT;
+    private int _bbtIndex;
     [SerializeField]
     private List<string> _BBt_text;
     [SerializeField]
@@ -95,15 +95,15 @@ public class Loc_02 : LocationBase
     /// </summary>
     public void Zn_02_BBT()
     {
-        UIController.Instance.UIBBTController.ShowBBT(_BBt_text[_forBBT]);
+        UIController.Instance.UIBBTController.ShowBBT(_BBt_text[_bbtIndex]);
         // After showing index 5 the counter wraps to 0, so the sixth call restarts the cycle.
-        if(_forBBT < 5)
+        if(_bbtIndex < 5)
         {
-            _forBBT += 1;
+            _bbtIndex += 1;
         }
         else
         {
-            _forBBT = 0;
+            _bbtIndex = 0;
         }
     }
     public void Cracks_BBT()
