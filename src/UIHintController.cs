@@ -134,23 +134,23 @@ public class UIHintController : MonoBehaviourEx
         // the charge without showing anything.
         if (!_hintReady) return;
         _hintReady = false;
-        Transform trans0 = null;
-        Transform trans1 = null;
+        Transform firstTarget = null;
+        Transform secondTarget = null;
 
-        trans0 = UIController.Instance.UIMagicController.first.transform;
+        firstTarget = UIController.Instance.UIMagicController.first.transform;
 
         // When several zones share the name, the last match wins.
         foreach (GameObject t in LocationBase.Instance.CurrentScene.GetComponent<LocationBase>()._zonesInScene)
         {
             if (t.name == zone02)
             {
-                trans1 = t.transform;
+                secondTarget = t.transform;
             }
         }
 
-        // A null check on trans1 inside the callback can never be false after this return. trans0
-        // is not checked, so it must exist.
-        if (trans1 == null) return;
+        // A null check on secondTarget inside the callback can never be false after this return.
+        // firstTarget is not checked, so it must exist.
+        if (secondTarget == null) return;
 
         Transform hintObject0 = _hintPrefab.Spawn();
         hintObject0.SetParent(transform);
@@ -158,22 +158,22 @@ public class UIHintController : MonoBehaviourEx
         // Markers are placed at z 1000 in world space, keeping the start point's x and y.
         hintObject0.position = new Vector3(_hintStartPos.position.x, _hintStartPos.position.y, 1000);
         RunAction(
-            BezierTo.Create(_firstHintFlyTime, trans0, callback =>
+            BezierTo.Create(_firstHintFlyTime, firstTarget, callback =>
             {
                 // Landing effect: one full turn over a second. The particles stop after 1 second
                 // and the marker goes back to the pool after 4, so the trail can fade first.
                 RunAction(RotateBy.Create(1f, 360), hintObject0.gameObject, true);
                 this.AddTimer(1, () =>{hintObject0.GetComponentInChildren<ParticleSystem>().Stop();});
                 this.AddTimer(4, () =>{ hintObject0.Recycle();});
-                if (trans1 != null)
+                if (secondTarget != null)
                     {
                         Transform hintObject1 = _hintPrefab.Spawn();
                         hintObject1.SetParent(transform);
                         hintObject1.localScale = Vector3.one;
                         // The second marker starts slightly up and left of the first target, so
                         // the two markers do not sit exactly on top of each other.
-                        hintObject1.position = new Vector3(trans0.position.x-0.05f, trans0.position.y+0.05f, 1000);
-                        this.RunAction(BezierTo.Create(_secondHintFlyTime, trans1, callback3 =>
+                        hintObject1.position = new Vector3(firstTarget.position.x-0.05f, firstTarget.position.y+0.05f, 1000);
+                        this.RunAction(BezierTo.Create(_secondHintFlyTime, secondTarget, secondCallback =>
                             {
                                 RunAction(RotateBy.Create(1f, 360), hintObject1.gameObject, true);
                                 this.AddTimer(1, () =>{hintObject1.GetComponentInChildren<ParticleSystem>().Stop();});
@@ -189,34 +189,34 @@ public class UIHintController : MonoBehaviourEx
 
     /// <summary>
     /// Same as the one-argument overload, but picks the spell by name. Any name other than "first"
-    /// or "second" leaves trans0 null.
+    /// or "second" leaves firstTarget null.
     /// </summary>
     public void HintMagic(string spell, string zone02)
     {
         Debug.Log($"hint_magic_to_zone {zone02}");
         if (!_hintReady) return;
         _hintReady = false;
-        Transform trans0 = null;
-        Transform trans1 = null;
+        Transform firstTarget = null;
+        Transform secondTarget = null;
 
         if (spell == "first")
         {
-            trans0 = UIController.Instance.UIMagicController.first.transform;
+            firstTarget = UIController.Instance.UIMagicController.first.transform;
         }
         else if (spell == "second")
         {
-            trans0 = UIController.Instance.UIMagicController._second.transform;
+            firstTarget = UIController.Instance.UIMagicController._second.transform;
         }
         
         foreach (GameObject t in LocationBase.Instance.CurrentScene.GetComponent<LocationBase>()._zonesInScene)
         {
             if (t != null && t.name == zone02)
             {
-                trans1 = t.transform;
+                secondTarget = t.transform;
             }
         }
 
-        if (trans1 == null) return;
+        if (secondTarget == null) return;
 
         Transform hintObject0 = _hintPrefab.Spawn();
         hintObject0.SetParent(transform);
@@ -224,18 +224,18 @@ public class UIHintController : MonoBehaviourEx
         hintObject0.position = new Vector3(_hintStartPos.position.x, _hintStartPos.position.y, 1000);
         RunAction
         (
-            BezierTo.Create(_firstHintFlyTime, trans0, callback =>
+            BezierTo.Create(_firstHintFlyTime, firstTarget, callback =>
             {
                 RunAction(RotateBy.Create(1f, 360), hintObject0.gameObject, true);
                 this.AddTimer(1, () =>{hintObject0.GetComponentInChildren<ParticleSystem>().Stop();});
                 this.AddTimer(4, () =>{ hintObject0.Recycle();});
-                if (trans1 != null)
+                if (secondTarget != null)
                 {
                     Transform hintObject1 = _hintPrefab.Spawn();
                     hintObject1.SetParent(transform);
                     hintObject1.localScale = Vector3.one;
-                    hintObject1.position = new Vector3(trans0.position.x-0.05f, trans0.position.y+0.05f, 1000);
-                    this.RunAction(BezierTo.Create(_secondHintFlyTime, trans1, callback3 =>
+                    hintObject1.position = new Vector3(firstTarget.position.x-0.05f, firstTarget.position.y+0.05f, 1000);
+                    this.RunAction(BezierTo.Create(_secondHintFlyTime, secondTarget, secondCallback =>
                             {
                                 RunAction(RotateBy.Create(1f, 360), hintObject1.gameObject, true);
                                 this.AddTimer(1, () =>{hintObject1.GetComponentInChildren<ParticleSystem>().Stop();});
@@ -251,29 +251,29 @@ public class UIHintController : MonoBehaviourEx
 
     /// <summary>
     /// Zone-to-zone hint. Both names are matched in one pass, and when zone01 equals zone02 only
-    /// trans0 is set, so the hint returns after spending the charge.
+    /// firstTarget is set, so the hint returns after spending the charge.
     /// </summary>
     public void Hint(string zone01, string zone02)
     {
         Debug.Log($"hint_from_zone {zone01} to_zone {zone02}");
         if (!_hintReady) return;
         _hintReady = false;
-        Transform trans0 = null;
-        Transform trans1 = null;
+        Transform firstTarget = null;
+        Transform secondTarget = null;
 
         foreach (GameObject t in LocationBase.Instance.CurrentScene.GetComponent<LocationBase>()._zonesInScene)
         {
             if (t != null && t.name == zone01)
             {
-                trans0 = t.transform;
+                firstTarget = t.transform;
             }
             else if (t != null && t.name == zone02)
             {
-                trans1 = t.transform;
+                secondTarget = t.transform;
             }
         }
 
-        if (trans0 == null || trans1 == null) return;
+        if (firstTarget == null || secondTarget == null) return;
 
         Transform hintObject0 = _hintPrefab.Spawn();
         hintObject0.SetParent(transform);
@@ -281,19 +281,19 @@ public class UIHintController : MonoBehaviourEx
         hintObject0.position = new Vector3(_hintStartPos.position.x, _hintStartPos.position.y, 1000);
         RunAction
         (
-            BezierTo.Create(_firstHintFlyTime, trans0, callback =>
+            BezierTo.Create(_firstHintFlyTime, firstTarget, callback =>
                     {
                         RunAction(RotateBy.Create(1f, 360), hintObject0.gameObject, true);
                         this.AddTimer(1, () =>{hintObject0.GetComponentInChildren<ParticleSystem>().Stop();});
                         this.AddTimer(4, () =>{hintObject0.Recycle();});
                         
-                        if (trans1 != null)
+                        if (secondTarget != null)
                             {
                                 Transform hintObject1 = _hintPrefab.Spawn();
                                 hintObject1.SetParent(transform);
                                 hintObject1.localScale = Vector3.one;
-                                hintObject1.position = new Vector3(trans0.position.x-0.05f, trans0.position.y+0.05f, 1000);
-                                this.RunAction(BezierTo.Create(_secondHintFlyTime, trans1, callback3 =>
+                                hintObject1.position = new Vector3(firstTarget.position.x-0.05f, firstTarget.position.y+0.05f, 1000);
+                                this.RunAction(BezierTo.Create(_secondHintFlyTime, secondTarget, secondCallback =>
                                         {
                                             RunAction(RotateBy.Create(1f, 360), hintObject1.gameObject, true);
                                             this.AddTimer(1, () =>{hintObject1.GetComponentInChildren<ParticleSystem>().Stop();});
@@ -321,7 +321,7 @@ public class UIHintController : MonoBehaviourEx
         }
 
         _hintReady = false;
-        Transform trans = null;
+        Transform target = null;
 
         foreach (GameObject t in LocationBase.Instance.CurrentScene
             .GetComponent<LocationBase>()._zonesInScene)
@@ -330,19 +330,19 @@ public class UIHintController : MonoBehaviourEx
             {
                 if (t.name == zoneName)
                 {
-                    trans = t.transform;
+                    target = t.transform;
                 }
             }
         }
 
-        if (trans == null) return;
+        if (target == null) return;
 
         Transform hintObject0 = _hintPrefab.Spawn();
         hintObject0.SetParent(transform);
         hintObject0.localScale = Vector3.one;
         hintObject0.position = new Vector3(_hintStartPos.position.x, _hintStartPos.position.y, 1000);
         RunAction(
-            BezierTo.Create(_firstHintFlyTime, trans, callback =>
+            BezierTo.Create(_firstHintFlyTime, target, callback =>
             {
                 var animator = hintObject0.GetComponent<Animator>();
                 animator.Play("HintExplode");
@@ -413,7 +413,7 @@ public class UIHintController : MonoBehaviourEx
                         hintObject1.SetParent(transform);
                         hintObject1.localScale = Vector3.one;
                         hintObject1.position = new Vector3(zones[0].position.x-0.05f, zones[0].position.y+0.05f, 1000);
-                        this.RunAction(BezierTo.Create(_secondHintFlyTime, zones[1], callback3 =>
+                        this.RunAction(BezierTo.Create(_secondHintFlyTime, zones[1], secondCallback =>
                                 {
                                     RunAction(RotateBy.Create(1f, 360), hintObject1.gameObject, true);
                                     this.AddTimer(1, () =>{hintObject1.GetComponentInChildren<ParticleSystem>().Stop();});
@@ -436,16 +436,16 @@ public class UIHintController : MonoBehaviourEx
         Debug.Log("hint_item " + itemName);
         if (!_hintReady) return;
         _hintReady = false;
-        Transform trans0 = null;
-        UIInventoryController.InventorySlot item0 =
+        Transform firstTarget = null;
+        UIInventoryController.InventorySlot slot =
             UIController.Instance.UIInventoryController.GetItemSlotByName(itemName);
         // The implicit Unity bool test also rejects an Item that has been destroyed.
-        if (item0 != null && item0.Item)
+        if (slot != null && slot.Item)
         {
-            trans0 = item0.Item.transform;
+            firstTarget = slot.Item.transform;
         }
 
-        if (trans0 == null) return;
+        if (firstTarget == null) return;
 
         Transform hintObject0 = _hintPrefab.Spawn();
         hintObject0.SetParent(transform);
@@ -453,7 +453,7 @@ public class UIHintController : MonoBehaviourEx
         hintObject0.position = new Vector3(_hintStartPos.position.x, _hintStartPos.position.y, 1000);
         RunAction
         (
-            BezierTo.Create(_firstHintFlyTime, trans0, callback =>
+            BezierTo.Create(_firstHintFlyTime, firstTarget, callback =>
             {
                 this.AddTimer(3, () =>{ hintObject0.Recycle();});
             })
@@ -470,46 +470,46 @@ public class UIHintController : MonoBehaviourEx
         Debug.Log("hint_item " + itemName + " to_zone " + zoneName);
         if (!_hintReady) return;
         _hintReady = false;
-        Transform trans0 = null;
-        Transform trans1 = null;
+        Transform firstTarget = null;
+        Transform secondTarget = null;
 
         foreach (GameObject t in LocationBase.Instance._zonesInScene)
         {
             if (t != null && t.name == zoneName)
             {
-                trans1 = t.transform;
+                secondTarget = t.transform;
             }
         }
 
         // The zone is checked before the item, and the charge is already spent either way when one
         // of them is missing.
-        if (trans1 == null) return;
+        if (secondTarget == null) return;
 
-        var item0 =
+        var slot =
             UIController.Instance.UIInventoryController.GetItemSlotByName(itemName);
-        if (item0 != null && item0.Item)
+        if (slot != null && slot.Item)
         {
-            trans0 = item0.Item.transform;
+            firstTarget = slot.Item.transform;
         }
 
-        if (trans0 == null) return;
+        if (firstTarget == null) return;
 
         Transform hintObject0 = _hintPrefab.Spawn();
         hintObject0.SetParent(transform);
         hintObject0.localScale = Vector3.one;
         hintObject0.position = new Vector3(_hintStartPos.position.x, _hintStartPos.position.y, 1000);
-        RunAction(BezierTo.Create(_firstHintFlyTime, trans0, callback =>
+        RunAction(BezierTo.Create(_firstHintFlyTime, firstTarget, callback =>
                 {
                     RunAction(RotateBy.Create(1f, 360), hintObject0.gameObject, true);
                     this.AddTimer(1, () =>{hintObject0.GetComponentInChildren<ParticleSystem>().Stop();});
                     this.AddTimer(4, () =>{ hintObject0.Recycle();});
-                    if (trans1 != null)
+                    if (secondTarget != null)
                     {
                         Transform hintObject1 = _hintPrefab.Spawn();
                         hintObject1.SetParent(transform);
                         hintObject1.localScale = Vector3.one;
-                        hintObject1.position = new Vector3(trans0.position.x-0.05f, trans0.position.y+0.05f, 1000);
-                        this.RunAction(BezierTo.Create(_secondHintFlyTime, trans1, callback3 =>
+                        hintObject1.position = new Vector3(firstTarget.position.x-0.05f, firstTarget.position.y+0.05f, 1000);
+                        this.RunAction(BezierTo.Create(_secondHintFlyTime, secondTarget, secondCallback =>
                                 {
                                     RunAction(RotateBy.Create(1f, 360), hintObject1.gameObject, true);
                                     this.AddTimer(1, () =>{hintObject1.GetComponentInChildren<ParticleSystem>().Stop();});
