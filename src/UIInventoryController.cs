@@ -339,30 +339,30 @@ public class UIInventoryController : MonoBehaviour
 
     public void MoveInventoryToCurrentSlot(InventorySlot slot)
     {
-        int _slotQueue = _slots.IndexOf(slot);
+        int slotIndex = _slots.IndexOf(slot);
 
         // Scrolls until the slot is in the window from the left index to the left index plus 7,
         // which is the eight visible slots.
-        if (_slotQueue < _currentLeftSlotIndex)
+        if (slotIndex < _currentLeftSlotIndex)
         {
-            while (_currentLeftSlotIndex > _slotQueue)
+            while (_currentLeftSlotIndex > slotIndex)
             {
-                foreach (var _slot in _slots)
+                foreach (var eachSlot in _slots)
                 {
-                    _slot.TargetPos += new Vector2(_slotWidth, 0);
+                    eachSlot.TargetPos += new Vector2(_slotWidth, 0);
                 }
 
                 _currentLeftSlotIndex--;
             }
         }
         else
-        if (_slotQueue > _currentLeftSlotIndex + 7)
+        if (slotIndex > _currentLeftSlotIndex + 7)
         {
-            while (_currentLeftSlotIndex + 7 < _slotQueue)
+            while (_currentLeftSlotIndex + 7 < slotIndex)
             {
-                foreach (var _slot in _slots)
+                foreach (var eachSlot in _slots)
                 {
-                    _slot.TargetPos -= new Vector2(_slotWidth, 0);
+                    eachSlot.TargetPos -= new Vector2(_slotWidth, 0);
                 }
 
                 _currentLeftSlotIndex++;
@@ -485,10 +485,10 @@ public class UIInventoryController : MonoBehaviour
     /// Rebuilds a saved item straight into its slot with no fly animation. The prefab is looked up
     /// by item name under Resources/Prefabs/Items.
     /// </summary>
-    public void AddToInventory(ProfileInventoryItem i, int slotIndex)
+    public void AddToInventory(ProfileInventoryItem savedItem, int slotIndex)
     {
-        var prefab = Resources.Load("Prefabs/Items/" + i.itemName, typeof(GameObject)) as GameObject;
-        var go = (GameObject)Instantiate(prefab);
+        var prefab = Resources.Load("Prefabs/Items/" + savedItem.itemName, typeof(GameObject)) as GameObject;
+        var go = Instantiate(prefab);
         go.name = go.name.Replace("(Clone)", string.Empty);
 
         var item = go.GetComponent<UIInventoryItem>();
@@ -497,7 +497,7 @@ public class UIInventoryController : MonoBehaviour
         // is cleared.
         item._slot = _slots[slotIndex];
         _slots[slotIndex].Item = item;
-        item._currentCount = i.count;
+        item._currentCount = savedItem.count;
 
         if (item._countMax > 1)
         {
@@ -508,9 +508,9 @@ public class UIInventoryController : MonoBehaviour
         item.transform.SetParent(CollectedItemsHolder);
         item.transform.localScale = Vector3.one;
         item.Rect.anchoredPosition = _slots[slotIndex].SlotTransform.anchoredPosition;
-        var t = item.Rect.position;
+        var position = item.Rect.position;
         // Forces z to 0 so the item sits on the canvas plane.
-        t.z = 0; item.Rect.position = t;
+        position.z = 0; item.Rect.position = position;
 
         item._image.sprite = item._sprite250;
         item._image.sprite = item._sprite64;
