@@ -559,17 +559,17 @@ public class UIInventoryItem : DraggableObjectBase
                     {
                         foreach (var activateItem in zoomItem.Item._zoomToolActivateList)
                         {
-                            var acitivate = 0;
+                            var fullStacks = 0;
 
                             foreach (var slot in UIController.Instance.UIInventoryController._slots)
                             {
                                 if (slot != null && slot.Item != null && activateItem != null && slot.Item.name == activateItem.name && slot.Item.ItemFull == true)
                                 {
-                                    acitivate++;
+                                    fullStacks++;
                                 }
                             }
 
-                            if (acitivate >= 1)
+                            if (fullStacks >= 1)
                             {
                                 zoomItem.Item.SetZtActive();
 
