@@ -26,9 +26,9 @@ public class UIMap : MonoBehaviourEx {
     /// empty and no task markers are shown.
     /// </summary>
     public void Start() {
-        List<string> m = new List<string>();
+        List<string> taskLocations = new List<string>();
         if (ProfileManager.Instance.CurrentProfile._tasks)
-            m = MapHint.MapExclamationMark();
+            taskLocations = MapHint.MapExclamationMark();
         
         foreach (LocBtn locBtn in buttons) {
             locBtn.LevelButton.interactable = UIController.Instance.pathfind.CheckLocationAvaliable(locBtn.LevelName);
@@ -46,14 +46,14 @@ public class UIMap : MonoBehaviourEx {
                 locBtn.arrow.enabled = false;
             }
 
-            if (m != null)
-                foreach (string s in m) {                    
+            if (taskLocations != null)
+                foreach (string taskLocation in taskLocations) {                    
                     // Matching uses Contains, so "Loc_05" would also match a task for "Loc_05_1";
                     // those matches are skipped so only the sub-location gets the marker.
-                    if (locBtn.LevelButton.interactable && s.Contains(locBtn.LevelName)) {
-                        if (s.Contains("Loc_05_1") && locBtn.LevelName == "Loc_05")
+                    if (locBtn.LevelButton.interactable && taskLocation.Contains(locBtn.LevelName)) {
+                        if (taskLocation.Contains("Loc_05_1") && locBtn.LevelName == "Loc_05")
                             continue;
-                        if (s.Contains("Loc_08_1") && locBtn.LevelName == "Loc_08")
+                        if (taskLocation.Contains("Loc_08_1") && locBtn.LevelName == "Loc_08")
                             continue;
                         locBtn.task.enabled = true;
                     }
@@ -94,18 +94,18 @@ public class UIMap : MonoBehaviourEx {
     }
 
     public void CheckMarkLevel() {
-        foreach (LocBtn lb in buttons) {
-            int i = 0;
-            lb.checkMark.enabled = false;
-            foreach (string s in lb.checkVarLoc) {
-                if (GamepointManager.Instance.Checked(s)) {
-                    i++;
+        foreach (LocBtn locBtn in buttons) {
+            int checkedCount = 0;
+            locBtn.checkMark.enabled = false;
+            foreach (string gamepoint in locBtn.checkVarLoc) {
+                if (GamepointManager.Instance.Checked(gamepoint)) {
+                    checkedCount++;
                 }
             }
 
             // A location with an empty checkVarLoc list always gets a check mark.
-            if (i == lb.checkVarLoc.Count) {
-                lb.checkMark.enabled = true;
+            if (checkedCount == locBtn.checkVarLoc.Count) {
+                locBtn.checkMark.enabled = true;
             }
         }
     }
