@@ -61,32 +61,32 @@ public class Options : MonoBehaviourEx
 	/// Values below -39 snap to -80, the mixer's lowest attenuation, so the bottom of the slider
 	/// mutes: -40 becomes -80, while -39 stays. The name must match an exposed mixer parameter.
 	/// </summary>
-	public void SetMusicVolume(float val) {
-		if (val < -39) {
-			val = -80;
+	public void SetMusicVolume(float volume) {
+		if (volume < -39) {
+			volume = -80;
 		}
-		AudioManager.Instance.audioMixer.SetFloat("MusicVolume", val);
+		AudioManager.Instance.audioMixer.SetFloat("MusicVolume", volume);
 	}
 
-	public void SetEffectsVolume(float val) {
-		if (val < -39) {
-			val = -80;
+	public void SetEffectsVolume(float volume) {
+		if (volume < -39) {
+			volume = -80;
 		}
-		AudioManager.Instance.audioMixer.SetFloat("EffectsVolume", val);
+		AudioManager.Instance.audioMixer.SetFloat("EffectsVolume", volume);
 	}
 
-	public void SetVoiceVolume(float val) {
-		if (val < -39) {
-			val = -80;
+	public void SetVoiceVolume(float volume) {
+		if (volume < -39) {
+			volume = -80;
 		}
-		AudioManager.Instance.audioMixer.SetFloat("VoiceVolume", val);
+		AudioManager.Instance.audioMixer.SetFloat("VoiceVolume", volume);
 	}
 
-	public void SetAmbientVolume(float val) {
-		if (val < -39) {
-			val = -80;
+	public void SetAmbientVolume(float volume) {
+		if (volume < -39) {
+			volume = -80;
 		}
-		AudioManager.Instance.audioMixer.SetFloat("AmbientVolume", val);
+		AudioManager.Instance.audioMixer.SetFloat("AmbientVolume", volume);
 	}
 
 	public void ButtonOptionsDifficulty(){
