@@ -251,11 +251,11 @@ public class UIController : MonoBehaviourEx
         // Waits for the file read. An empty result leaves _survey unchanged.
         yield return data;
 
-        string s = data.text;
+        string link = data.text;
 
-        if (s != string.Empty)
+        if (link != string.Empty)
         {
-            _survey = s;
+            _survey = link;
         }
     }
 

@@ -219,8 +219,7 @@ public class UIDialogsController : MonoBehaviourEx {
     IEnumerator LoadLink(string url) {
         WWW data = new WWW(url);
         yield return data;
-        var value = data.text;
-        Application.OpenURL(value);
+        Application.OpenURL(data.text);
     }
     /// <summary>
     /// On the first quit after the rails switch gamepoint, the URL stored in link.txt under
