@@ -42,14 +42,14 @@ public class UIZoomController : MonoBehaviourEx
 	/// _zoomingTime while the fader dims to 0.7 alpha. Input stays off until the border's move
 	/// finishes.
 	/// </summary>
-	public void ZoomTo(ZoomBase zoomName, Vector2 fromPos, bool withBorder = true, bool withCloseBtn = true)
+	public void ZoomTo(ZoomBase zoom, Vector2 fromPos, bool withBorder = true, bool withCloseBtn = true)
     {
-        zoomName.AddHintEvent();
+        zoom.AddHintEvent();
         // Only one zoom can be open at a time. An open one is closed first, and this call runs
         // again from the close callback.
         if (_currentOpenedZoom != null)
         {
-            CloseZoom(() => ZoomTo(zoomName, fromPos, withBorder, withCloseBtn));
+            CloseZoom(() => ZoomTo(zoom, fromPos, withBorder, withCloseBtn));
             return;
         }
 
@@ -60,7 +60,7 @@ public class UIZoomController : MonoBehaviourEx
             if (closeBtn.GetComponent<Image>())
                 closeBtn.GetComponent<Image>().DOFade(1, .2f);
         }
-		_currentOpenedZoom = zoomName;
+		_currentOpenedZoom = zoom;
 
         foreach (var closeBtn in _closeBtn)
         {
@@ -70,20 +70,20 @@ public class UIZoomController : MonoBehaviourEx
         {
             closeBtn.SetActive(!withCloseBtn);
         }
-        foreach (var b in _borders)
+        foreach (var border in _borders)
         {
-            b.SetActive(withBorder);
+            border.SetActive(withBorder);
         }
         // Only objects on the "Zoom" layer get pointer events while a zoom is open.
         Camera.main.GetComponent<Physics2DRaycaster>().eventMask = 1 << LayerMask.NameToLayer("Zoom");
 
-        zoomName.gameObject.SetActive(true);
+        zoom.gameObject.SetActive(true);
         _zoomStartPos = fromPos;
-        zoomName.transform.position = _zoomStartPos;
-        zoomName.transform.localScale = Vector2.zero;
+        zoom.transform.position = _zoomStartPos;
+        zoom.transform.localScale = Vector2.zero;
 
-        RunAction(Actions.MoveTo.Create(_zoomingTime, _zoomInFinishPos), zoomName.gameObject);
-        RunAction(Actions.ScaleTo.Create(_zoomingTime, Vector2.one), zoomName.gameObject);
+        RunAction(Actions.MoveTo.Create(_zoomingTime, _zoomInFinishPos), zoom.gameObject);
+        RunAction(Actions.ScaleTo.Create(_zoomingTime, Vector2.one), zoom.gameObject);
 
         _zoomFader.DOFade(0.7f, 0.5f);
 
@@ -92,7 +92,7 @@ public class UIZoomController : MonoBehaviourEx
         // Every zoom type except _300x300 uses the 640x480 border.
         _currentBorder = _border640x480;
 
-        if(zoomName.Type == ZoomType._300x300)
+        if(zoom.Type == ZoomType._300x300)
         {
             _currentBorder = _border300x300;
         }
