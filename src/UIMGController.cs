@@ -57,8 +57,8 @@ public class UIMGController : MonoBehaviourEx {
     /// <summary>
     /// Only 1 to 4 are handled; any other number leaves the toggles unchanged.
     /// </summary>
-    public void CheckPage(int num) {
-        switch (num) {
+    public void CheckPage(int page) {
+        switch (page) {
             case 1:
                 _storyPagecheck1.isOn = true;
                 break;
@@ -97,8 +97,8 @@ public class UIMGController : MonoBehaviourEx {
         }
     }
 
-    public void UncheckPage(int num) {
-        switch (num) {
+    public void UncheckPage(int page) {
+        switch (page) {
             case 1:
                 _storyPagecheck1.isOn = false;
                 break;
@@ -114,13 +114,13 @@ public class UIMGController : MonoBehaviourEx {
         }
     }
 
-    /// <param name="WinEvent">Event to do after mg win</param>
-    /// <param name="_countCheck">Count of check</param>
-    public virtual void MinigameEnter(string text = "", Action WinEvent = null, int _countCheck = 4) {
+    /// <param name="winEvent">Event to do after mg win</param>
+    /// <param name="countCheck">Count of check</param>
+    public virtual void MinigameEnter(string text = "", Action winEvent = null, int countCheck = 4) {
         // A null callback keeps the previous win event, so an old minigame's win action can carry
         // into this one.
-        if (WinEvent != null) {
-            _winEvent = WinEvent;
+        if (winEvent != null) {
+            _winEvent = winEvent;
         }
         UIController.Instance.UiButtons.ButtonShowMap(false);
 
@@ -155,7 +155,7 @@ public class UIMGController : MonoBehaviourEx {
             // Hides page markers past the requested count, e.g. a count of 2 hides indices 2 and 3
             // of four. Markers hidden this way are never shown again here.
             for (int i = 0; i < _pageCheckGameobject.Length; i++) {
-                if (i > _countCheck - 1) {
+                if (i > countCheck - 1) {
                     _pageCheckGameobject[i].SetActive(false);
                 }
             }
