@@ -140,11 +140,11 @@ public class UIHintController : MonoBehaviourEx
         firstTarget = UIController.Instance.UIMagicController.first.transform;
 
         // When several zones share the name, the last match wins.
-        foreach (GameObject t in LocationBase.Instance.CurrentScene.GetComponent<LocationBase>()._zonesInScene)
+        foreach (GameObject zone in LocationBase.Instance.CurrentScene.GetComponent<LocationBase>()._zonesInScene)
         {
-            if (t.name == zone02)
+            if (zone.name == zone02)
             {
-                secondTarget = t.transform;
+                secondTarget = zone.transform;
             }
         }
 
@@ -208,11 +208,11 @@ public class UIHintController : MonoBehaviourEx
             firstTarget = UIController.Instance.UIMagicController._second.transform;
         }
         
-        foreach (GameObject t in LocationBase.Instance.CurrentScene.GetComponent<LocationBase>()._zonesInScene)
+        foreach (GameObject zone in LocationBase.Instance.CurrentScene.GetComponent<LocationBase>()._zonesInScene)
         {
-            if (t != null && t.name == zone02)
+            if (zone != null && zone.name == zone02)
             {
-                secondTarget = t.transform;
+                secondTarget = zone.transform;
             }
         }
 
@@ -261,15 +261,15 @@ public class UIHintController : MonoBehaviourEx
         Transform firstTarget = null;
         Transform secondTarget = null;
 
-        foreach (GameObject t in LocationBase.Instance.CurrentScene.GetComponent<LocationBase>()._zonesInScene)
+        foreach (GameObject zone in LocationBase.Instance.CurrentScene.GetComponent<LocationBase>()._zonesInScene)
         {
-            if (t != null && t.name == zone01)
+            if (zone != null && zone.name == zone01)
             {
-                firstTarget = t.transform;
+                firstTarget = zone.transform;
             }
-            else if (t != null && t.name == zone02)
+            else if (zone != null && zone.name == zone02)
             {
-                secondTarget = t.transform;
+                secondTarget = zone.transform;
             }
         }
 
@@ -323,14 +323,14 @@ public class UIHintController : MonoBehaviourEx
         _hintReady = false;
         Transform target = null;
 
-        foreach (GameObject t in LocationBase.Instance.CurrentScene
+        foreach (GameObject zone in LocationBase.Instance.CurrentScene
             .GetComponent<LocationBase>()._zonesInScene)
         {
-            if (t != null)
+            if (zone != null)
             {
-                if (t.name == zoneName)
+                if (zone.name == zoneName)
                 {
-                    target = t.transform;
+                    target = zone.transform;
                 }
             }
         }
@@ -473,11 +473,11 @@ public class UIHintController : MonoBehaviourEx
         Transform firstTarget = null;
         Transform secondTarget = null;
 
-        foreach (GameObject t in LocationBase.Instance._zonesInScene)
+        foreach (GameObject zone in LocationBase.Instance._zonesInScene)
         {
-            if (t != null && t.name == zoneName)
+            if (zone != null && zone.name == zoneName)
             {
-                secondTarget = t.transform;
+                secondTarget = zone.transform;
             }
         }
 
