@@ -504,21 +504,21 @@ public class UIInventoryItem : DraggableObjectBase
         {
             if (!onDestroyItem)
             {
-                foreach (var zoomItem in UIController.Instance.UIInventoryController._slots)
+                foreach (var zoomSlot in UIController.Instance.UIInventoryController._slots)
                 {
-                    if (zoomItem.Item != null && zoomItem.Item._zoomToolItem && zoomItem.Item._zoomToolActivateList.Count > 0)
+                    if (zoomSlot.Item != null && zoomSlot.Item._zoomToolItem && zoomSlot.Item._zoomToolActivateList.Count > 0)
                     {
-                        if (zoomItem.Item.IsEnabledZt() == true)
+                        if (zoomSlot.Item.IsEnabledZt() == true)
                         {
-                            zoomItem.Item.SetZtActive();
+                            zoomSlot.Item.SetZtActive();
 
-                            if (zoomItem.Item._zoomToolPlusDisabled.activeSelf == true)
-                                zoomItem.Item._zoomToolPlusDisabled.SetActive(false);
+                            if (zoomSlot.Item._zoomToolPlusDisabled.activeSelf == true)
+                                zoomSlot.Item._zoomToolPlusDisabled.SetActive(false);
 
                             break;
                         }
 
-                        foreach (var activateItem in zoomItem.Item._zoomToolActivateList)
+                        foreach (var activateItem in zoomSlot.Item._zoomToolActivateList)
                         {
                             foreach (var slot in UIController.Instance.UIInventoryController._slots)
                             {
@@ -528,20 +528,20 @@ public class UIInventoryItem : DraggableObjectBase
                                     // only needs to be present.
                                     if (activateItem.GetComponent<UIInventoryItem>()._countMax > 1 && slot.Item.GetComponent<UIInventoryItem>().ItemFull)
                                     {
-                                        zoomItem.Item.SetZtActive();
+                                        zoomSlot.Item.SetZtActive();
 
-                                        if (zoomItem.Item._zoomToolPlusDisabled.activeSelf == true)
-                                            zoomItem.Item._zoomToolPlusDisabled.SetActive(false);
+                                        if (zoomSlot.Item._zoomToolPlusDisabled.activeSelf == true)
+                                            zoomSlot.Item._zoomToolPlusDisabled.SetActive(false);
 
                                         break;
                                     }
                                     else
                                     if (activateItem.GetComponent<UIInventoryItem>()._countMax == 1)
                                     {
-                                        zoomItem.Item.SetZtActive();
+                                        zoomSlot.Item.SetZtActive();
 
-                                        if (zoomItem.Item._zoomToolPlusDisabled.activeSelf == true)
-                                            zoomItem.Item._zoomToolPlusDisabled.SetActive(false);
+                                        if (zoomSlot.Item._zoomToolPlusDisabled.activeSelf == true)
+                                            zoomSlot.Item._zoomToolPlusDisabled.SetActive(false);
 
                                         break;
                                     }
@@ -553,11 +553,11 @@ public class UIInventoryItem : DraggableObjectBase
             }
             else
             {
-                foreach (var zoomItem in UIController.Instance.UIInventoryController._slots)
+                foreach (var zoomSlot in UIController.Instance.UIInventoryController._slots)
                 {
-                    if (zoomItem.Item != null && zoomItem.Item._zoomToolItem && zoomItem.Item._zoomToolActivateList.Count > 0)
+                    if (zoomSlot.Item != null && zoomSlot.Item._zoomToolItem && zoomSlot.Item._zoomToolActivateList.Count > 0)
                     {
-                        foreach (var activateItem in zoomItem.Item._zoomToolActivateList)
+                        foreach (var activateItem in zoomSlot.Item._zoomToolActivateList)
                         {
                             var fullStacks = 0;
 
@@ -571,27 +571,27 @@ public class UIInventoryItem : DraggableObjectBase
 
                             if (fullStacks >= 1)
                             {
-                                zoomItem.Item.SetZtActive();
+                                zoomSlot.Item.SetZtActive();
 
-                                if (zoomItem.Item._zoomToolPlusDisabled.activeSelf == true)
-                                    zoomItem.Item._zoomToolPlusDisabled.SetActive(false);
+                                if (zoomSlot.Item._zoomToolPlusDisabled.activeSelf == true)
+                                    zoomSlot.Item._zoomToolPlusDisabled.SetActive(false);
 
                                 break;
                             }
                             else
                             {
-                                zoomItem.Effect.gameObject.SetActive(false);
-                                zoomItem.Effect.rectTransform.localScale = new Vector3(0f, 0f, 0f);
-                                zoomItem.Item._zoomToolPlus.SetActive(false);
-                                Destroy(zoomItem.Item.ztLight);
-                                zoomItem.Item._zoomToolPlusDisabled.SetActive(true);
+                                zoomSlot.Effect.gameObject.SetActive(false);
+                                zoomSlot.Effect.rectTransform.localScale = new Vector3(0f, 0f, 0f);
+                                zoomSlot.Item._zoomToolPlus.SetActive(false);
+                                Destroy(zoomSlot.Item.ztLight);
+                                zoomSlot.Item._zoomToolPlusDisabled.SetActive(true);
 
-                                if (zoomItem.Item.IsEnabledZt() == true)
+                                if (zoomSlot.Item.IsEnabledZt() == true)
                                 {
-                                    zoomItem.Item.SetZtActive();
+                                    zoomSlot.Item.SetZtActive();
 
-                                    if (zoomItem.Item._zoomToolPlusDisabled.activeSelf == true)
-                                        zoomItem.Item._zoomToolPlusDisabled.SetActive(false);
+                                    if (zoomSlot.Item._zoomToolPlusDisabled.activeSelf == true)
+                                        zoomSlot.Item._zoomToolPlusDisabled.SetActive(false);
                                 }
                             }
                         }
